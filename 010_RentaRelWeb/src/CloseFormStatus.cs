@@ -1,0 +1,7 @@
+namespace RentaRel.Web
+{
+    /// <summary>
+    /// Outcome reported when a form closes: cancelled, saved successfully, or failed.
+    /// </summary>
+    public enum CloseFormStatus { Cancel, Success, Error }
+}

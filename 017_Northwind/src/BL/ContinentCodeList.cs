@@ -1,0 +1,24 @@
+using System; 
+using RentaRel.BusinessLayer; 
+using RentaRel.BusinessLayer.Aspects;
+using Northwind.ORM; 
+using RentaRel.Core;
+
+namespace Northwind.BL
+{
+    [Serializable]
+    [Remoteable(null, "C8F213D94F8B00BC301A32603103E699")]
+	public class ContinentCodeList: ICodeListProvider {
+
+		[Remoteable(null, "15703FA85C91F5ADF15839B4940D684C")]
+        public virtual ICodeList FetchCodeList(IActor actorRequestingData) {
+			ContinentMeta table = new ContinentMeta();
+			// Only Status 1 entries are listed; the Id is the code, and the default property (or
+			// Id) is both the text and the sort column.
+			SearchCondition searchCondition = new SearchCondition(table.Status, 1);
+            IDbColumn col = String.IsNullOrEmpty( ContinentDescriptor.Instance.Fields.DefaultPropertyName ) ? table.Id : 
+                table.Columns.GetByPropertyName( ContinentDescriptor.Instance.Fields.DefaultPropertyName );
+			return OrmUtil.FetchCodeList( null, table.Id, col, searchCondition, col );
+		}
+	}
+}
