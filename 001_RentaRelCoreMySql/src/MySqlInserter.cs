@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Text;
 
 using RentaRel.Core.ProviderComponents;
@@ -19,7 +20,7 @@ namespace RentaRel.Core.MySql
 			int commandPartsCount = GetTotalNumberOfFieldsToRender(insert);
 
 			AppendInsertIntoTableName(insert, dbms, output);
-			// With no fields to render, the statement becomes INSERT INTO table DEFAULT VALUES.
+			// With no fields to render, the statement becomes INSERT INTO table () VALUES (), which MySQL reads as all defaults.
 			if (commandPartsCount > 0)
 			{
 				AppendBracketsWithAllFieldsExceptAutoId(insert, dbms, output, commandPartsCount);
@@ -48,11 +49,9 @@ namespace RentaRel.Core.MySql
 
 		private static int GetTotalNumberOfFieldsToRender(InsertStatement insert)
 		{
-			bool isAutoIdInList = IsAutoIdFieldInColumnValueList(insert);
-
 			// Example: four columns with one auto-increment gives 3 fields; four columns with none
 			// gives 4.
-			int numberOfFields = isAutoIdInList ? insert.ColumnsAndValues.Count - 1 : insert.ColumnsAndValues.Count;
+			int numberOfFields = insert.ColumnsAndValues.Count(columnAndValue => !columnAndValue.Column.AutoIncrement);
 			return numberOfFields;
 		}
 
@@ -74,7 +73,7 @@ namespace RentaRel.Core.MySql
 
 		private static void AppendDefaultValuesExpression(StringBuilder output)
 		{
-            output.Append(" DEFAULT VALUES");
+            output.Append(" () VALUES ()");
 		}
 
 		private static void AppendBracketsWithAllFieldsExceptAutoId(InsertStatement insert, DbmsType dbms, StringBuilder output, int numberOfFieldsToRender)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Data;
 using RentaRel.Core.ProviderComponents;
@@ -63,12 +64,10 @@ sealed class PostgreSqlInserter : IInserter
         }
 
         /// <summary>
-        /// Subtracts at most one, so this assumes at most one auto-increment column in the value
-        /// list.
+        /// Counts the expressions that are not auto-increment, as the loops below skip all of them.
         /// </summary>
         static int GetTotalNumberOfFieldsToRender(InsertStatement insert) {
-            bool hasAutoIdFieldInTheList = IsAutoIdFieldInColumnValueList(insert);
-            int numberOfFieldsToRender = hasAutoIdFieldInTheList ? insert.ColumnsAndValues.Count - 1 : insert.ColumnsAndValues.Count;
+            int numberOfFieldsToRender = insert.ColumnsAndValues.Count(expression => !expression.Column.AutoIncrement);
             return numberOfFieldsToRender;
         }
 

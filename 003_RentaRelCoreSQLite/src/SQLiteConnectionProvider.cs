@@ -26,7 +26,7 @@ namespace RentaRel.Core.SQLite
             if (connectionString == null)
                 throw new ArgumentNullException("connectionString", Messages.ConnectionProvider_ConnectionStringMayNotBeNull);
 
-            // Only DbmsType.SQLiteWithSystemData is accepted; any other value throws.
+            // Only DbmsType.SQLite and DbmsType.SQLiteWithSystemData are accepted; any other value throws.
             if (!IsSupportedDbms(dbmsType))
                 throw new ArgumentException(Messages.ConnectionProvider_UnsupportedDbmsType + dbmsType, "dbmsType");
 
@@ -46,6 +46,7 @@ namespace RentaRel.Core.SQLite
         {
             switch (dbmsType)
             {
+                case DbmsType.SQLite:
                 case DbmsType.SQLiteWithSystemData:
                     return true;
             }

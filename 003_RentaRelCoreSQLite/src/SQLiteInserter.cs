@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Text;
 
 using RentaRel.Core.ProviderComponents;
@@ -60,11 +61,9 @@ namespace RentaRel.Core.SQLite
 
 		static int GetTotalNumberOfFieldsToRender(InsertStatement insert)
 		{
-			bool hasIdField = IsAutoIdFieldInColumnValueList(insert);
-			// At most one auto-increment column is subtracted; for example, 4 expressions with one
+			// Every auto-increment column is left out; for example, 4 expressions with one
 			// auto-increment column give 3 rendered fields.
-			int totalNumOfFields = hasIdField ? 
-				insert.ColumnsAndValues.Count - 1 : insert.ColumnsAndValues.Count;
+			int totalNumOfFields = insert.ColumnsAndValues.Count(expression => !expression.Column.AutoIncrement);
 			return totalNumOfFields;
 		}
 

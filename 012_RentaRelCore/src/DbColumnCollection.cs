@@ -106,12 +106,12 @@ namespace RentaRel.Core
             return -1;
         }
 
-        public IEnumerator GetEnumerator()
+        public IEnumerator<IDbColumn> GetEnumerator()
         {
             return list.GetEnumerator();
         }
 
-        IEnumerator<IDbColumn> IEnumerable<IDbColumn>.GetEnumerator()
+        IEnumerator IEnumerable.GetEnumerator()
         {
             return list.GetEnumerator();
         }

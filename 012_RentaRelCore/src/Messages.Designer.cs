@@ -143,7 +143,7 @@ namespace RentaRel.Core {
         }
         
         /// <summary>
-        /// Looks up a localized string similar to Paramer may not be null..
+        /// Looks up a localized string similar to ConnectionProvider may not be null..
         /// </summary>
         internal static string DaoBase_ConnectionProviderMayNotBeNull {
             get {
@@ -692,7 +692,7 @@ namespace RentaRel.Core {
         }
         
         /// <summary>
-        /// Looks up a localized string similar to EndLevel may not be less than BeginLevel..
+        /// Looks up a localized string similar to BeginLevel and EndLevel must be positive integers..
         /// </summary>
         internal static string GenericHierarchicalQueryExecutor_MustBePositiveInteger {
             get {

@@ -13,7 +13,7 @@ namespace RentaRel.Core.Firebird
 	{
 		#region IColumnRenderer Members
 
-		public void RenderColumnName(Metadata.IDbColumn column, StringBuilder output)
+		public void RenderColumnName(IDbColumn column, StringBuilder output)
 		{
 			//Firebird wants to receive object names such as "2GTABLENAME" in double quotes.
 			bool isSpecial = TextUtil.HasSpecialChars(column.ColumnName);
@@ -29,7 +29,7 @@ namespace RentaRel.Core.Firebird
 		/// An alias is quoted under the same rule as a column name, so an alias with a space or a
 		/// dash becomes a quoted identifier.
 		/// </summary>
-		public void RenderAlias(Metadata.IDbColumn column, StringBuilder output)
+		public void RenderAlias(IDbColumn column, StringBuilder output)
 		{
 			//Firebird likes aliases in double quotes.
 			bool isSpecial = TextUtil.HasSpecialChars(column.Alias);

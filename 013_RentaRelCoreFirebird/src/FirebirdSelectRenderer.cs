@@ -92,13 +92,13 @@ namespace RentaRel.Core.Firebird
 			}
 
 			output.Append("FROM ");
-			Metadata.DbTableExtensions.RenderTableName(select.FromTable, dbms, output);
+			DbTableExtensions.RenderTableName(select.FromTable, dbms, output);
 			// The alias is rendered only when it differs from the table name, so "FROM T T" is
 			// never produced.
 			if (select.FromTable.Alias != select.FromTable.TableName)
 			{
 				output.Append(" ");
-				Metadata.DbTableExtensions.RenderAlias(select.FromTable, dbms, output);
+				DbTableExtensions.RenderAlias(select.FromTable, dbms, output);
 			}
 		}
 

@@ -38,13 +38,15 @@ internal sealed class OracleConnectionProvider: IConnectionProvider {
 	}
 
     /// <summary>
-    /// Only the three Oracle types are accepted; any other DbmsType is rejected in the constructor.
+    /// Only the Oracle types are accepted; any other DbmsType is rejected in the constructor.
     /// </summary>
     static bool IsSupportedDbms(DbmsType dbmsType) {
 
         switch(dbmsType) {
             case DbmsType.Oracle8i:
             case DbmsType.Oracle9i:
+            case DbmsType.Oracle10plus:
+            case DbmsType.Oracle10plusManaged:
             case DbmsType.OracleLite:
                 return true;
             default:

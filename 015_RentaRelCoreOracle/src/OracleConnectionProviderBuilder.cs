@@ -14,7 +14,7 @@ internal sealed class OracleConnectionProviderBuilder: IConnectionProviderBuilde
     /// <summary>
     /// Creates instance of Oracle ADO.NET IConnectionProvider
     /// </summary>
-    /// <param name="dbms">Type of database server product installed. Pass DbmsType.Oracle9i or DbmsType.OracleLite</param>
+    /// <param name="dbms">Type of database server product installed. Pass one of the Oracle DbmsType values</param>
     /// <param name="connectionString">Connection string for ADO.NET OracleConnection class</param>
     public IConnectionProvider BuildConnectionProvider(DbmsType dbms, string connectionString) {
 

@@ -12,10 +12,10 @@ namespace RentaRel.Core.Oracle {
 	internal sealed class OracleTableRenderer : ITableRenderer {
 
         /// <summary>
-        /// Letters, digits, underscores and dots pass; an empty string also matches, since both
-        /// parts allow zero characters.
+        /// A letter or underscore first, then letters, digits, underscores and dots; anything else,
+        /// such as a leading digit, gets quotes.
         /// </summary>
-        static readonly Regex NonquotedIndetifierFormat = new Regex(@"^[a-zA-Z_]*[a-zA-Z_0-9.]*$");
+        static readonly Regex NonquotedIndetifierFormat = new Regex(@"^[a-zA-Z_][a-zA-Z_0-9.]*$");
 
     public void RenderTableName(IDbTable table, StringBuilder output)
     {

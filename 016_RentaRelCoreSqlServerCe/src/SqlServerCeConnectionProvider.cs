@@ -16,7 +16,7 @@ namespace RentaRel.Core.SqlServerCe
             {
                 throw new ArgumentNullException("connectionString", Messages.ConnectionProvider_ConnectionStringMayNotBeNull);
             }
-            // Only SqlServerCe35 is accepted; any other DbmsType is rejected before the connection
+            // Only SqlServerCe and SqlServerCe35 are accepted; any other DbmsType is rejected before the connection
             // object is created.
             if (!IsSupportedDbms(dbmsType))
             {
@@ -41,6 +41,7 @@ namespace RentaRel.Core.SqlServerCe
         {
             switch (dbmsType)
             {
+                case DbmsType.SqlServerCe:
                 case DbmsType.SqlServerCe35:
                     return true;
 

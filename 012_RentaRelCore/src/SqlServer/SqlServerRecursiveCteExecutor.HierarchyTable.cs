@@ -68,8 +68,8 @@ namespace RentaRel.Core.SqlServer
                 if (superriors)
                 {
                     bool targetHasDefaultAlias = (
-                        (targetTable.TableName.ToLowerInvariant() == defaultTableName) ||
-                        (targetTable.Alias.ToLowerInvariant() == defaultTableName)
+                        (targetTable.TableName.ToLowerInvariant() == defaultSuperriorsAlias) ||
+                        (targetTable.Alias.ToLowerInvariant() == defaultSuperriorsAlias)
                         );
                     if (!targetHasDefaultAlias)
                         return defaultSuperriorsAlias;
@@ -145,10 +145,6 @@ namespace RentaRel.Core.SqlServer
                         null //sequenceName
                         )
                     );
-                // idxInPk is a running position, starting at 1, that is passed in the
-                // maxLengthIfText slot, while the original MaxLengthIfText goes into the
-                // decimal-digits slot.
-                int idxInPk = 1;
                 foreach (IDbColumn pk in targetTable.PrimaryKey)
                 {
                     cols.Add(
@@ -159,10 +155,10 @@ namespace RentaRel.Core.SqlServer
                             pk.DbType,
                             pk.DataType,
                             pk.IsNullable,
-                            idxInPk, // maxLengthIfText
+                            pk.MaxLengthIfText, // maxLengthIfText
                             pk.AutoIncrement,
                             pk.DefaultValue,
-                            pk.MaxLengthIfText, // number of decimal digits
+                            0, // number of decimal digits
                             pk.IsPrimaryKeyPart,
                             pk.IsForeignKeyPart,
                             pk.IsUniqueConstraintPart,
@@ -173,7 +169,6 @@ namespace RentaRel.Core.SqlServer
                             pk.SequenceName
                             )
                         );
-                    idxInPk++;
                 }
 
                 return cols;

@@ -285,14 +285,20 @@ namespace RentaRel.TemplateEngine
 		    
 		    // Referenced assemblies such as RentaRel.TemplateEngine.dll are given by bare file
 		    // name, so the compiler is run with the executable's directory as current directory.
-		    // The previous directory is restored only on a successful return from the compile
-		    // call.
+		    // The previous directory is restored afterwards, also when the compile call throws.
 		    string currDirectory = Directory.GetCurrentDirectory();
 		    Directory.SetCurrentDirectory( IoUtil.GetExecutableDirectory() );
+		    CompilerResults compilationResults;
+		    try
+		    {
 		    CodeDomProvider compiler = CreateCompiler( template.CodeDomProvider ?? CodeDomProviderInfo.DefaultCompiler );
-		    CompilerResults compilationResults = compiler.CompileAssemblyFromSource( compilerPars,
+		    compilationResults = compiler.CompileAssemblyFromSource( compilerPars,
 			    sourceCode );
+		    }
+		    finally
+		    {
 		    Directory.SetCurrentDirectory( currDirectory );
+		    }
 
 		    if ( compilationResults.Errors.HasErrors )
 			{
