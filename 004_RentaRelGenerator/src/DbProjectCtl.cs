@@ -151,7 +151,7 @@ namespace RentaRel.Generator
         /// </summary>
         private static string[] GetSuppressedVariables()
         {
-            string suppressedVariables = Settings.Default.DbProjectCtl_SuppressedVariables ?? "";
+            string suppressedVariables = Properties.Settings.Default.DbProjectCtl_SuppressedVariables ?? "";
             System.Collections.Generic.List<string> result = new System.Collections.Generic.List<string>();
             foreach (string v in suppressedVariables.Split(';'))
                 if (!String.IsNullOrEmpty(v))

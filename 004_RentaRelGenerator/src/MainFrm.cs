@@ -59,7 +59,11 @@ namespace RentaRel.Generator
         {
             if (onLoadArgs != null)
             {
-                InitProject(onLoadArgs.Project, onLoadArgs.ProjectFile);
+                // A project that failed to load on the command line leaves only its error text.
+                if (onLoadArgs.ErrorMessage != null)
+                    MessageBox.Show(onLoadArgs.ErrorMessage, Messages.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                else
+                    InitProject(onLoadArgs.Project, onLoadArgs.ProjectFile);
                 // Cleared so the startup project is applied only once.
                 onLoadArgs = null;
             }

@@ -23,7 +23,7 @@ namespace RentaRel.Generator
 		Label label48;
 		Button uiDisconnect;
 
-		DbmsType dbms = DbmsType.MySqlConnector;
+		DbmsType dbms = DbmsType.MySql;
 
 		public MySqlConnCtl()
 		{

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using RentaRel.TemplateEngine;
-using RentaRel.Generator.Delegates;
+using static RentaRel.Generator.Delegates;
 using RentaRel.Generator.EntityComponents;
 using RentaRel.Generator.OrmComponents;
 using RentaRel.Generator.DbMetaData;

@@ -59,11 +59,16 @@ namespace RentaRel.Generator
 
 			public string Password { get; set; }
 
+			/// <summary>
+			/// SQL Server CE: Server is the database file, with no catalog or login.
+			/// </summary>
+			public bool SqlCe { get; set; }
+
 			public string[] Validate()
 			{
-				if (string.IsNullOrEmpty(Server) || string.IsNullOrEmpty(Catalog))
+				if (string.IsNullOrEmpty(Server) || (!SqlCe && string.IsNullOrEmpty(Catalog)))
 					return new string[] { Messages.SqlServerConnCtl_ServerAndCatalogNamesAreRequired };
-				if (!UseWindowsAuthentication)
+				if (!UseWindowsAuthentication && !SqlCe)
 				{
 					if (string.IsNullOrEmpty(LoginId) || string.IsNullOrEmpty(Password))
 						return new string[] { Messages.SqlServerConnCtl_LoginIdAndPwdAreRequiredIfSqlAuthIsSelected };
@@ -74,6 +79,8 @@ namespace RentaRel.Generator
 			public string Build()
 			{
 				string str = "";
+				if (SqlCe)
+					return "data source=" + Server + (string.IsNullOrEmpty(Password) ? "" : ";password=" + Password);
 				str += "data source=" + Server + ";";
 				str += "initial catalog=" + Catalog + ";";
 				if (UseWindowsAuthentication)
@@ -98,7 +105,8 @@ namespace RentaRel.Generator
 				Catalog = uiCatalog.Text.Trim(),
 				UseWindowsAuthentication = uiWinAuthentication.Checked,
 				LoginId = uiLogin.Text.Trim(),
-				Password = uiPassword.Text.Trim()
+				Password = uiPassword.Text.Trim(),
+				SqlCe = DbGeneratorComponentFactory.IsSqlCe(dbms)
 			};
 
 			var warnings = result.Validate();
@@ -200,14 +208,14 @@ namespace RentaRel.Generator
 		public IMetadataSource MetaDataSource { get; private set; }
 
 		/// <summary>
-		/// Sets DBMS to control. Accepting all SQL Server DBMSes.
+		/// Sets DBMS to control. Accepting all SQL Server DBMSes, SQL Server CE included.
 		/// </summary>
 		public DbmsType Dbms
 		{
 			get { return dbms; }
 			set
 			{
-				if (DbGeneratorComponentFactory.IsSqlServer(value))
+				if (DbGeneratorComponentFactory.IsSqlServer(value) || DbGeneratorComponentFactory.IsSqlCe(value))
 					dbms = value;
 				else
 					throw new ArgumentException(Messages.SqlServerConnCtl_OnlyMsSqlServerDBMSsAreSupported);

@@ -158,7 +158,8 @@ namespace RentaRel.Generator
 				template.ReadXml(templateFile);
 				SetNewTemplateIfChanged(template);
 			}
-			else
+			// No file chosen yet (a new project without a default template) is not an error.
+			else if (templateFile.Length > 0)
 			{
 				MessageBox.Show(string.Format(Messages.TemplateCtl_TemplateFileDoesntExistX, templateFile));
 			}

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RentaRel.Generator.Delegates;
+using static RentaRel.Generator.Delegates;
 
 namespace RentaRel.Generator
 {

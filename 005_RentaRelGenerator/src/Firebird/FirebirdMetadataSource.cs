@@ -314,6 +314,7 @@ namespace RentaRel.Generator.Firebird
 			}
 
 			DataTable fkData = FetchForeignKeysMeta(tableName);
+			RemoveExcludedFieldsData(tableName, "COLUMN_NAME", fkData);
             // Runs before the fields are built, so a column that is in two foreign keys stops the
             // whole table with an exception instead of producing an ambiguous mapping.
             EnsureNoMultipleConstraintsOfTheSameTypeForASingleColumn(tableName, fkData);

@@ -179,9 +179,10 @@ namespace RentaRel.Generator.PostgreSql {
 			getConstraints.AppendLine("FROM INFORMATION_SCHEMA.KEY_COLUMN_USAGE ");
 			getConstraints.AppendLine("INNER JOIN INFORMATION_SCHEMA.TABLE_CONSTRAINTS ON  ");
 			getConstraints.AppendLine("	INFORMATION_SCHEMA.TABLE_CONSTRAINTS.CONSTRAINT_NAME = INFORMATION_SCHEMA.KEY_COLUMN_USAGE.CONSTRAINT_NAME ");
-			// Joining on table name as well as constraint name keeps constraints of the same name
-			// on other tables out.
+			// Joining on schema and table name as well as constraint name keeps constraints of the
+			// same name on other tables, or on same-named tables of other schemas, out.
 			getConstraints.AppendLine(" AND INFORMATION_SCHEMA.TABLE_CONSTRAINTS.TABLE_NAME = INFORMATION_SCHEMA.KEY_COLUMN_USAGE.TABLE_NAME ");
+			getConstraints.AppendLine(" AND INFORMATION_SCHEMA.TABLE_CONSTRAINTS.TABLE_SCHEMA = INFORMATION_SCHEMA.KEY_COLUMN_USAGE.TABLE_SCHEMA ");
 			getConstraints.AppendLine("WHERE INFORMATION_SCHEMA.KEY_COLUMN_USAGE.TABLE_NAME ILIKE :tableName ");
 			parameters.Add(new DbParameter("tableName", DbType.AnsiString, tableName, ParameterDirection.Input));
 			if(!string.IsNullOrEmpty(this.Schema)) {
@@ -199,11 +200,11 @@ namespace RentaRel.Generator.PostgreSql {
 			sqlGetParentLinks.AppendLine("SELECT foreignKeys.CONSTRAINT_NAME, foreignKeys.COLUMN_NAME AS CHILD_COLUMN, parents.TABLE_NAME AS PARENT_TABLE, primaryKeys.COLUMN_NAME AS PARENT_COLUMN ");
 			sqlGetParentLinks.AppendLine("FROM INFORMATION_SCHEMA.KEY_COLUMN_USAGE as foreignKeys ");
 			sqlGetParentLinks.AppendLine("INNER JOIN INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS as relations ON ");
-			sqlGetParentLinks.AppendLine("	foreignKeys.CONSTRAINT_NAME = relations.CONSTRAINT_NAME ");
+			sqlGetParentLinks.AppendLine("	foreignKeys.CONSTRAINT_NAME = relations.CONSTRAINT_NAME AND foreignKeys.CONSTRAINT_SCHEMA = relations.CONSTRAINT_SCHEMA ");
 			sqlGetParentLinks.AppendLine("INNER JOIN INFORMATION_SCHEMA.TABLE_CONSTRAINTS as parents ON ");
-			sqlGetParentLinks.AppendLine("	relations.UNIQUE_CONSTRAINT_NAME = parents.CONSTRAINT_NAME ");
+			sqlGetParentLinks.AppendLine("	relations.UNIQUE_CONSTRAINT_NAME = parents.CONSTRAINT_NAME AND relations.UNIQUE_CONSTRAINT_SCHEMA = parents.CONSTRAINT_SCHEMA ");
 			sqlGetParentLinks.AppendLine("INNER JOIN INFORMATION_SCHEMA.KEY_COLUMN_USAGE AS primaryKeys ON ");
-			sqlGetParentLinks.AppendLine("	primaryKeys.CONSTRAINT_NAME = parents.CONSTRAINT_NAME ");
+			sqlGetParentLinks.AppendLine("	primaryKeys.CONSTRAINT_NAME = parents.CONSTRAINT_NAME AND primaryKeys.CONSTRAINT_SCHEMA = parents.CONSTRAINT_SCHEMA ");
 			sqlGetParentLinks.AppendLine("WHERE foreignKeys.TABLE_NAME ILIKE :tableName ");
 			parameters.Add(new DbParameter("tableName", DbType.AnsiString, tableName, ParameterDirection.Input));
 			// Pairs each child column with the parent key column at the same position, so a

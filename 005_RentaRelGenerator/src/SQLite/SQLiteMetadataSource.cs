@@ -125,6 +125,7 @@ namespace RentaRel.Generator.SQLite
 			DataTable fieldsData = FetchMeta("Columns", new[] { null, null, tableName, null });
 			RemoveExcludedFieldsData(tableName, "COLUMN_NAME", fieldsData);
 			DataTable fkData = FetchMeta("ForeignKeys", new[] { null, null, tableName, null });
+			RemoveExcludedFieldsData(tableName, "FKEY_FROM_COLUMN", fkData);
 			// Throws before any field is built when one column appears in more than one foreign
 			// key row.
 			EnsureNoMultipleConstraintsOfTheSameTypeForASingleColumn(tableName, fkData);

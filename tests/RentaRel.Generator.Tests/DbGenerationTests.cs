@@ -1,0 +1,85 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Microsoft.CSharp;
+using RentaRel.Core;
+using RentaRel.TemplateEngine;
+using Xunit;
+
+namespace RentaRel.Generator.Tests
+{
+    public class DbGenerationTests
+    {
+        /// <summary>The generated files compiled in memory against RentaRel.Core.</summary>
+        private static Assembly Compile(string folder)
+        {
+            CompilerParameters parameters = new CompilerParameters { GenerateInMemory = true };
+            parameters.ReferencedAssemblies.AddRange(new[] { "System.dll", "System.Data.dll", "System.Configuration.dll", typeof(IEntity).Assembly.Location });
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromFile(parameters, Directory.GetFiles(folder, "*.cs"));
+            Assert.False(results.Errors.HasErrors, string.Join(Environment.NewLine, results.Errors.Cast<CompilerError>().Select(e => e.ToString())));
+            return results.CompiledAssembly;
+        }
+
+        private static IEntity NewEntity(Assembly asm, string className, params object[] propertiesAndValues)
+        {
+            IEntity entity = (IEntity)Activator.CreateInstance(asm.GetType("MyApp.ORM." + className));
+            for (int i = 0; i < propertiesAndValues.Length; i += 2)
+                entity.GetType().GetProperty((string)propertiesAndValues[i]).SetValue(entity, propertiesAndValues[i + 1]);
+            return entity;
+        }
+
+        private static object Get(object entity, string property)
+        {
+            return entity.GetType().GetProperty(property).GetValue(entity);
+        }
+
+        [Fact]
+        public void GeneratesAFilePerTableAndTheCatalogWhichCompileAndSaveAndReadAnEntity()
+        {
+            using (PgTestSchema schema = new PgTestSchema())
+            {
+                string output = TestUtil.NewTempFolder();
+                ITemplate catalog = TestUtil.LoadShippedTemplate("Catalog.eltemplate");
+                catalog.Variables["ConnectionString"].Value = schema.ConnectionString;
+                DbProjectGeneratorProperties properties = new DbProjectGeneratorProperties
+                {
+                    MetaDataSource = schema.CreateMetadataSource(),
+                    SelectedItems = new[] { "customer", "customer_orders", "order_line", "orders" },
+                    SelectedViews = new[] { "customer_orders" },
+                    ExcludedColumnsRegex = new Regex(@"^customer\.secret$"),
+                    ItemTemplates = new ITemplate[] { TestUtil.LoadShippedTemplate("OrmEntity.eltemplate"), null },
+                    SpAndCatalogTemplate = catalog,
+                    OutputFolder = output,
+                    TypeMapper = DbGeneratorComponentFactory.GetTypeMappers(DbmsType.PostgreSql).First(),
+                };
+                Assert.Empty(properties.Validate());
+                List<GenerationTraceItem> trace = new List<GenerationTraceItem>();
+                DbProjectGenerator generator = new DbProjectGenerator(properties);
+                generator.ItemGenerated += (s, e) => trace.Add(e.Item);
+                generator.GenerateCode();
+
+                Assert.Equal(new[] { "Catalog.cs", "CustomerEntity.cs", "CustomerOrdersEntity.cs", "OrderLineEntity.cs", "OrdersEntity.cs" },
+                    Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+                Assert.DoesNotContain("secret", File.ReadAllText(Path.Combine(output, "CustomerEntity.cs")));
+                Assert.Equal(trace.Select(t => t.ProgressPercentage).OrderBy(p => p), trace.Select(t => t.ProgressPercentage));
+                Assert.Equal(100, trace.Last().ProgressPercentage);
+
+                Assembly asm = Compile(output);
+                IEntity ann = NewEntity(asm, "CustomerEntity", "Name", "Ann");
+                new EntityDAO(ann).Save();
+                IEntity order = NewEntity(asm, "OrdersEntity", "CustomerId", Get(ann, "Id"), "Total", 12.5m, "Placed", new DateTime(2024, 5, 1));
+                new EntityDAO(order).Save();
+
+                IEntity loaded = NewEntity(asm, "OrdersEntity", "Id", Get(order, "Id"));
+                Assert.True(new EntityDAO(loaded).SelectOne(true));
+                Assert.Equal(12.5m, Get(loaded, "Total"));
+                Assert.Equal(new DateTime(2024, 5, 1), Get(loaded, "Placed"));
+                Assert.Equal("Ann", Get(Get(loaded, "CustomerIdParent"), "Name"));
+            }
+        }
+    }
+}
