@@ -42,9 +42,9 @@ namespace RentaRel.Generator
 		{
             this.selectedItems = properties.SelectedItems;
 			this.itemTemplates = properties.ItemTemplates;
-			// The folder ends in a directory separator so that subfolder names and file names can
-			// be joined by plain concatenation.
-			this.outputFolder = TextUtil.EnsureSuffix(properties.OutputFolder, Path.DirectorySeparatorChar.ToString());
+			// The folder ends in a backslash so that subfolder names and file names can be joined
+			// by plain concatenation.
+			this.outputFolder = TextUtil.EnsureSuffix(properties.OutputFolder, @"\");
 			this.asm = properties.LoadedAssembly;
 
             // Every template shares the same component variable dictionary; null is passed through

@@ -285,20 +285,14 @@ namespace RentaRel.TemplateEngine
 		    
 		    // Referenced assemblies such as RentaRel.TemplateEngine.dll are given by bare file
 		    // name, so the compiler is run with the executable's directory as current directory.
-		    // The previous directory is restored afterwards, also when the compile call throws.
+		    // The previous directory is restored only on a successful return from the compile
+		    // call.
 		    string currDirectory = Directory.GetCurrentDirectory();
 		    Directory.SetCurrentDirectory( IoUtil.GetExecutableDirectory() );
-		    CompilerResults compilationResults;
-		    try
-		    {
 		    CodeDomProvider compiler = CreateCompiler( template.CodeDomProvider ?? CodeDomProviderInfo.DefaultCompiler );
-		    compilationResults = compiler.CompileAssemblyFromSource( compilerPars,
+		    CompilerResults compilationResults = compiler.CompileAssemblyFromSource( compilerPars,
 			    sourceCode );
-		    }
-		    finally
-		    {
 		    Directory.SetCurrentDirectory( currDirectory );
-		    }
 
 		    if ( compilationResults.Errors.HasErrors )
 			{
