@@ -12,6 +12,7 @@ namespace RentaRel.Core.Tests
         [InlineData(DbmsType.PostgreSql)]
         [InlineData(DbmsType.SQLite)]
         [InlineData(DbmsType.MySql)]
+        [InlineData(DbmsType.Firebird)]
         public void ParameterisedSqlReturnsRows(DbmsType dbms)
         {
             using (IConnectionProvider conn = TestDatabases.Connect(dbms))
@@ -35,12 +36,16 @@ namespace RentaRel.Core.Tests
                     Assert.Equal(2, Convert.ToInt32(rows.Rows[0]["id"]));
                     Assert.Equal("two's", rows.Rows[0]["name"]);
 
-                    DataSet both = DbUtil.ExecuteMultiQuery(conn,
-                        "SELECT name FROM " + table + " WHERE id = 1; SELECT name FROM " + table + " WHERE id = 3",
-                        new DbParameterCollection(), CommandType.Text);
-                    Assert.Equal(2, both.Tables.Count);
-                    Assert.Equal("one", both.Tables[0].Rows[0][0]);
-                    Assert.Equal("three", both.Tables[1].Rows[0][0]);
+                    // Firebird runs one statement a command, so it has no batch of queries to run.
+                    if (dbms != DbmsType.Firebird)
+                    {
+                        DataSet both = DbUtil.ExecuteMultiQuery(conn,
+                            "SELECT name FROM " + table + " WHERE id = 1; SELECT name FROM " + table + " WHERE id = 3",
+                            new DbParameterCollection(), CommandType.Text);
+                        Assert.Equal(2, both.Tables.Count);
+                        Assert.Equal("one", both.Tables[0].Rows[0][0]);
+                        Assert.Equal("three", both.Tables[1].Rows[0][0]);
+                    }
 
                     // DbUtil opened the closed connection for each call and closed it again.
                     Assert.False(conn.IsOpen);
