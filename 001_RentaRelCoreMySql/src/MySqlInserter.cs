@@ -15,8 +15,8 @@ namespace RentaRel.Core.MySql
 	{
 		public DbParameter RenderInsert(InsertStatement insert, DbParameter nextSequence, DbmsType dbms, StringBuilder output, DbParameterCollection parameters)
 		{
-			// The count excludes at most one auto-increment column, so the separators below are
-			// placed correctly when exactly one such column is in the list.
+			// The count excludes every auto-increment column, as the loops below skip them all, so
+			// the separators below are placed correctly.
 			int commandPartsCount = GetTotalNumberOfFieldsToRender(insert);
 
 			AppendInsertIntoTableName(insert, dbms, output);

@@ -31,12 +31,6 @@ namespace RentaRel.Core
             get { return this.table; }
         }
 
-        public IEntity this[int index]
-        {
-            get { return (IEntity)this.List[index]; }
-            set { this.List[index] = value; }
-        }
-
         /// <summary>
         /// Adds an entity and returns its index.
         /// </summary>

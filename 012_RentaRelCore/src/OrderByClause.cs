@@ -5,27 +5,19 @@ using System.Text;
 namespace RentaRel.Core
 {
     /// <summary>
-    /// The ORDER BY clause of a query: columns, each sorted ascending or descending.
+    /// The ORDER BY clause of a query: columns, each sorted in ascending order.
     /// </summary>
     [Serializable]
     public sealed class OrderByClause : IRenderSql
     {
         private readonly List<IDbColumn> fields = new List<IDbColumn>();
-        private readonly List<bool> ascending = new List<bool>();
 
         /// <summary>Sorts by the field in ascending order.</summary>
         public void Add(IDbColumn field)
         {
-            this.Add(field, true);
-        }
-
-        /// <summary>Sorts by the field in the given order.</summary>
-        public void Add(IDbColumn field, bool ascending)
-        {
             if (field == null)
                 throw new ArgumentNullException("field", Messages.OrderByClause_FieldMayNotBeNull);
             this.fields.Add(field);
-            this.ascending.Add(ascending);
         }
 
         public int Count
@@ -37,12 +29,6 @@ namespace RentaRel.Core
         internal IDbColumn GetField(int index)
         {
             return this.fields[index];
-        }
-
-        /// <summary>Whether the column at the index is sorted in ascending order.</summary>
-        internal bool IsAscending(int index)
-        {
-            return this.ascending[index];
         }
 
         public static bool IsNullOrEmpty(OrderByClause orderBy)
@@ -59,8 +45,6 @@ namespace RentaRel.Core
                 if (i > 0)
                     output.Append(", ");
                 PredicateItem.RenderColumn(this.fields[i], dbms, output);
-                if (!this.ascending[i])
-                    output.Append(" DESC");
             }
         }
     }

@@ -54,12 +54,6 @@ namespace RentaRel.Core
             return new SearchCondition(new ExistsPredicate(subquery));
         }
 
-        /// <summary>Creates "field LIKE pattern".</summary>
-        public static SearchCondition Like(IDbColumn field, string pattern)
-        {
-            return new SearchCondition(new LikePredicate(EnsureNotNull(field, "field"), EnsureNotNull(pattern, "pattern"), false));
-        }
-
         /// <summary>Creates a full-text search of the term in the field.</summary>
         public static SearchCondition Contains(IDbColumn field, string term, ContainsTermType termType)
         {

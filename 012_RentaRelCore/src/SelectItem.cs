@@ -23,12 +23,6 @@ namespace RentaRel.Core
             this.item = item;
         }
 
-        /// <summary>The column, parameter, function or SQL text.</summary>
-        public object Item
-        {
-            get { return this.item; }
-        }
-
         /// <summary>
         /// Appends a column as "table alias.column AS column alias", and a function followed by its alias if it has one.
         /// </summary>

@@ -25,11 +25,6 @@ namespace RentaRel.Core
             this.value = PredicateItem.FromValue(value, column);
         }
 
-        public IDbColumn Column
-        {
-            get { return this.column; }
-        }
-
         public void Render(DbmsType dbms, StringBuilder output, DbParameterCollection parameters)
         {
             this.column.RenderColumnName(dbms, output);

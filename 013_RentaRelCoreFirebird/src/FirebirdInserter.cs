@@ -21,7 +21,7 @@ namespace RentaRel.Core.Firebird
 		{
 
 			// The auto-increment column is taken out of both the column list and the values list.
-			// The count is reduced by one only, so one such column is assumed.
+			// The count leaves out every such column.
 			int numberOfFieldsToRender = GetTotalNumberOfFieldsToRender(insert);
 
 			AppendInsertIntoTableName(insert, dbms, output);

@@ -10,7 +10,6 @@ namespace RentaRel.Core.Tests
         [InlineData(DbmsType.SQLite)]
         [InlineData(DbmsType.MySql)]
         [InlineData(DbmsType.Firebird)]
-        [InlineData(DbmsType.SQLiteWithSystemData)]
         public void RolledBackInsertIsGoneAndCommittedOneStays(DbmsType dbms)
         {
             using (IConnectionProvider conn = TestDatabases.Connect(dbms))

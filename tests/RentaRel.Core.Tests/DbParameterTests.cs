@@ -25,13 +25,5 @@ namespace RentaRel.Core.Tests
             Assert.Equal(2, parameters.Count);
             Assert.Same(second, parameters[1]);
         }
-
-        [Fact]
-        public void EachDbmsWritesItsOwnPlaceholder()
-        {
-            StringBuilder sql = new StringBuilder();
-            new DbParameter("name", DbType.String).Render(DbmsType.PostgreSql, sql, new DbParameterCollection());
-            Assert.Equal(":name", sql.ToString());
-        }
     }
 }

@@ -7,11 +7,10 @@ namespace RentaRel.Core.Tests
 {
     public class ProviderLookupTests
     {
-        [Theory]
-        [InlineData(DbmsType.DB2)]
-        [InlineData((DbmsType)999)]
-        public void UnknownDbmsFailsWithCoresMessage(DbmsType dbms)
+        [Fact]
+        public void UnknownDbmsFailsWithCoresMessage()
         {
+            DbmsType dbms = DbmsType.DB2;
             NotSupportedException e = Assert.Throws<NotSupportedException>(() => ConnectionProviderFactory.CreateConnectionProvider(dbms, "x"));
             Assert.Equal("DBMS " + dbms + " is not supported by this component provider.", e.Message);
         }

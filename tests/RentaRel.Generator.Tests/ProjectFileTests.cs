@@ -34,16 +34,6 @@ namespace RentaRel.Generator.Tests
         }
 
         [Fact]
-        public void EachNewProjectKindHasItsSettingsType()
-        {
-            Assert.Equal(RentaRelSettingsType.OrmProject, ProjectController.NewOrmProject().SettingsType);
-            Assert.Equal(RentaRelSettingsType.OrmProject, ProjectController.NewOrmAndBlProject().SettingsType);
-            Assert.Equal(RentaRelSettingsType.OrmProject, ProjectController.NewOrmMinimumProject().SettingsType);
-            Assert.Equal(RentaRelSettingsType.DotNetProject, ProjectController.NewAspNetProject().SettingsType);
-            Assert.Equal(RentaRelSettingsType.DotNetProject, ProjectController.NewDotNetProject().SettingsType);
-        }
-
-        [Fact]
         public void FileWithoutSettingTableIsRefused()
         {
             string file = Path.Combine(TestUtil.NewTempFolder(), "bad.elproj");

@@ -94,7 +94,7 @@ namespace RentaRel.Core.ProviderComponents
             {
                 IDbColumn field = sorter.GetField(i);
                 string name = data.Columns.Contains(field.Alias) ? field.Alias : field.ColumnName;
-                sorted = AdoNetUtil.SortDataTable(sorted, name, sorter.IsAscending(i));
+                sorted = AdoNetUtil.SortDataTable(sorted, name);
             }
             return sorted;
         }

@@ -4,15 +4,14 @@ using System.Text;
 namespace RentaRel.Core.ProviderComponents
 {
     /// <summary>
-    /// Renders SELECT statements in standard SQL. The row limit is "LIMIT n" at the end for SQLite, MySQL and
-    /// PostgreSQL, and "TOP n" after SELECT for every other DBMS.
+    /// Renders SELECT statements in standard SQL. The row limit is "LIMIT n" at the end for SQLite, and "TOP n"
+    /// after SELECT for every other DBMS.
     /// </summary>
     public sealed class GenericSelectRenderer : ISelectRenderer
     {
         public void Render(SelectStatement select, DbmsType dbms, StringBuilder output, DbParameterCollection parameters)
         {
-            bool limitAtEnd = dbms == DbmsType.SQLite || dbms == DbmsType.SQLiteWithSystemData || dbms == DbmsType.PostgreSql
-                || dbms == DbmsType.MySql || dbms == DbmsType.MySqlConnector;
+            bool limitAtEnd = dbms == DbmsType.SQLite || dbms == DbmsType.SQLiteWithSystemData;
             string rowLimit = select.Top.ToString(CultureInfo.InvariantCulture);
 
             output.Append("SELECT ");

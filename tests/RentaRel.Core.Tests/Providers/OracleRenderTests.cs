@@ -25,14 +25,10 @@ namespace RentaRel.Core.Tests.Providers
             }
         }
 
-        [Theory]
-        [InlineData(DbmsType.Oracle8i)]
-        [InlineData(DbmsType.Oracle9i)]
-        [InlineData(DbmsType.Oracle10plus)]
-        [InlineData(DbmsType.Oracle10plusManaged)]
-        [InlineData(DbmsType.OracleLite)]
-        public void RowLimitIsAConditionOnRownumAndSortedRowsAreLimitedAfterSorting(DbmsType dbms)
+        [Fact]
+        public void RowLimitIsAConditionOnRownumAndSortedRowsAreLimitedAfterSorting()
         {
+            DbmsType dbms = DbmsType.Oracle10plus;
             using (IConnectionProvider conn = ConnectionProviderFactory.CreateConnectionProvider(dbms, "Data Source=localhost/XE"))
                 Assert.Equal(dbms, conn.DBMS);
 

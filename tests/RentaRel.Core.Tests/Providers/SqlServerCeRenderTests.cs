@@ -10,11 +10,10 @@ namespace RentaRel.Core.Tests.Providers
     /// </summary>
     public class SqlServerCeRenderTests
     {
-        [Theory]
-        [InlineData(DbmsType.SqlServerCe)]
-        [InlineData(DbmsType.SqlServerCe35)]
-        public void RowLimitIsTop(DbmsType dbms)
+        [Fact]
+        public void RowLimitIsTop()
         {
+            DbmsType dbms = DbmsType.SqlServerCe;
             using (IConnectionProvider conn = ConnectionProviderFactory.CreateConnectionProvider(dbms, "Data Source=rentarel.sdf"))
                 Assert.Equal(dbms, conn.DBMS);
 

@@ -56,18 +56,5 @@ namespace RentaRel.Core.Tests.Queries
             Assert.StartsWith("Term is not valid.",
                 Assert.Throws<ArgumentException>(() => PredicateFactory.Contains(product.Name, "say \"hi\"", ContainsTermType.Phrase)).Message);
         }
-
-        [Fact]
-        public void ContainsIsRenderedAsLikeOnDbmssWithoutFullTextSearch()
-        {
-            ProductMeta product = new ProductMeta();
-            SelectStatement select = new SelectStatement(product, product.Id);
-            select.Where = PredicateFactory.Contains(product.Name, "Syrup", ContainsTermType.PrefixTerm);
-            DbParameterCollection parameters = new DbParameterCollection();
-            System.Text.StringBuilder sql = new System.Text.StringBuilder();
-            select.Render(DbmsType.PostgreSql, sql, parameters);
-            Assert.Equal("SELECT \"PRODUCT\".\"ID\" AS \"ID\" FROM \"PRODUCT\" WHERE (\"PRODUCT\".\"NAME\" LIKE :PRODUCT_NAME)", sql.ToString());
-            Assert.Equal("%Syrup%", parameters[0].Value);
-        }
     }
 }

@@ -31,16 +31,16 @@ namespace RentaRel.Core.Tests.Queries
                 SearchCondition categoryOrName = PredicateFactory.In(product.Categoryid, new[] { 1, 3 });
                 categoryOrName.Or(PredicateFactory.Compare(product.Name, "=", "Aniseed Syrup"));
                 select.Where.And(categoryOrName);
-                select.OrderBy.Add(product.Name, false);
+                select.OrderBy.Add(product.Name);
 
                 DataTable rows = select.Execute();
                 Assert.Equal("PRODUCT", rows.TableName);
-                Assert.Equal(new[] { "Chang", "Aniseed Syrup" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["NAME"]));
-                Assert.Equal(new[] { 2L, 3L }, rows.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r["ID"])));
+                Assert.Equal(new[] { "Aniseed Syrup", "Chang" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["NAME"]));
+                Assert.Equal(new[] { 3L, 2L }, rows.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r["ID"])));
                 Assert.DoesNotContain("Aniseed", select.LastExecutedCommandInfo.CommandText);
 
                 select.Top = 1;
-                Assert.Equal("Chang", Assert.Single(select.Execute().Rows.Cast<DataRow>())["NAME"]);
+                Assert.Equal("Aniseed Syrup", Assert.Single(select.Execute().Rows.Cast<DataRow>())["NAME"]);
             }
         }
 

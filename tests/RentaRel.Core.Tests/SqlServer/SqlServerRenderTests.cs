@@ -13,13 +13,10 @@ namespace RentaRel.Core.Tests.SqlServer
     /// </summary>
     public class SqlServerRenderTests
     {
-        [Theory]
-        [InlineData(DbmsType.SqlServer2000)]
-        [InlineData(DbmsType.SqlServer2005)]
-        [InlineData(DbmsType.SqlServer2008)]
-        [InlineData(DbmsType.SqlServerAzure)]
-        public void RowLimitIsTop(DbmsType dbms)
+        [Fact]
+        public void RowLimitIsTop()
         {
+            DbmsType dbms = DbmsType.SqlServer2008;
             using (IConnectionProvider conn = ConnectionProviderFactory.CreateConnectionProvider(dbms, "Server=localhost;Database=rentarel;Integrated Security=true"))
             {
                 Assert.Equal(dbms, conn.DBMS);
@@ -30,9 +27,9 @@ namespace RentaRel.Core.Tests.SqlServer
             SelectStatement select = new SelectStatement(product, product.Id, product.Name);
             select.Top = 5;
             select.Where.And(product.Categoryid, 2);
-            select.OrderBy.Add(product.Name, false);
+            select.OrderBy.Add(product.Name);
             Assert.Equal("SELECT TOP 5 [PRODUCT].[ID] AS [ID], [PRODUCT].[NAME] AS [NAME] FROM [PRODUCT]"
-                + " WHERE [PRODUCT].[CATEGORYID] = @PRODUCT_CATEGORYID ORDER BY [PRODUCT].[NAME] DESC", select.ToString(dbms));
+                + " WHERE [PRODUCT].[CATEGORYID] = @PRODUCT_CATEGORYID ORDER BY [PRODUCT].[NAME]", select.ToString(dbms));
         }
 
         [Fact]

@@ -57,10 +57,10 @@ namespace RentaRel.Core.Tests.Trees
             DbRelation tree = this.node.FK_Parentid;
 
             SearchCondition atLeast30 = PredicateFactory.Compare(this.node.Amount, ">=", 30);
-            OrderByClause byNameDescending = new OrderByClause();
-            byNameDescending.Add(this.node.Name, false);
-            Assert.Equal(new[] { 3, 4 }, Ids(this.executor.SelectTree(this.conn, root, tree, atLeast30, byNameDescending, true, 1, 2)));
-            Assert.Equal(new[] { 3, 4 }, Ids(this.executor.SelectTree(this.conn, root, tree, atLeast30, byNameDescending, false, 1, 2)));
+            OrderByClause byName = new OrderByClause();
+            byName.Add(this.node.Name);
+            Assert.Equal(new[] { 4, 3 }, Ids(this.executor.SelectTree(this.conn, root, tree, atLeast30, byName, true, 1, 2)));
+            Assert.Equal(new[] { 4, 3 }, Ids(this.executor.SelectTree(this.conn, root, tree, atLeast30, byName, false, 1, 2)));
 
             Assert.Equal(5, this.executor.CountTree(this.conn, root, tree, null, 0, AllLevels));
             Assert.Equal(2, this.executor.CountTree(this.conn, root, tree, atLeast30, 2, AllLevels));
@@ -82,14 +82,16 @@ namespace RentaRel.Core.Tests.Trees
         [Fact]
         public void RowsSortedInMemoryKeepTheOrderOfEveryColumnOfTheClause()
         {
+            // Node 7, the last row written, has the least amount among the "x" nodes.
+            this.Insert(7, 3, "x", 5);
             OrderByClause order = new OrderByClause();
             order.Add(this.node.Name);
-            order.Add(this.node.Amount, false);
+            order.Add(this.node.Amount);
 
             DataTable onDb = this.executor.SelectTree(this.conn, this.Node(1), this.node.FK_Parentid, null, order, true, 0, AllLevels);
             DataTable inMemory = this.executor.SelectTree(this.conn, this.Node(1), this.node.FK_Parentid, null, order, false, 0, AllLevels);
 
-            Assert.Equal(new[] { 1, 4, 2, 5, 3 }, Ids(onDb));
+            Assert.Equal(new[] { 1, 7, 2, 4, 3, 5 }, Ids(onDb));
             Assert.Equal(Ids(onDb), Ids(inMemory));
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using System.Xml;
 using System.Xml.Serialization;
 
 namespace RentaRel.TemplateEngine
@@ -85,13 +84,7 @@ namespace RentaRel.TemplateEngine
 		public void ReadXml( string fileName )
 		{
 			string xml = File.ReadAllText( fileName );
-			XmlReaderSettings readerSettings = new XmlReaderSettings();
-			readerSettings.DtdProcessing = DtdProcessing.Prohibit;
-			readerSettings.XmlResolver = null;
-			using( XmlReader reader = XmlReader.Create( new StringReader( xml ), readerSettings ) )
-			{
-				Load( xml, (TemplateDef)serializer.Deserialize( reader ) );
-			}
+			Load( xml, (TemplateDef)serializer.Deserialize( new StringReader( xml ) ) );
 		}
 
 		void Load( string xml, TemplateDef def )
