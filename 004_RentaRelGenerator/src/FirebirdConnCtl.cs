@@ -1,7 +1,4 @@
-using System;
-using System.ComponentModel;
 using System.Data.Common;
-using System.Drawing;
 using System.Windows.Forms;
 
 using RentaRel.Core;
@@ -12,236 +9,57 @@ namespace RentaRel.Generator
 	/// For connecting to Firebird metadata sources: server, database (a file path on the server or
 	/// an alias), user and password.
 	/// </summary>
-	public class FirebirdConnCtl : UserControl, IMetaDataSourceUi
+	public class FirebirdConnCtl : ServerConnCtlBase
 	{
-		GroupBox groupBox;
-		TextBox uiServer;
-		TextBox uiDatabase;
-		TextBox uiUserId;
-		TextBox uiPassword;
-		Button uiConnect;
-		Button uiDisconnect;
-
-		DbmsType dbms = DbmsType.Firebird;
+		readonly TextBox uiServer;
+		readonly TextBox uiDatabase;
+		readonly TextBox uiUserId;
+		readonly TextBox uiPassword;
 
 		public FirebirdConnCtl()
+			: base(DbmsType.Firebird, "Firebird connection parameters")
 		{
-			this.InitializeComponent();
+			this.Name = "FirebirdConnCtl";
+			this.uiServer = this.AddRow("Server", "FirebirdConn_Server");
+			this.uiDatabase = this.AddRow("Database file", "FirebirdConn_Database");
+			this.uiUserId = this.AddRow("User ID", "FirebirdConn_UserId");
+			this.uiPassword = this.AddRow("Password", "FirebirdConn_Password");
+			this.uiPassword.PasswordChar = '*';
 		}
 
-		#region IMetaDataSourceUi Members
-
-		[Browsable(false)]
-		public UserControl Control
+		protected override bool IsSupported(DbmsType value)
 		{
-			get { return this; }
+			return DbGeneratorComponentFactory.IsFirebird(value);
 		}
 
-		[Browsable(false)]
-		public IMetadataSource MetaDataSource { get; private set; }
-
-		public DbmsType Dbms
+		protected override string UnsupportedDbmsMessage
 		{
-			get { return this.dbms; }
-			set
-			{
-				// Non-Firebird values throw and leave the current value unchanged.
-				if (!DbGeneratorComponentFactory.IsFirebird(value))
-					throw new ArgumentException(Messages.FirebirdConnCtl_OnlyFirebirdDBMSsAreSupported);
-				this.dbms = value;
-			}
+			get { return Messages.FirebirdConnCtl_OnlyFirebirdDBMSsAreSupported; }
 		}
 
-		public event EventHandler<MetaDataSourceEventArgs> Connected;
-		public event EventHandler<MetaDataSourceEventArgs> Disconnected;
-
-		/// <summary>
-		/// Drops the current source and raises Disconnected before loading.
-		/// </summary>
-		public void ReadSettings(RentaRelSettings settings)
+		protected override string CannotConnectMessage
 		{
-			this.DisconnectAndDisposeCurrentMetaDataSource();
-			this.uiServer.Text = settings["FirebirdConn_Server"];
-			this.uiDatabase.Text = settings["FirebirdConn_Database"];
-			this.uiUserId.Text = settings["FirebirdConn_UserId"];
-			this.uiPassword.Text = settings["FirebirdConn_Password"];
+			get { return Messages.FirebirdConnCtl_CannotConnectToDatabase; }
 		}
 
-		public void WriteSettings(RentaRelSettings settings)
+		protected override string Validate()
 		{
-			settings["FirebirdConn_Server"] = this.uiServer.Text.Trim();
-			settings["FirebirdConn_Database"] = this.uiDatabase.Text.Trim();
-			settings["FirebirdConn_UserId"] = this.uiUserId.Text.Trim();
-			settings["FirebirdConn_Password"] = this.uiPassword.Text.Trim();
+			if (this.uiServer.Text.Trim().Length == 0 || this.uiDatabase.Text.Trim().Length == 0)
+				return Messages.FirebirdConnCtl_ServerAndDatabaseNamesAreRequired;
+			if (this.uiUserId.Text.Trim().Length == 0 || this.uiPassword.Text.Trim().Length == 0)
+				return Messages.FirebirdConnCtl_UserIdAndPwdAreRequired;
+			return null;
 		}
 
-		#endregion
-
-		void uiConnect_Click(object sender, EventArgs e)
+		protected override string BuildConnectionString()
 		{
-			this.CreateAndTestNewMetaDataSource();
-		}
-
-		void uiDisconnect_Click(object sender, EventArgs e)
-		{
-			this.DisconnectAndDisposeCurrentMetaDataSource();
-		}
-
-		/// <summary>
-		/// Closes any previous source first, without raising Disconnected. A validation failure
-		/// shows the control's message and leaves MetaDataSource null.
-		/// </summary>
-		void CreateAndTestNewMetaDataSource()
-		{
-			this.DisposeCurrentMetaDataSource();
-
-			string server = this.uiServer.Text.Trim(), database = this.uiDatabase.Text.Trim();
-			string userId = this.uiUserId.Text.Trim(), password = this.uiPassword.Text.Trim();
-			if (server.Length == 0 || database.Length == 0)
-			{
-				MessageBox.Show(Messages.FirebirdConnCtl_ServerAndDatabaseNamesAreRequired);
-				return;
-			}
-			if (userId.Length == 0 || password.Length == 0)
-			{
-				MessageBox.Show(Messages.FirebirdConnCtl_UserIdAndPwdAreRequired);
-				return;
-			}
 			// The builder quotes values that hold separators, e.g. a password with ';'.
 			DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
-			builder["DataSource"] = server;
-			builder["Database"] = database;
-			builder["User"] = userId;
-			builder["Password"] = password;
-
-			this.MetaDataSource = DbGeneratorComponentFactory.GetMetadataSource(this.dbms, builder.ConnectionString);
-			if (this.TestConnection())
-			{
-				this.FireConnected();
-				this.uiConnect.Enabled = false;
-				this.uiDisconnect.Enabled = true;
-			}
-			else
-			{
-				this.MetaDataSource = null;
-			}
-		}
-
-		bool TestConnection()
-		{
-			try
-			{
-				this.Cursor = Cursors.AppStarting;
-				// Opening and closing at once only probes the server.
-				this.MetaDataSource.OpenConnection();
-				this.MetaDataSource.CloseConnection();
-				return true;
-			}
-			catch (Exception exc)
-			{
-				var message = Messages.FirebirdConnCtl_CannotConnectToDatabase + Environment.NewLine + exc.ToString();
-				MessageBox.Show(message, Messages.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return false;
-			}
-			finally
-			{
-				this.Cursor = Cursors.Default;
-			}
-		}
-
-		void FireConnected()
-		{
-			if (this.Connected != null)
-				this.Connected(this, new MetaDataSourceEventArgs(this.MetaDataSource));
-		}
-
-		void DisconnectAndDisposeCurrentMetaDataSource()
-		{
-			this.DisposeCurrentMetaDataSource();
-			this.uiConnect.Enabled = true;
-			this.uiDisconnect.Enabled = false;
-			// Listeners get null event args, as from the other connection controls.
-			if (this.Disconnected != null)
-				this.Disconnected(this, null);
-		}
-
-		void DisposeCurrentMetaDataSource()
-		{
-			if (this.MetaDataSource != null)
-			{
-				this.MetaDataSource.CloseConnection();
-				this.MetaDataSource = null;
-			}
-		}
-
-		/// <summary>
-		/// A label and a text box per row; the password is masked.
-		/// </summary>
-		TextBox AddRow(string caption, int row)
-		{
-			int top = 26 + row * 26;
-			this.groupBox.Controls.Add(new Label { Text = caption, Location = new Point(7, top + 3), Size = new Size(96, 18) });
-			TextBox box = new TextBox { Location = new Point(109, top), Size = new Size(273, 20), TabIndex = row };
-			this.groupBox.Controls.Add(box);
-			return box;
-		}
-
-		void InitializeComponent()
-		{
-			this.groupBox = new GroupBox();
-			this.uiConnect = new Button();
-			this.uiDisconnect = new Button();
-			this.groupBox.SuspendLayout();
-			this.SuspendLayout();
-			// 
-			// groupBox
-			// 
-			this.groupBox.BackColor = Color.Transparent;
-			this.groupBox.Location = new Point(3, 3);
-			this.groupBox.Name = "groupBox";
-			this.groupBox.Size = new Size(391, 136);
-			this.groupBox.TabStop = false;
-			this.groupBox.Text = "Firebird connection parameters";
-			this.uiServer = this.AddRow("Server", 0);
-			this.uiDatabase = this.AddRow("Database file", 1);
-			this.uiUserId = this.AddRow("User ID", 2);
-			this.uiPassword = this.AddRow("Password", 3);
-			this.uiPassword.PasswordChar = '*';
-			// 
-			// uiConnect
-			// 
-			this.uiConnect.Location = new Point(6, 145);
-			this.uiConnect.Name = "uiConnect";
-			this.uiConnect.Size = new Size(75, 23);
-			this.uiConnect.TabIndex = 11;
-			this.uiConnect.Text = "&Connect";
-			this.uiConnect.UseVisualStyleBackColor = true;
-			this.uiConnect.Click += new EventHandler(this.uiConnect_Click);
-			// 
-			// uiDisconnect
-			// 
-			this.uiDisconnect.Enabled = false;
-			this.uiDisconnect.Location = new Point(87, 145);
-			this.uiDisconnect.Name = "uiDisconnect";
-			this.uiDisconnect.Size = new Size(75, 23);
-			this.uiDisconnect.TabIndex = 12;
-			this.uiDisconnect.Text = "Disconnect";
-			this.uiDisconnect.UseVisualStyleBackColor = true;
-			this.uiDisconnect.Click += new EventHandler(this.uiDisconnect_Click);
-			// 
-			// FirebirdConnCtl
-			// 
-			this.AutoScaleDimensions = new SizeF(6F, 13F);
-			this.AutoScaleMode = AutoScaleMode.Font;
-			this.BackColor = Color.Transparent;
-			this.Controls.Add(this.groupBox);
-			this.Controls.Add(this.uiConnect);
-			this.Controls.Add(this.uiDisconnect);
-			this.Name = "FirebirdConnCtl";
-			this.Size = new Size(400, 173);
-			this.groupBox.ResumeLayout(false);
-			this.groupBox.PerformLayout();
-			this.ResumeLayout(false);
+			builder["DataSource"] = this.uiServer.Text.Trim();
+			builder["Database"] = this.uiDatabase.Text.Trim();
+			builder["User"] = this.uiUserId.Text.Trim();
+			builder["Password"] = this.uiPassword.Text.Trim();
+			return builder.ConnectionString;
 		}
 	}
 }
