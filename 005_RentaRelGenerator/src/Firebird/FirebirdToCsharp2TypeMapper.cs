@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using RentaRel.Generator.SqlServer;
 
 namespace RentaRel.Generator.Firebird
@@ -29,8 +28,8 @@ namespace RentaRel.Generator.Firebird
 		public string MinNativeValue(string fbDataType, int precision, int scale)
 		{
 			if (FirebirdTypeConverter.IsFbFixedPoint(fbDataType))
-				return FixedPointBound("-", precision, scale, long.MinValue);
-			return BoundOfCSharpType(Type(fbDataType, precision, scale), "MinValue");
+				return TsqlToCsharp2TypeMapper.FixedPointBound("-", precision, scale, long.MinValue);
+			return TsqlToCsharp2TypeMapper.BoundOfCSharpType(Type(fbDataType, precision, scale), "MinValue");
 		}
 
 		/// <summary>
@@ -39,38 +38,8 @@ namespace RentaRel.Generator.Firebird
 		public string MaxNativeValue(string fbDataType, int precision, int scale)
 		{
 			if (FirebirdTypeConverter.IsFbFixedPoint(fbDataType))
-				return FixedPointBound("", precision, scale, long.MaxValue);
-			return BoundOfCSharpType(Type(fbDataType, precision, scale), "MaxValue");
-		}
-
-		/// <summary>
-		/// Nines from the declared digits; more than 18 integral digits with no fraction give the
-		/// Int64 bound, and no integral digits the Int32 one.
-		/// </summary>
-		private static string FixedPointBound(string sign, int precision, int scale, long longBound)
-		{
-			int integralDigits = precision - scale;
-			if (scale == 0 && integralDigits > 18)
-				return longBound.ToString(CultureInfo.InvariantCulture);
-			if (integralDigits <= 0)
-				return "int." + (sign.Length > 0 ? "MinValue" : "MaxValue");
-			return sign + new string('9', integralDigits) + (scale > 0 ? "." + new string('9', scale) : "");
-		}
-
-		private static string BoundOfCSharpType(string csharpType, string bound)
-		{
-			switch (csharpType)
-			{
-				case "short":
-				case "int":
-				case "long":
-				case "float":
-				case "double":
-				case "DateTime":
-					return csharpType + "." + bound;
-				default:
-					return "null";
-			}
+				return TsqlToCsharp2TypeMapper.FixedPointBound("", precision, scale, long.MaxValue);
+			return TsqlToCsharp2TypeMapper.BoundOfCSharpType(Type(fbDataType, precision, scale), "MaxValue");
 		}
 
 		public string Type(string fbDataType, int precision, int scale)

@@ -83,7 +83,7 @@ namespace RentaRel.Generator.SqlServer
         /// Nines from the declared digits; more than 18 integral digits with no fraction give the
         /// Int64 bound, and no integral digits the Int32 one.
         /// </summary>
-        private static string FixedPointBound(string sign, int precision, int scale, long longBound)
+        internal static string FixedPointBound(string sign, int precision, int scale, long longBound)
         {
             int integralDigits = precision - scale;
             if (scale == 0 && integralDigits > 18)
@@ -93,7 +93,7 @@ namespace RentaRel.Generator.SqlServer
             return sign + new string('9', integralDigits) + (scale > 0 ? "." + new string('9', scale) : "");
         }
 
-        private static string BoundOfCSharpType(string csharpType, string bound)
+        internal static string BoundOfCSharpType(string csharpType, string bound)
         {
             switch (csharpType)
             {
