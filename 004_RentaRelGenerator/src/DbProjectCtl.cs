@@ -25,7 +25,7 @@ namespace RentaRel.Generator
             uiGenerator.BuildGeneratorProperties = CreateGeneratorProperties;
             uiGenerator.BuildGenerator = CreateGenerator;
             // Variable value bus.
-            variableBus = new VariableValueBus(GetVariableValue, GetSuppressedVariables());
+            variableBus = new VariableValueBus(name => GetVariableValue(uiMetaSource.MetaDataSource, name), GetSuppressedVariables());
             uiCodeOptions.VariableBus = variableBus;
         }
 
@@ -50,6 +50,7 @@ namespace RentaRel.Generator
             uiGenerator.Enabled = true;
             // Push variable to variable bus.
             variableBus.PushVariableValue("ConnectionString", uiMetaSource.MetaDataSource.ConnectionString);
+            variableBus.PushVariableValue("DbmsType", uiMetaSource.MetaDataSource.DBMS.ToString());
         }
 
         private void uiMetaSource_Disconnected(object sender, EventArgs e)
@@ -160,15 +161,17 @@ namespace RentaRel.Generator
         }
 
         /// <summary>
-        /// Only ConnectionString has a value, and only while a source is connected; every other
-        /// name yields null.
+        /// Only ConnectionString and DbmsType have a value, and only while a source is connected;
+        /// every other name yields null.
         /// </summary>
-        private string GetVariableValue(string variableName)
+        internal static string GetVariableValue(IMetadataSource source, string variableName)
         {
             switch (variableName)
             {
                 case "ConnectionString":
-                    return uiMetaSource.MetaDataSource != null ? uiMetaSource.MetaDataSource.ConnectionString : null;
+                    return source != null ? source.ConnectionString : null;
+                case "DbmsType":
+                    return source != null ? source.DBMS.ToString() : null;
                 default:
                     return null;
             }

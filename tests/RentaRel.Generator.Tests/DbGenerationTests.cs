@@ -37,17 +37,26 @@ namespace RentaRel.Generator.Tests
             return entity.GetType().GetProperty(property).GetValue(entity);
         }
 
+        /// <summary>The shipped catalog template with the values the project pulls from the connected source, as Code Options takes them.</summary>
+        private static ITemplate LoadCatalog(IMetadataSource source)
+        {
+            ITemplate catalog = TestUtil.LoadShippedTemplate("Catalog.eltemplate");
+            foreach (TemplateVariableInfo variable in catalog.Variables.Values)
+                variable.Value = DbProjectCtl.GetVariableValue(source, variable.Name) ?? variable.Value;
+            return catalog;
+        }
+
         [Fact]
         public void GeneratesAFilePerTableAndTheCatalogWhichCompileAndSaveAndReadAnEntity()
         {
             using (PgTestSchema schema = new PgTestSchema())
             {
                 string output = TestUtil.NewTempFolder();
-                ITemplate catalog = TestUtil.LoadShippedTemplate("Catalog.eltemplate");
-                catalog.Variables["ConnectionString"].Value = schema.ConnectionString;
+                IMetadataSource source = schema.CreateMetadataSource();
+                ITemplate catalog = LoadCatalog(source);
                 DbProjectGeneratorProperties properties = new DbProjectGeneratorProperties
                 {
-                    MetaDataSource = schema.CreateMetadataSource(),
+                    MetaDataSource = source,
                     SelectedItems = new[] { "customer", "customer_orders", "order_line", "orders" },
                     SelectedViews = new[] { "customer_orders" },
                     ExcludedColumnsRegex = new Regex(@"^customer\.secret$"),
@@ -79,7 +88,40 @@ namespace RentaRel.Generator.Tests
                 Assert.Equal(12.5m, Get(loaded, "Total"));
                 Assert.Equal(new DateTime(2024, 5, 1), Get(loaded, "Placed"));
                 Assert.Equal("Ann", Get(Get(loaded, "CustomerIdParent"), "Name"));
+                Assert.Equal(DbmsType.PostgreSql, ((ICatalog)Activator.CreateInstance(asm.GetType("MyApp.ORM.Catalog"))).DbmsType);
             }
+        }
+
+        [Fact]
+        public void CatalogGeneratedFromSQLiteWithDefaultVariablesNamesSQLite()
+        {
+            string cs = "Data Source=" + Path.Combine(Path.GetTempPath(), "rrgen_" + Guid.NewGuid().ToString("N") + ".db");
+            using (IConnectionProvider conn = ConnectionProviderFactory.CreateConnectionProvider(DbmsType.SQLite, cs))
+                DbUtil.ExecuteNonQuery(conn, "CREATE TABLE customer (id integer PRIMARY KEY AUTOINCREMENT, name varchar(50) NOT NULL)",
+                    new DbParameterCollection(), System.Data.CommandType.Text);
+            IMetadataSource source = DbGeneratorComponentFactory.GetMetadataSource(DbmsType.SQLite, cs);
+            string output = TestUtil.NewTempFolder();
+            DbProjectGeneratorProperties properties = new DbProjectGeneratorProperties
+            {
+                MetaDataSource = source,
+                SelectedItems = new[] { "customer" },
+                SelectedViews = new string[0],
+                ItemTemplates = new ITemplate[] { TestUtil.LoadShippedTemplate("OrmEntity.eltemplate"), null },
+                SpAndCatalogTemplate = LoadCatalog(source),
+                OutputFolder = output,
+                TypeMapper = DbGeneratorComponentFactory.GetTypeMappers(DbmsType.SQLite).First(),
+            };
+            Assert.Empty(properties.Validate());
+            new DbProjectGenerator(properties).GenerateCode();
+
+            Assert.Contains("?? @\"SQLite\"", File.ReadAllText(Path.Combine(output, "Catalog.cs")));
+            Assembly asm = Compile(output);
+            Assert.Equal(DbmsType.SQLite, ((ICatalog)Activator.CreateInstance(asm.GetType("MyApp.ORM.Catalog"))).DbmsType);
+            IEntity ann = NewEntity(asm, "CustomerEntity", "Name", "Ann");
+            new EntityDAO(ann).Save();
+            IEntity loaded = NewEntity(asm, "CustomerEntity", "Id", Get(ann, "Id"));
+            Assert.True(new EntityDAO(loaded).SelectOne(true));
+            Assert.Equal("Ann", Get(loaded, "Name"));
         }
     }
 }
