@@ -750,9 +750,8 @@ namespace RentaRel.BusinessLayer
 			get { return string.IsNullOrEmpty(this.PropertyPathString) ? new string[0] : this.PropertyPathString.Split('/'); }
 			set
 			{
-				// Segments are appended to the current path rather than replacing it, and a null
-				// array throws. A null PropertyPathString concatenates as empty, so it works when
-				// the path was unset.
+				// The new segments replace the current path, and a null array throws.
+				this.PropertyPathString = "";
 				foreach (string pathSegment in value)
 					this.PropertyPathString += pathSegment + "/";
 				// Drops the trailing '/' left by the loop, so {"a","b"} is stored as "a/b".

@@ -857,9 +857,10 @@ namespace RentaRel.BusinessLayer
 
     private static Actor CreateActorInfo(VAdmUserInfoEntity userInfo, List<VAdmUserPrivilegesEntity> userPrivileges)
     {
-      var actor = new Actor(userInfo.Username, userInfo.Username)
+      var actor = new Actor(userInfo.UserId, userInfo.Username)
                     {
-                      PrimaryUnit = userInfo.BusinessUnitId
+                      PrimaryUnit = userInfo.BusinessUnitId,
+                      Organization = userInfo.OrganizationId
                     };
 
       // Permissions are set from the function ids in the user's privilege rows.

@@ -106,10 +106,8 @@ namespace RentaRel.BusinessLayer {
 			if (entityWithPK.GetDescriptor().PessimisticLockMode != null) {
 				// Check pessimistic lock.
 				if (!CanRead(user, entityWithPK.Table.TableName, entityWithPK.GetPrimaryKeyValue())) {
-					// A failed read check is reported under the exclusive-lock rule key, the same
-					// key CheckWriteLock uses.
-					string message = entityWithPK.MessageSource.GetString(EntityIsExclusivelyLockedRuleKey) ?? Messages.LockUtil_EntityIsExclusivelyLocked;
-					brokenRules.Add(new BusinessRule(EntityIsExclusivelyLockedRuleKey, false, message));
+					string message = entityWithPK.MessageSource.GetString(EntityIsLockedRuleKey) ?? Messages.LockUtil_EntityIsLocked;
+					brokenRules.Add(new BusinessRule(EntityIsLockedRuleKey, false, message));
 				}
 			}
 			// Only broken rules are returned, so an empty collection means the user may proceed.
@@ -242,14 +240,12 @@ namespace RentaRel.BusinessLayer {
 			// Validate children.
 			IBusinessObjectDescriptor objectDescriptor = bizObject.GetDescriptor();
 			foreach (IChildrenAdapter children in objectDescriptor.Children) {
-				foreach (IEntityCollection childrenCollection in children.GetChildren(bizObject)) {
-					foreach (IDataObject childObject in childrenCollection) {
-						// Only the child objects themselves are checked, not their own children or
-						// dependents, so the check goes one level deep.
-						bool childIsCurrent = IsCurrent(childObject);
-						if (!childIsCurrent) {
-							return false;
-						}
+				foreach (IDataObject childObject in children.GetChildren(bizObject)) {
+					// Only the child objects themselves are checked, not their own children or
+					// dependents, so the check goes one level deep.
+					bool childIsCurrent = IsCurrent(childObject);
+					if (!childIsCurrent) {
+						return false;
 					}
 				}
 			}

@@ -52,7 +52,7 @@ namespace RentaRel.BusinessLayer
         {
             // Stamped here, before any thread is started, so an asynchronous entry carries the
             // time of the call rather than the time the background thread runs.
-            entry.TimeStamp = RentaRel.Core.Time.Now;    // Use local time.
+            entry.TimeStamp = Time.Now;    // Use local time.
             WriteLogEntry(entry, asyncMode);
         }
 
@@ -234,7 +234,7 @@ namespace RentaRel.BusinessLayer
             // A collection id is joined with ";", so an id of {3, 7} is logged as "3;7".
             if (objectId == null)
                 objId = null;
-            else if (objectId is System.Collections.IEnumerable)
+            else if (objectId is System.Collections.IEnumerable && !(objectId is string))
                 objId = ArrayUtil.Concat((System.Collections.IEnumerable)objectId, ";");
             else
                 objId = objectId.ToString();

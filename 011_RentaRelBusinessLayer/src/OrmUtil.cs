@@ -14,12 +14,12 @@ namespace RentaRel.BusinessLayer
 {
 	public static class OrmUtil
 	{
-		private static IEntityDAO GetDao(IEntity entity, IConnectionProvider conn)
+		internal static IEntityDAO GetDao(IEntity entity, IConnectionProvider conn)
 		{
 			return EntityDaoFactory.GetEntityDAO(entity, conn);
 		}
 
-		private static IEntityDAO GetDao(IDbTable table, IConnectionProvider conn)
+		internal static IEntityDAO GetDao(IDbTable table, IConnectionProvider conn)
 		{
 			return EntityDaoFactory.GetEntityDAO(table.NewEntity(), conn);
 		}
@@ -133,7 +133,7 @@ namespace RentaRel.BusinessLayer
 		{
 			EntityCollection removedObjects = CreateEntitiesRemovedFromCollection(modifiedCollection, oldSerializedPrimaryKeys);
 
-			IEntityDAO dao = DAL.GetDao(removedObjects.IDbTable, conn);
+			IEntityDAO dao = GetDao(removedObjects.IDbTable, conn);
 			foreach (IEntity ent in removedObjects)
 			{
 				dao.Update(setExpressions, CreatePrimaryKeyFilter(ent));
@@ -207,7 +207,7 @@ namespace RentaRel.BusinessLayer
 			// them rather than inserts or updates.
 			foreach (IEntity obj in removedObjects) obj.EntityState = EntityState.Deleted;
 
-			DAL.GetDao(removedObjects.IDbTable, conn).SaveCollection(removedObjects);
+			GetDao(removedObjects.IDbTable, conn).SaveCollection(removedObjects);
 		}
 
 		public static void DeleteEntitiesWithCompositePkRemovedFromCollection<TEntity>(IConnectionProvider conn, IEnumerable<TEntity> modifiedCollection, string[] oldSerializedPrimaryKeys) where TEntity : IEntity, new()
@@ -216,7 +216,7 @@ namespace RentaRel.BusinessLayer
 
 			foreach (IEntity obj in removedObjects) obj.EntityState = EntityState.Deleted;
 
-			DAL.GetDao(removedObjects.IDbTable, conn).SaveCollection(removedObjects);
+			GetDao(removedObjects.IDbTable, conn).SaveCollection(removedObjects);
 		}
 
 		/// <summary>
@@ -782,7 +782,7 @@ namespace RentaRel.BusinessLayer
 			if (table == null)
 				throw new Exception("Parent table of the field must be set.");
 			if (!table.HasEqualAliasAndNameAs(displayField.Table))
-				throw new Exception("Value and display field must belong to the sam table.");
+				throw new Exception("Value and display field must belong to the same table.");
 
 			SelectStatement stmt = new SelectStatement(table);
 			stmt.SelectList.Add(valueField);

@@ -244,9 +244,7 @@ namespace RentaRel.BusinessLayer
 
       String ruleText = GetBusinessRuleDescription(entity, ruleKey);
 
-      // Delete permission is decided by CanSaveEntity, not CanDeleteEntity; the variable name does
-      // not match the call.
-      bool canRead = CanSaveEntity(user, entity);
+      bool canRead = CanDeleteEntity(user, entity);
       BusinessRuleCollection brokenRules = new BusinessRuleCollection(new BusinessRule(ruleKey, canRead, ruleText));
 
       return brokenRules.GetBrokenRules();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace RentaRel.BusinessLayer
 {
@@ -69,6 +70,27 @@ namespace RentaRel.BusinessLayer
         public static bool IsGuid(Type type)
         {
             return Unwrap(type) == typeof(Guid);
+        }
+
+        /// <summary>
+        /// Turns DBNull into null; any other value is returned as it is.
+        /// </summary>
+        public static object ReplaceDbNull(this object value)
+        {
+            return (value == DBNull.Value) ? null : value;
+        }
+
+        /// <summary>
+        /// Converts a value read from the database to T. Null and DBNull become null; a value of
+        /// another type, such as a long read for an int column, is converted (invariant culture).
+        /// </summary>
+        public static T? CastTo<T>(object value) where T : struct
+        {
+            if (value == null || value == DBNull.Value)
+                return null;
+            if (value is T)
+                return (T)value;
+            return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
         }
 
         private static Type Unwrap(Type type)

@@ -410,7 +410,7 @@ namespace RentaRel.BusinessLayer
 					/* DataType				*/	typeof(Int32),
 					/* Nullable				*/	false,
 					/* Ordinal				*/	1,
-					/* AutoIncrement		*/	true,
+					/* AutoIncrement		*/	AutoIncrementOverrides[1] == true,
 					/* DefaultValue			*/	null,
 					/* Precision			*/	0,
 					/* PartOfForeignKey		*/	false,

@@ -44,7 +44,7 @@ namespace RentaRel.Core
         /// <summary>
         /// The state of the entity compared to its row in the database.
         /// </summary>
-        public EntityState EntityState
+        public virtual EntityState EntityState
         {
             get { return this.entityState; }
             set { this.entityState = value; }

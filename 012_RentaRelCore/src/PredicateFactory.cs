@@ -48,6 +48,12 @@ namespace RentaRel.Core
                 PredicateItem.FromValue(EnsureNotNull(begin, "begin"), field), PredicateItem.FromValue(EnsureNotNull(end, "end"), field)));
         }
 
+        /// <summary>Creates "field LIKE pattern", or "field NOT LIKE pattern" when negated.</summary>
+        public static SearchCondition Like(IDbColumn field, string pattern, bool negate)
+        {
+            return new SearchCondition(new LikePredicate(EnsureNotNull(field, "field"), EnsureNotNull(pattern, "pattern"), negate));
+        }
+
         /// <summary>Creates "EXISTS (subquery)".</summary>
         public static SearchCondition Exists(SelectStatement subquery)
         {

@@ -17,6 +17,14 @@ namespace RentaRel.Core
         private readonly List<bool> childIsOptional = new List<bool>();
 
         /// <summary>
+        /// Adds a relation with an outer join, which keeps the child's rows that have no parent.
+        /// </summary>
+        public void Add(DbRelation relation)
+        {
+            this.Add(relation, true, false);
+        }
+
+        /// <summary>
         /// Adds a relation; an outer join keeps the child's rows that have no parent.
         /// </summary>
         public void Add(DbRelation relation, bool outerJoin)

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace RentaRel.BusinessLayer
+{
+    /// <summary>
+    /// Finds and saves application settings.
+    /// </summary>
+    public interface IAppSettingsManager
+    {
+        /// <summary>Creates a new, unsaved setting.</summary>
+        IAppSetting NewSetting();
+
+        /// <summary>Finds the settings that match the filter, the actor's own and global ones, user settings first.</summary>
+        IList<IAppSetting> Find(IAppSetting filter);
+
+        /// <summary>Finds the settings that match the filter.</summary>
+        IList<IAppSetting> Find(IAppSetting filter, AppSettingsFilterOptions options);
+
+        /// <summary>Saves the setting.</summary>
+        void Save(IAppSetting setting);
+    }
+}

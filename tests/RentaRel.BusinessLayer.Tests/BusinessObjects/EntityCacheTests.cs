@@ -1,0 +1,56 @@
+using System;
+using RentaRel.BusinessLayer.Tests.Items;
+using Xunit;
+
+namespace RentaRel.BusinessLayer.Tests.BusinessObjects
+{
+    /// <summary>
+    /// EntityCache on PostgreSQL with the tests' Item: a second read of a key comes from the global cache as a copy,
+    /// and the table name's cache category evicts it. A save alone does not: in the framework only an explicit
+    /// GlobalCache.RemoveCategory (or the [InvalidatesCache] aspect of 014, which calls it) evicts cached objects.
+    /// </summary>
+    public class EntityCacheTests
+    {
+        /// <summary>The item with the public constructor that EntityCache.GetObject requires (new()).</summary>
+        [Serializable]
+        public class CachedItem : Item
+        {
+        }
+
+        [Fact]
+        public void ASecondReadComesFromTheCacheUntilTheTableCategoryIsRemoved()
+        {
+            Item item = BusinessObjectTestData.SaveNewItem();
+            string oldName = item.Name;
+            try
+            {
+                CachedItem first = EntityCache.GetObject<CachedItem>(SuperUser.Instance, DataAccessScope.EntityOnly, item.ItemId);
+                Assert.Equal(oldName, EntityCache.GetEntity<ItemEntity>(item.ItemId).Name);
+
+                first.Name = BusinessObjectTestData.UniqueName();
+                first.Save(SuperUser.Instance, false);
+
+                CachedItem second = EntityCache.GetObject<CachedItem>(SuperUser.Instance, DataAccessScope.EntityOnly, item.ItemId);
+                Assert.NotSame(first, second);
+                Assert.Equal(oldName, second.Name);
+                Assert.Equal(oldName, EntityCache.GetEntity<ItemEntity>(item.ItemId).Name);
+
+                GlobalCache.RemoveCategory(ItemMeta.ItemTableName);
+                Assert.Equal(first.Name, EntityCache.GetObject<CachedItem>(SuperUser.Instance, DataAccessScope.EntityOnly, item.ItemId).Name);
+                Assert.Equal(first.Name, EntityCache.GetEntity<ItemEntity>(item.ItemId).Name);
+            }
+            finally { BusinessObjectTestData.DeleteItems(item.ItemId); }
+        }
+
+        [Fact]
+        public void AMissingKeyOrAKeyOfAnotherTypeThrows()
+        {
+            Item item = BusinessObjectTestData.SaveNewItem();
+            BusinessObjectTestData.DeleteItems(item.ItemId);
+
+            Assert.Throws<InvalidOperationException>(() => EntityCache.GetObject<CachedItem>(SuperUser.Instance, DataAccessScope.EntityOnly, item.ItemId));
+            Assert.Throws<InvalidOperationException>(() => EntityCache.GetEntity<ItemEntity>(item.ItemId));
+            Assert.Throws<InvalidOperationException>(() => EntityCache.GetObject<CachedItem>(SuperUser.Instance, DataAccessScope.EntityOnly, "1"));
+        }
+    }
+}
