@@ -150,7 +150,7 @@ namespace RentaRel.Core
                 if (parent != null)
                     this.SetParent(foreignKey, parent);
             }
-            this.entityState = existing.EntityState;
+            this.EntityState = existing.EntityState;
         }
 
         private int IndexOfField(IDbColumn column)

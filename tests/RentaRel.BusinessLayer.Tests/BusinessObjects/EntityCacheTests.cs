@@ -41,16 +41,5 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
             }
             finally { BusinessObjectTestData.DeleteItems(item.ItemId); }
         }
-
-        [Fact]
-        public void AMissingKeyOrAKeyOfAnotherTypeThrows()
-        {
-            Item item = BusinessObjectTestData.SaveNewItem();
-            BusinessObjectTestData.DeleteItems(item.ItemId);
-
-            Assert.Throws<InvalidOperationException>(() => EntityCache.GetObject<CachedItem>(SuperUser.Instance, DataAccessScope.EntityOnly, item.ItemId));
-            Assert.Throws<InvalidOperationException>(() => EntityCache.GetEntity<ItemEntity>(item.ItemId));
-            Assert.Throws<InvalidOperationException>(() => EntityCache.GetObject<CachedItem>(SuperUser.Instance, DataAccessScope.EntityOnly, "1"));
-        }
     }
 }

@@ -30,6 +30,7 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
                 Assert.True(LockUtil.CanRead(owner, objectType, 1, "a") && LockUtil.CanWrite(owner, objectType, 1, "a"));
                 Assert.False(LockUtil.CanRead(other, objectType, 1, "a") || LockUtil.CanWrite(other, objectType, 1, "a"));
                 Assert.False(LockUtil.AcquireLock(other, objectType, 1, "a"));
+                Assert.Throws<InvalidOperationException>(() => LockUtil.AcquireLock(other, LockMode.ExceptionOnLockFailure, null, objectType, 1, "a"));
                 Assert.True(LockUtil.CanWrite(other, objectType, 1, "b"));
 
                 LockUtil.ReleaseLock(other, objectType, 1, "a");
@@ -45,15 +46,13 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
         }
 
         [Fact]
-        public void ALockExpiresAfterItsTimeoutAndAFailedAcquireMayThrow()
+        public void ALockExpiresAfterItsTimeout()
         {
             try
             {
                 Assert.True(LockUtil.AcquireLock(owner, LockMode.UseLock, TimeSpan.FromSeconds(1), objectType, 2));
-                Assert.Throws<InvalidOperationException>(() => LockUtil.AcquireLock(other, LockMode.ExceptionOnLockFailure, null, objectType, 2));
-
+                Assert.False(LockUtil.CanWrite(other, objectType, 2));
                 Thread.Sleep(1500);
-                Assert.True(LockUtil.CanWrite(other, objectType, 2));
                 Assert.True(LockUtil.AcquireLock(other, LockMode.ExceptionOnLockFailure, null, objectType, 2));
                 Assert.False(LockUtil.CanRead(owner, objectType, 2));
             }
@@ -120,6 +119,7 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
             finally { BusinessObjectTestData.DeleteItems(saved.ItemId); }
         }
 
+        // FromExistingEntity sets the state through the virtual EntityState, so the converted item takes its snapshot.
         [Fact]
         public void AnItemConvertedFromAReadEntityKeepsItsSnapshot()
         {

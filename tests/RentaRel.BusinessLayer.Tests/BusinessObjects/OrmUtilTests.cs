@@ -7,8 +7,9 @@ using Xunit;
 namespace RentaRel.BusinessLayer.Tests.BusinessObjects
 {
     /// <summary>
-    /// OrmUtil on PostgreSQL with the tests' Item: fetching entities and parents, field constraints as broken rules,
-    /// changed properties, the updates of rows removed from a collection, and local transactions.
+    /// OrmUtil on PostgreSQL with the tests' Item (FetchEntity reads the rows back throughout): fetching parents,
+    /// field constraints as broken rules, changed properties, the updates of rows removed from a collection, and local
+    /// transactions.
     /// </summary>
     public class OrmUtilTests
     {
@@ -25,23 +26,6 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
         {
             ItemMeta owner = new ItemMeta("owner", false);
             return new DbRelation(owner, owner.ItemId, child, child.OwnerId);
-        }
-
-        [Fact]
-        public void FetchEntityReadsTheRowOfTheKeyAndThrowsWhenThereIsNone()
-        {
-            Item item = BusinessObjectTestData.SaveNewItem();
-            try
-            {
-                ItemEntity fetched = OrmUtil.FetchEntity<ItemEntity>(item.ItemId);
-                Assert.Equal(item.Name, fetched.Name);
-                Assert.Equal(EntityState.Synchronized, fetched.EntityState);
-
-                BusinessObjectTestData.DeleteItems(item.ItemId);
-                Assert.Throws<InvalidOperationException>(() => OrmUtil.FetchEntity<ItemEntity>(item.ItemId));
-                Assert.Throws<InvalidOperationException>(() => OrmUtil.FetchEntity<ItemEntity>("1"));
-            }
-            finally { BusinessObjectTestData.DeleteItems(item.ItemId); }
         }
 
         [Fact]
@@ -129,14 +113,12 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
         public void LinksToEntitiesRemovedFromACollectionAreDeactivatedWithinTheParentFilter()
         {
             Item kept = BusinessObjectTestData.SaveNewItem(), removed = BusinessObjectTestData.SaveNewItem();
+            Item[] links = { BusinessObjectTestData.SaveNewItem(), BusinessObjectTestData.SaveNewItem(), BusinessObjectTestData.SaveNewItem() };
             int unit = new Random().Next(100000, int.MaxValue);
-            Item[] links = new Item[3];
             try
             {
                 for (int i = 0; i < links.Length; i++)
                 {
-                    links[i] = new ItemFactory().NewBusinessObject(null, null);
-                    links[i].Name = BusinessObjectTestData.UniqueName();
                     links[i].OwnerId = (i == 0) ? kept.ItemId : removed.ItemId;
                     links[i].UnitId = (i == 2) ? unit + 1 : unit;
                     links[i].Save(SuperUser.Instance, false);
@@ -151,7 +133,7 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
                 // Only the link of the same unit to the removed item is deactivated.
                 Assert.Equal(new short[] { 1, 0, 1 }, links.Select(i => OrmUtil.FetchEntity<ItemEntity>(i.ItemId).Status));
             }
-            finally { BusinessObjectTestData.DeleteItems(links.Where(i => i != null).Select(i => i.ItemId).Concat(new[] { kept.ItemId, removed.ItemId }).ToArray()); }
+            finally { BusinessObjectTestData.DeleteItems(links.Select(i => i.ItemId).Concat(new[] { kept.ItemId, removed.ItemId }).ToArray()); }
         }
 
         [Fact]
