@@ -17,14 +17,18 @@ namespace RentaRel.BusinessLayer
     public static class RpcHelper
     {
         /// <summary>
-        /// Gets or sets the remoter that calls are handed to. The default remoter does not implement
-        /// remoting, so calls run in-process until another remoter is set.
+        /// Gets or sets the remoter that calls are handed to: the class named by the app settings
+        /// RentaRel.BusinessLayer.RpcHelper.MethodRemoterAssembly and ...MethodRemoterClass, such as
+        /// RentaRel.Services.WsMethodRemoter. Without them the default remoter, which does not implement
+        /// remoting, lets calls run in-process until another remoter is set.
         /// </summary>
         public static IMethodRemoter MethodRemoter { get; set; }
 
         static RpcHelper()
         {
-            MethodRemoter = new InProcessMethodRemoter();
+            MethodRemoter = ReflectionUtil.TryCreateInstanceFromAppSettings("RentaRel.BusinessLayer.RpcHelper.MethodRemoterAssembly", "RentaRel.BusinessLayer.RpcHelper.MethodRemoterClass") as IMethodRemoter;
+            if (MethodRemoter == null)
+                MethodRemoter = new InProcessMethodRemoter();
         }
 
         private static bool IsRemoting

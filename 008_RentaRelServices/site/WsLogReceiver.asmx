@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="RentaRel.Services.WsLogReceiver, RentaRel.Services" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="RentaRel.Services.WsMethodReceiver, RentaRel.Services" %>
