@@ -142,7 +142,7 @@ namespace RentaRel.Web
   /// Gets or sets a value determining whether a search view on the form where the command has been used should be
   /// refreshed after executing this command. Default is false.
   /// </summary>
-  public virtual bool RefreshSearchView
+  public override bool RefreshSearchView
   {
    get
    {

@@ -339,7 +339,7 @@ namespace RentaRel.Web
     /// Indicate whther the referring view should be refreshed, after the command
     /// was successfully executed.
     /// </summary>
-    public virtual bool RefreshSearchView
+    public override bool RefreshSearchView
     {
       set { refreshSearchView = value; }
       get { return refreshSearchView; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Web.UI;
 using RentaRel.BusinessLayer;
+using Delegates = RentaRel.BusinessLayer.Delegates;
 
 namespace RentaRel.Web
 {

@@ -85,5 +85,21 @@ namespace RentaRel.Web
     /// </summary>
     /// <returns>True when parameters are ready.</returns>
     bool PrepareForExecution();
+
+    /// <summary>
+    /// Returns a text string containing the client-side code to use for executing a client application command. If null is returned,
+    /// the command will be executed by posting back to the server.
+    /// </summary>
+    string ExecuteOnClient { get; }
+
+    /// <summary>
+    /// Sets a script that invokes server-side execution of the command.
+    /// </summary>
+    string InvokeServerSideExecution { set;}
+
+    /// <summary>
+    /// Registers client-side resources required by the command.
+    /// </summary>
+    void RegisterClientSideResources();
   }
 }

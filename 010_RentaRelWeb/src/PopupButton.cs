@@ -8,8 +8,8 @@ using System.ComponentModel.Design;
 using System.Design;
 using System.Text;
 using System.IO;
-using Util = RentaRel.PFramework.Util;
-using WebUtil = RentaRel.PFramework.WebUtil;
+using Util = RentaRel.BusinessLayer.TextUtil;
+using WebUtil = RentaRel.Web.WebUtil;
 using RentaRel.BusinessLayer;
 
 namespace RentaRel.Web

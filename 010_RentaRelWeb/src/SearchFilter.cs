@@ -3931,7 +3931,7 @@ namespace RentaRel.Web
                 {
                     // A state that fails to deserialize is logged and treated as empty instead of
                     // breaking the page.
-                    Log.AppWarning("SearchFilter.OpenSelectedPredefinedFilter", ex.ToString());
+                    Log.AppWarning("SearchFilter.OpenSelectedPredefinedFilter", ex.ToString(), null);
                     useAllFields = true;
                 }
             }

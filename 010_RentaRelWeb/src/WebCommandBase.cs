@@ -62,6 +62,7 @@ namespace RentaRel.Web
     private string invokeServerSideExecution;
 
     private string prependToExecuteOnClient, appendToExecuteOnClient;
+    private bool refreshSearchView;
 
     /// <summary>
     /// Optional provider that fills Parameters on demand from EnsureParameters.
@@ -192,6 +193,7 @@ namespace RentaRel.Web
       this.text = source.text;
       this.prependToExecuteOnClient = source.prependToExecuteOnClient;
       this.appendToExecuteOnClient = source.appendToExecuteOnClient;
+      this.refreshSearchView = source.refreshSearchView;
       // Parameter values, context variables, the parameter formatter, the delegates and the cached
       // server-side script are not copied. A clone starts with empty parameters and must refill
       // them.
@@ -611,6 +613,22 @@ namespace RentaRel.Web
       set
       {
         this.parameterFormatter = value;
+      }
+    }
+
+    /// <summary>
+    /// Gets or sets a value indicating whether to refresh search view after command execution. Default is false.
+    /// </summary>
+    /// <value><c>true</c> if search view should be refreshed after command execution; otherwise, <c>false</c>.</value>
+    public virtual bool RefreshSearchView
+    {
+      get
+      {
+        return this.refreshSearchView;
+      }
+      set
+      {
+        this.refreshSearchView = value;
       }
     }
     #endregion Properties

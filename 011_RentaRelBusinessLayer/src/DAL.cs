@@ -7,7 +7,7 @@ namespace RentaRel.BusinessLayer
     /// </summary>
     public static class DAL
     {
-        public static IEntityDAO GetDao(IEntity entity, IConnectionProvider conn)
+        public static IEntityDAO GetDao(this IEntity entity, IConnectionProvider conn)
         {
             return OrmUtil.GetDao(entity, conn);
         }

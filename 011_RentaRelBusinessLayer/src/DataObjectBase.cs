@@ -35,7 +35,7 @@ namespace RentaRel.BusinessLayer
         /// <summary>Gets the descriptor of the object.</summary>
         public abstract IDataObjectDescriptor GetDataObjectDescriptor();
 
-        /// <summary>Gets the source of the object's messages, created on first use.</summary>
+        /// <summary>Gets or sets the source of the object's messages; unless set, it is created on first use.</summary>
         public ITextSource MessageSource
         {
             get
@@ -44,6 +44,7 @@ namespace RentaRel.BusinessLayer
                     EnsureMessageSource(ref this.messageSource, ref this.messageSourceCultureName);
                 return this.messageSource;
             }
+            set { this.messageSource = value; }
         }
 
         [OnSerializing]

@@ -11,7 +11,7 @@ namespace RentaRel.BusinessLayer
         /// <summary>Gets whether the object may not be changed.</summary>
         bool IsReadOnly { get; set; }
 
-        /// <summary>Gets the source of the rules' texts.</summary>
-        ITextSource MessageSource { get; }
+        /// <summary>Gets or sets the source of the rules' texts.</summary>
+        ITextSource MessageSource { get; set; }
     }
 }

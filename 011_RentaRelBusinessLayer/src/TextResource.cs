@@ -24,6 +24,11 @@ namespace RentaRel.BusinessLayer
             return this.resourceManager.GetString(key, this.CurrentCulture);
         }
 
+        public string GetString(string key, CultureInfo culture)
+        {
+            return this.resourceManager.GetString(key, culture);
+        }
+
         public CultureInfo CurrentCulture { get; set; }
     }
 }

@@ -84,7 +84,7 @@ namespace RentaRel.BusinessLayer
         /// Converts a value read from the database to T. Null and DBNull become null; a value of
         /// another type, such as a long read for an int column, is converted (invariant culture).
         /// </summary>
-        public static T? CastTo<T>(object value) where T : struct
+        public static T? CastTo<T>(this object value) where T : struct
         {
             if (value == null || value == DBNull.Value)
                 return null;

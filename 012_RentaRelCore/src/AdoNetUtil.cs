@@ -11,7 +11,7 @@ namespace RentaRel.Core
         /// <summary>
         /// Returns the value of the named column, or DBNull when the row has no such column.
         /// </summary>
-        public static object TryGetColumnValue(DataRow row, string columnName)
+        public static object TryGetColumnValue(this DataRow row, string columnName)
         {
             int index = row.Table.Columns.IndexOf(columnName);
             return (index < 0) ? DBNull.Value : row[index];
@@ -21,7 +21,7 @@ namespace RentaRel.Core
         /// Returns the value of the column, found by its alias or else by its name.
         /// </summary>
         /// <exception cref="ArgumentException">The row has neither.</exception>
-        public static object GetColumnValue(DataRow row, IDbColumn column)
+        public static object GetColumnValue(this DataRow row, IDbColumn column)
         {
             int index = row.Table.Columns.IndexOf(column.Alias);
             if (index < 0)

@@ -16,7 +16,7 @@ namespace Northwind.BL
         /// <summary>
         /// Shared by every instance; changing it alters row filtering for all lookups of this type.
         /// </summary>
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 
         protected override TextSourceInitializer EnsureMessageSource
         {
@@ -32,7 +32,7 @@ namespace Northwind.BL
         {
 			SearchEngine SE = new SearchEngine(this.Table);
 			// Only rows with Actual status are offered, before access rules narrow them further.
-			SE.Filter.And(this.Table.Status, DbStatus.Actual);
+			SE.Filter.And(this.Table.Status, RecordStatus.Active);
 
 			// The access filter is applied after the status filter so both conditions combine into
 			// one filter for the actor.
@@ -41,7 +41,7 @@ namespace Northwind.BL
 				this.Table,
 				actorRequestingData,
 				SE,
-				AccessMode.Select,
+				AccessMode.Read,
 				RowLevelSecurityOptions
 			);
 
@@ -66,7 +66,7 @@ namespace Northwind.BL
 	[Serializable]
 	public class TerritoriesSearch : SearchEngineBuilderBase<Northwind.ORM.TerritoriesMeta>
 	{
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 
         protected override TextSourceInitializer EnsureMessageSource
         {
@@ -88,14 +88,14 @@ namespace Northwind.BL
 			// Joins the parent region under the alias used by parentRegion so its description can
 			// be searched and shown.
 			SE.Relations.Add(this.Table.FK_Regionid.Clone(null, false, "parentRegionid", true));
-			SE.Filter.And(this.Table.Status, DbStatus.Actual);
+			SE.Filter.And(this.Table.Status, RecordStatus.Active);
 
 			SecurityUtil.ApplyAccessFilterToSearchEngine(
 				Northwind.BL.TerritoriesDescriptor.Instance,
 				this.Table,
 				actorRequestingData,
 				SE,
-				AccessMode.Select,
+				AccessMode.Read,
 				RowLevelSecurityOptions
 			);
 
@@ -145,7 +145,7 @@ namespace Northwind.BL
 	[Serializable]
 	public class RegionLookup : SearchEngineBuilderBase<Northwind.ORM.RegionMeta>
 	{
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 
         protected override TextSourceInitializer EnsureMessageSource
         {
@@ -162,14 +162,14 @@ namespace Northwind.BL
 			// Same pattern as TerritoriesLookup: status filter first, then row-level access filter
 			// for Select.
 			SearchEngine SE = new SearchEngine(this.Table);
-			SE.Filter.And(this.Table.Status, DbStatus.Actual);
+			SE.Filter.And(this.Table.Status, RecordStatus.Active);
 
 			SecurityUtil.ApplyAccessFilterToSearchEngine(
 				Northwind.BL.RegionDescriptor.Instance,
 				this.Table,
 				actorRequestingData,
 				SE,
-				AccessMode.Select,
+				AccessMode.Read,
 				RowLevelSecurityOptions
 			);
 

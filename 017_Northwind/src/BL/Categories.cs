@@ -104,7 +104,7 @@ namespace Northwind.BL
 				// transactions that each dispose their connection.
 				if (conn == null || conn.IsDisposed)
 				{
-					conn = Table.Catalog.CreateConnectionProvider();
+					conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
 				}
 				return conn;
 			}

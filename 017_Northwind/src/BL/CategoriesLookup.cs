@@ -15,7 +15,7 @@ namespace Northwind.BL {
         /// Controls how are rows marked for deletion and also which database rows are visible
         /// depending on the identity of the access requestor.
         /// </summary>
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.DeleteGranted;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 
         /// <summary>
         /// Ensures the shared message texts are loaded before field captions are looked up.
@@ -33,11 +33,10 @@ namespace Northwind.BL {
             SearchEngine searchEngine = new SearchEngine(Table);
 
             // Search only the "Not deleted" rows by default
-            searchEngine.Filter.And(Table.Status, EntityStatus.OK);
+            searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
             // Runs after the status filter, so security restrictions are added on top of the
-            // not-deleted condition. DeleteGranted controls how deleted rows are treated for this
-            // actor.
+            // not-deleted condition.
             SecurityUtil.ApplyAccessFilterToSearchEngine(
                 // Data object descriptor that specifies security restrictions for entity type CategoriesEntity
                 CategoriesDescriptor.Instance,
@@ -52,7 +51,7 @@ namespace Northwind.BL {
                 searchEngine,
 
                 // Required access mode for the data source row
-                AccessMode.ReadAccess,
+                AccessMode.Read,
                     
                 // Optional flags to control handling of deleted rows
                 RowLevelSecurityOptions);

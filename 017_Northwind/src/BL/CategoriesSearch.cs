@@ -15,7 +15,7 @@ namespace Northwind.BL {
         /// Controls how are rows marked for deletion and also which database rows are visible
         /// depending on the identity of the access requestor.
         /// </summary>
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.DeleteGranted;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 
         /// <summary>
         /// Ensures the shared message texts are loaded before field captions are looked up.
@@ -32,10 +32,9 @@ namespace Northwind.BL {
             SearchEngine searchEngine = new SearchEngine(Table);
 
             // Search only "not deleted" entities
-            searchEngine.Filter.And(Table.Status, EntityStatus.OK);
+            searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
-            // Read access is filtered per actor on top of the not-deleted condition, with
-            // DeleteGranted handling.
+            // Read access is filtered per actor on top of the not-deleted condition.
             SecurityUtil.ApplyAccessFilterToSearchEngine(
                 // Data object descriptor that specifies security restrictions for entity type CategoriesEntity
                 CategoriesDescriptor.Instance,
@@ -50,7 +49,7 @@ namespace Northwind.BL {
                 searchEngine,
 
                 // Required access mode for the data source row
-                AccessMode.ReadAccess,
+                AccessMode.Read,
                     
                 // Optional flags to control handling of deleted rows
                 RowLevelSecurityOptions);

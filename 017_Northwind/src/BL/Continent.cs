@@ -68,7 +68,7 @@ namespace Northwind.BL
 				// A disposed provider is replaced, so the object can be reused after an earlier
 				// connection has been closed.
 				if ((conn == null) || conn.IsDisposed)
-					conn = Table.Catalog.CreateConnectionProvider();
+					conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
 				return conn;
 			}
 		}

@@ -7,10 +7,9 @@ using RentaRel.Core;
 namespace Northwind.BL
 {
     [Serializable]
-    [Remoteable(null, "C8F213D94F8B00BC301A32603103E699")]
 	public class ContinentCodeList: ICodeListProvider {
 
-		[Remoteable(null, "15703FA85C91F5ADF15839B4940D684C")]
+		[Remoteable]
         public virtual ICodeList FetchCodeList(IActor actorRequestingData) {
 			ContinentMeta table = new ContinentMeta();
 			// Only Status 1 entries are listed; the Id is the code, and the default property (or

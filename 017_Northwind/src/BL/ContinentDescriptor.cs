@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using RentaRel.Core;
 using RentaRel.BusinessLayer;
+using Delegates = RentaRel.BusinessLayer.Delegates;
 using Northwind.ORM;
 using PostSharp.Aspects;
 using PostSharp.Aspects.Serialization;

@@ -60,7 +60,7 @@ namespace Northwind.BL
                 // The provider is created again when it is missing or disposed, for example after
                 // deserialization, because the field is not serialized.
                 if (conn == null || conn.IsDisposed)
-                    conn = Table.Catalog.CreateConnectionProvider();
+                    conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
                 return conn;
             }
         }

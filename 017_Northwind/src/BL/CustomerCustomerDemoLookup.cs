@@ -28,7 +28,7 @@ namespace Northwind.BL
 				Table,
 				actorRequestingData, 
 				searchEngine, 
-				AccessMode.Select,
+				AccessMode.Read,
 				RowLevelSecurityOptions);
 
 			// The default property name is read from CustomercustomerdemoEntityDescriptor, while

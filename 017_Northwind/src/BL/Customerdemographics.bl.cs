@@ -73,7 +73,7 @@ namespace Northwind.BL
 				// A provider that was disposed after an earlier operation is replaced, so later
 				// calls on the same object still get a usable connection.
 				if (conn == null || conn.IsDisposed)
-                	conn = Table.Catalog.CreateConnectionProvider();
+                	conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
                 return conn;
             }
 		}
@@ -144,7 +144,7 @@ namespace Northwind.BL
         /// <summary>
         /// Empty because this type declares no parent relations; parentsToFetch is ignored.
         /// </summary>
-        void IBusinessObject.EnsureParents(params DbRelation[] parentsToFetch)
+        void IBusinessObject.EnsureParents(DbRelation[] parentsToFetch)
         {
             // This object has no parents to fetch.
             // If it had any parents they would need to be processed.

@@ -28,7 +28,7 @@ namespace Northwind.BL
 		/// Security options available when search engine is used in context of data objects.
 		/// During condition building, searches the object-level security rules first, then adds used-specified search criteria.
 		/// </summary>
-		public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.AnyOfTheRules;
+		public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	
 
 		/// <summary>
@@ -109,7 +109,7 @@ namespace Northwind.BL
 		/// Security options available when search engine is used in context of data objects.
 		/// During condition building, searches the object-level security rules first, then adds used-specified search criteria.
 		/// </summary>
-		public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.AnyOfTheRules;
+		public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	
 
 		/// <summary>

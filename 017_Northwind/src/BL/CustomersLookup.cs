@@ -33,7 +33,7 @@ namespace Northwind.BL {
             SearchEngine searchEngine = new SearchEngine(Table);
 
             // Search only the "Not deleted" rows by default
-            searchEngine.Filter.And(Table.Status, EntityStatus.OK);
+            searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
             // With AccessFilterOptions.None, this adds only the actor's read restrictions and no
             // special handling for deleted rows. The status filter above still hides rows that are
@@ -52,7 +52,7 @@ namespace Northwind.BL {
                 searchEngine,
 
                 // Required access mode for the data source row
-                AccessMode.ReadAccess,
+                AccessMode.Read,
                     
                 // Optional flags to control handling of deleted rows
                 RowLevelSecurityOptions);

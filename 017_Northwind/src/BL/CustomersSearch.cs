@@ -32,7 +32,7 @@ namespace Northwind.BL {
             SearchEngine searchEngine = new SearchEngine(Table);
 
             // Search only "not deleted" entities
-            searchEngine.Filter.And(Table.Status, EntityStatus.OK);
+            searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
             // Adds the actor's read restrictions with no extra deleted-row handling. The status
             // filter above already limits results to OK rows.
@@ -50,7 +50,7 @@ namespace Northwind.BL {
                 searchEngine,
 
                 // Required access mode for the data source row
-                AccessMode.ReadAccess,
+                AccessMode.Read,
                     
                 // Optional flags to control handling of deleted rows
                 RowLevelSecurityOptions);

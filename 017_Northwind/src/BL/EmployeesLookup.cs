@@ -19,17 +19,17 @@ namespace Northwind.BL
         }
 
         /// <summary>
-        /// OnSearchLists makes the access filter restrict which employees an actor can pick.
+        /// The access filter restricts which employees an actor can pick.
         /// </summary>
-        static public readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.OnSearchLists;
+        static public readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 
         override public ISearchEngine CreateSearchEngine(IActor actorRequestingData)
         {
             SearchEngine engine = new SearchEngine(this.Table);
             // Only active employees are listed.
-            engine.Filter.And(this.Table.Status, EntityStatus.Active);
+            engine.Filter.And(this.Table.Status, RecordStatus.Active);
 
-            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeesDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.SearchList, RowLevelSecurityOptions);
+            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeesDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 
             // Falls back to Lastname when no default property is configured.
             IDbColumn defaultPropertyColumn = string.IsNullOrEmpty(EmployeesEntityDescriptor.Instance.Fields.DefaultPropertyName) ? this.Table.Lastname : this.Table.Columns.GetByPropertyName(EmployeesEntityDescriptor.Instance.Fields.DefaultPropertyName);

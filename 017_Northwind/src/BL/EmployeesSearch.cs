@@ -28,7 +28,7 @@ namespace Northwind.BL
 		/// Security options available when search engine is used in context of data objects.
 		/// During condition building, searches the object-level security rules first, then adds used-specified search criteria.
 		/// </summary>
-		public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.AnyOfTheRules;
+		public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	
 
 		/// <summary>
@@ -84,7 +84,7 @@ namespace Northwind.BL
 			se.Filter.And(Table.Status, 1);
 
 			// The access filter is ANDed after the status filter, so rows must be active and also
-			// pass any one of the row-level rules (AnyOfTheRules).
+			// pass the actor's row-level rules.
 			SecurityUtil.ApplyAccessFilterToSearchEngine(
 				EmployeesDescriptor.Instance, Table, actorRequestingData, se,
 				AccessMode.Read, RowLevelSecurityOptions);

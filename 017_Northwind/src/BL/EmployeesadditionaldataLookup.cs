@@ -26,7 +26,7 @@ namespace Northwind.BL
             // here.
             SearchEngine engine = new SearchEngine(this.Table);
 
-            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeesadditionaldataDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.SearchList, RowLevelSecurityOptions);
+            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeesadditionaldataDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 
             // Falls back to Xmldata when no default property is configured.
             IDbColumn defaultPropertyColumn = string.IsNullOrEmpty(EmployeesadditionaldataEntityDescriptor.Instance.Fields.DefaultPropertyName) ? this.Table.Xmldata : this.Table.Columns.GetByPropertyName(EmployeesadditionaldataEntityDescriptor.Instance.Fields.DefaultPropertyName);

@@ -29,7 +29,7 @@ namespace Northwind.BL
             // No Status filter is applied here, because the table has no Status column.
             engine.Relations.Add(this.Table.FK_Employeeid.Clone(null, false, "parentEmployeeid", true));
 
-            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeesadditionaldataDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.SearchList, RowLevelSecurityOptions);
+            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeesadditionaldataDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 
             engine.SearchFields.Add(this.Table.Xmldata, GetFieldCaption(this.Table.Xmldata));
             // Employees are chosen through EmployeesLookup, which applies row-level security on

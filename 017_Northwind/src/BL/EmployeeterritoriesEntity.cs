@@ -524,7 +524,7 @@ namespace Northwind.ORM
 		public override BusinessRuleCollection Validate(ValidationLevel level)
 		{
 			// Only field constraints from metadata are checked; validation attributes are skipped.
-			BusinessRuleCollection result = OrmUtil.CheckFieldConstraints<EmployeeterritoriesEntity>(this, OrmUtil.CheckFieldConstraintsFlags.SkipValidationAttributes);
+			BusinessRuleCollection result = OrmUtil.CheckFieldConstraints<EmployeeterritoriesEntity>(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 			// Returns only the rules that failed.
 			return result.GetBrokenRules();
 		}

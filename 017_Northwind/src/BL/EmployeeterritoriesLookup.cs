@@ -25,9 +25,9 @@ namespace Northwind.BL
         {
             SearchEngine engine = new SearchEngine(this.Table);
             // Only active rows can be picked.
-            engine.Filter.And(this.Table.Status, EntityStatus.Active);
+            engine.Filter.And(this.Table.Status, RecordStatus.Active);
 
-            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeeterritoriesDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.SearchList, RowLevelSecurityOptions);
+            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeeterritoriesDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 
             // Falls back to Status when no default property is set, so the list then shows only
             // the status value.

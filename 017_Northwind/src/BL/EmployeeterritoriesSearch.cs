@@ -30,9 +30,9 @@ namespace Northwind.BL
             engine.Relations.Add(this.Table.FK_Employeeid.Clone(null, false, "parentEmployeeid", true));
             engine.Relations.Add(this.Table.FK_Territoriesid.Clone(null, false, "parentTerritoriesid", true));
             // Inactive rows are excluded before any user criteria are applied.
-            engine.Filter.And(this.Table.Status, EntityStatus.Active);
+            engine.Filter.And(this.Table.Status, RecordStatus.Active);
 
-            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeeterritoriesDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.SearchList, RowLevelSecurityOptions);
+            SecurityUtil.ApplyAccessFilterToSearchEngine(EmployeeterritoriesDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 
             engine.SearchFields.Add(this.Table.Status, GetFieldCaption(this.Table.Status));
             // The Id search and display fields require Employeeterritories_SearchByPk, and the

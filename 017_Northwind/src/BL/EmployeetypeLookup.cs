@@ -31,7 +31,7 @@ namespace Northwind.BL
             // in the lookup.
             result.Filter.And(base.Table.Status, 1);
 
-            EmployeetypeDescriptor descriptor = EmployeetypeDescriptor.Instance;
+            IBusinessObjectDescriptor descriptor = EmployeetypeDescriptor.Instance;
             // Row-level security is added after the status filter, so the engine returns only rows
             // that are both active and readable by this actor.
             SecurityUtil.ApplyAccessFilterToSearchEngine(descriptor, base.Table, actorRequestingData, result, AccessMode.Read, RowLevelSecurityOptions);
@@ -61,6 +61,6 @@ namespace Northwind.BL
         /// <summary>
         /// Row level security options applied to the generated lookup search.
         /// </summary>
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.CheckAutomatic;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
     }
 }

@@ -32,7 +32,7 @@ namespace Northwind.BL
             // the code list use.
             result.Filter.And(base.Table.Status, 1);
 
-            EmployeetypeDescriptor descriptor = EmployeetypeDescriptor.Instance;
+            IBusinessObjectDescriptor descriptor = EmployeetypeDescriptor.Instance;
             // The access filter is added to the same filter as the status condition, so both must
             // hold.
             SecurityUtil.ApplyAccessFilterToSearchEngine(descriptor, base.Table, actorRequestingData, result, AccessMode.Read, RowLevelSecurityOptions);
@@ -61,7 +61,7 @@ namespace Northwind.BL
         /// <summary>
         /// Row level security options applied to the generated search.
         /// </summary>
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.CheckAutomatic;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ namespace Northwind.BL
       /// not show until the cache is refreshed.
       /// </summary>
       [Cached]
-      [Remoteable(ServerSideMethod = "Northwind.BL.EmployeetypeCodeList.FetchCodeList")]
+      [Remoteable]
       public virtual ICodeList FetchCodeList(IActor actorRequestingData)
       {
         EmployeetypeMeta table = new EmployeetypeMeta();

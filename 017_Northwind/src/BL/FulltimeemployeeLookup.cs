@@ -1,6 +1,5 @@
 using System;
 using Northwind.ORM;
-using Northwind.ORM.Collections;
 using RentaRel.Core;
 using RentaRel.BusinessLayer;
 using PostSharp.Aspects;

@@ -67,7 +67,7 @@ namespace Northwind.BL {
                 if (((this.conn == null) 
                             || this.conn.IsDisposed))
                 {
-                    this.conn = this.Table.Catalog.CreateConnectionProvider();
+                    this.conn = ((IDbTable)this.Table).Catalog.CreateConnectionProvider();
                 }
                 return this.conn;
             }

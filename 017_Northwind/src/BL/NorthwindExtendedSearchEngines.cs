@@ -16,7 +16,7 @@ public class ShippersLookup: SearchEngineBuilderBase<ShippersMeta>
 	/// This is the public, static, readonly options object handed to the access filter. Callers can
 	/// read it to learn how shippers are filtered.
 	/// </summary>
-	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	/// <summary>
 	/// Captions from GetFieldCaption depend on MessageHelper.EnsureInstance being supplied as the
 	/// text source. Each builder repeats this so that captions resolve for its own meta type.
@@ -51,7 +51,7 @@ public class ShippersLookup: SearchEngineBuilderBase<ShippersMeta>
 [Serializable]
 public class ShippersSearch: SearchEngineBuilderBase<ShippersMeta>
 {
-	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	protected override SearchEngineBuilderBase<ShippersMeta>.TextSourceInitializer EnsureMessageSource { get { return new SearchEngineBuilderBase<ShippersMeta>.TextSourceInitializer(MessageHelper.EnsureInstance); } }
 	/// <summary>
 	/// Creates a new instance of SearchEngine containing search engine definition.
@@ -90,7 +90,7 @@ public class ShippersSearch: SearchEngineBuilderBase<ShippersMeta>
 [Serializable]
 public class OrderSubtotalsLookup: SearchEngineBuilderBase<OrderSubtotalsMeta>
 {
-	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	protected override SearchEngineBuilderBase<OrderSubtotalsMeta>.TextSourceInitializer EnsureMessageSource { get { return new SearchEngineBuilderBase<OrderSubtotalsMeta>.TextSourceInitializer(MessageHelper.EnsureInstance); } }
 	/// <summary>
 	/// Creates a new instance of SearchEngine containing search engine definition.
@@ -114,7 +114,7 @@ public class OrderSubtotalsLookup: SearchEngineBuilderBase<OrderSubtotalsMeta>
 [Serializable]
 public class OrderSubtotalsSearch: SearchEngineBuilderBase<OrderSubtotalsMeta>
 {
-	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	protected override SearchEngineBuilderBase<OrderSubtotalsMeta>.TextSourceInitializer EnsureMessageSource { get { return new SearchEngineBuilderBase<OrderSubtotalsMeta>.TextSourceInitializer(MessageHelper.EnsureInstance); } }
 	/// <summary>
 	/// Creates a new instance of SearchEngine containing search engine definition.
@@ -136,7 +136,7 @@ public class OrderSubtotalsSearch: SearchEngineBuilderBase<OrderSubtotalsMeta>
 [Serializable]
 public class AlphabeticalListOfProductsLookup: SearchEngineBuilderBase<AlphabeticalListOfProductsMeta>
 {
-	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	protected override SearchEngineBuilderBase<AlphabeticalListOfProductsMeta>.TextSourceInitializer EnsureMessageSource { get { return new SearchEngineBuilderBase<AlphabeticalListOfProductsMeta>.TextSourceInitializer(MessageHelper.EnsureInstance); } }
 	/// <summary>
 	/// Creates a new instance of SearchEngine containing search engine definition.
@@ -162,7 +162,7 @@ public class AlphabeticalListOfProductsLookup: SearchEngineBuilderBase<Alphabeti
 [Serializable]
 public class AlphabeticalListOfProductsSearch: SearchEngineBuilderBase<AlphabeticalListOfProductsMeta>
 {
-	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Default;
+	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	protected override SearchEngineBuilderBase<AlphabeticalListOfProductsMeta>.TextSourceInitializer EnsureMessageSource { get { return new SearchEngineBuilderBase<AlphabeticalListOfProductsMeta>.TextSourceInitializer(MessageHelper.EnsureInstance); } }
 	/// <summary>
 	/// Creates a new instance of SearchEngine containing search engine definition.
@@ -199,10 +199,10 @@ public class AlphabeticalListOfProductsSearch: SearchEngineBuilderBase<Alphabeti
 public class SuppliersLookup: SearchEngineBuilderBase<SuppliersMeta>
 {
 	/// <summary>
-	/// Unlike the other builders, this one uses AccessFilterOptions.Write for its row-level
-	/// options, while the access mode passed below is still Read.
+	/// No row-level options are set; the access mode passed below is Read, as in the other
+	/// builders.
 	/// </summary>
-	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.Write;
+	public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 	protected override SearchEngineBuilderBase<SuppliersMeta>.TextSourceInitializer EnsureMessageSource { get { return new SearchEngineBuilderBase<SuppliersMeta>.TextSourceInitializer(MessageHelper.EnsureInstance); } }
 	/// <summary>
 	/// Creates a new instance of SearchEngine containing search engine definition.

@@ -53,7 +53,7 @@ namespace Northwind.BL
 				// A disposed provider is replaced, so a provider closed by an earlier operation is
 				// never reused.
 				if (this.conn == null || this.conn.IsDisposed)
-					this.conn = this.Table.Catalog.CreateConnectionProvider();
+					this.conn = ((IDbTable)this.Table).Catalog.CreateConnectionProvider();
 				return this.conn;
 			}
 		}
@@ -76,7 +76,7 @@ namespace Northwind.BL
 			// rules stop the fetch.
 			SecurityUtil.EnforceRules(enforceSecurityChecks, GrantFetch, actionInitiator);
 			
-			IEnumerable<IDbColumn> partialFields = detailLevel.PartialParentsSpecified ? this.GetDefaultFieldsForAllParents() : null;
+			IEnumerable<IDbColumn> partialFields = detailLevel.PartialParentsSpecified ? OrmUtil.GetDefaultFieldsForAllParents(this) : null;
 			
 			
 			// Children are fetched only when the row was found, so a missing record returns false

@@ -24,11 +24,11 @@ namespace Northwind.BL
         {
             SearchEngine engine = new SearchEngine(this.Table);
             // Lookups only ever offer active rows.
-            engine.Filter.And(this.Table.Status, EntityStatus.Active);
+            engine.Filter.And(this.Table.Status, RecordStatus.Active);
 
             // With AccessFilterOptions.None, this call is given no row-level restriction option
             // for search lists.
-            SecurityUtil.ApplyAccessFilterToSearchEngine(OrderDetailsDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.SearchList, RowLevelSecurityOptions);
+            SecurityUtil.ApplyAccessFilterToSearchEngine(OrderDetailsDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 
             // Uses Unitprice when the descriptor names no default property. Otherwise the named
             // property must map to a column of this table.

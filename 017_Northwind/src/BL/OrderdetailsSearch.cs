@@ -35,9 +35,9 @@ namespace Northwind.BL
             engine.Relations.Add(this.Table.FK_Productid.Clone(null, false, "parentProductid", true));
             // Only active rows are searched. Status is still offered as a search field, but it
             // cannot reach inactive rows.
-            engine.Filter.And(this.Table.Status, EntityStatus.Active);
+            engine.Filter.And(this.Table.Status, RecordStatus.Active);
 
-            SecurityUtil.ApplyAccessFilterToSearchEngine(OrderDetailsDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.SearchList, RowLevelSecurityOptions);
+            SecurityUtil.ApplyAccessFilterToSearchEngine(OrderDetailsDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 
             engine.SearchFields.Add(this.Table.Unitprice, GetFieldCaption(this.Table.Unitprice));
             engine.SearchFields.Add(this.Table.Quantity, GetFieldCaption(this.Table.Quantity));

@@ -6,6 +6,7 @@ using RentaRel.Core;
 using RentaRel.BusinessLayer;
 
 using RentaRel.BusinessLayer.Aspects;
+using RentaRel.BusinessLayer.Delegates;
 
 using Northwind.ORM;
 
@@ -57,7 +58,7 @@ namespace Northwind.BL
 			{
 				// A disposed provider is replaced, so each access returns a usable connection
 				// provider.
-				if (conn == null || conn.IsDisposed) conn = Table.Catalog.CreateConnectionProvider();
+				if (conn == null || conn.IsDisposed) conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
 				return conn;
 			}
 		}

@@ -2,6 +2,7 @@ using System;
 
 using Northwind.ORM;
 using RentaRel.BusinessLayer;
+using RentaRel.Core;
 
 namespace Northwind.BL {
     [Serializable]

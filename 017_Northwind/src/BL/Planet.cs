@@ -55,7 +55,7 @@ namespace Northwind.BL
 				// A disposed provider is replaced, and the field is not serialized, so a
 				// deserialized object gets a fresh connection the first time it is used.
 				if (conn == null || conn.IsDisposed)
-					conn = Table.Catalog.CreateConnectionProvider();
+					conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
 				return conn;
 			}
 		}
@@ -223,7 +223,7 @@ namespace Northwind.BL
 			var tablesToFetch = ArrayUtil.Except<DbRelation>(ContinentMeta.Instance.ForeignKeys, ContinentMeta.Instance.FK_Planetid);
 			// Only continents with Active status are loaded, ordered by the descriptor's order-by
 			// column. Their other parents are joined in the same query.
-			ContinentChildren = dao.FetchChildrenWithParents<List<ContinentEntity>>(ContinentMeta.Instance.FK_Planetid, orderByColumn, ContinentMeta.Instance.Status, (int)ObjectStatus.Active, tablesToFetch);
+			ContinentChildren = dao.FetchChildrenWithParents<List<ContinentEntity>>(ContinentMeta.Instance.FK_Planetid, orderByColumn, ContinentMeta.Instance.Status, (int)RecordStatus.Active, tablesToFetch);
 			ContinentChildren.SetParents(ContinentMeta.Instance.FK_Planetid, this, true);
 			SetOldContinentChildrenIDs();
 			isContinentChildrenFetched = true;
@@ -285,8 +285,8 @@ namespace Northwind.BL
 		    var child = new ContinentEntity(MessageSource.CurrentCulture)
 		    {
 		        NullCheckEnabled = false,
-		        Status = (int) ObjectStatus.Active,
-                Id = ArrayUtil.NextNegativeId<ContinentEntity>(ContinentChildren, item => item.Id)
+		        Status = (int) RecordStatus.Active,
+                Id = ""
 		    };
 		    child.SetParent(child.Table.FK_Planetid, this);				
 			return child;

@@ -32,7 +32,7 @@ namespace Northwind.BL
 		{
 			
             // A new object starts with Current status; only Deactivate moves it to Deleted.
-            _Status = (short)ObjectStatus.Current;
+            _Status = (short)RecordStatus.Active;
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace Northwind.BL
                 // A provider that was never created or was disposed is replaced by a new one from
                 // the table's catalog, so callers never get a disposed provider.
                 if (conn == null || conn.IsDisposed)
-                    this.conn = Table.Catalog.CreateConnectionProvider();
+                    this.conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
 
                 return conn;
             }   
@@ -313,7 +313,7 @@ namespace Northwind.BL
 
             // This is a soft delete: the row stays in the table and only its status column
             // changes.
-            this._Status = (short)ObjectStatus.Deleted;
+            this._Status = (short)RecordStatus.Deactivated;
             // Only the status column is written, so other unsaved field changes are not persisted
             // by this call.
             DAL.GetDao(this, _ConnectionProvider).UpdateOne(this.Table.Status);

@@ -68,7 +68,7 @@ namespace Northwind.BL
 			{
 				// The connection is not serialized, so after deserialization or disposal a new one
 				// is created on first use.
-				if (conn == null || conn.IsDisposed) conn = Table.Catalog.CreateConnectionProvider();
+				if (conn == null || conn.IsDisposed) conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
 				return conn; 
 			}
 		}

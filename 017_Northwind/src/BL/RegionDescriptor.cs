@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using RentaRel.BusinessLayer;using RentaRel.Core;
 using RentaRel.BusinessLayer.Delegates;
 
-using EntityDelegates = RentaRel.Core.Delegates;
 
 using Northwind.ORM;
 

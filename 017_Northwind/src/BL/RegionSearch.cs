@@ -30,7 +30,7 @@ namespace Northwind.BL
 				Table,
 				actorRequestingData, 
 				searchEngine, 
-				AccessMode.Select,
+				AccessMode.Read,
 				RowLevelSecurityOptions);
 
 			searchEngine.SearchFields.Add(Table.Regiondescription, GetFieldCaption(Table.Regiondescription));

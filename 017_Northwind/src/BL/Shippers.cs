@@ -87,7 +87,7 @@ namespace Northwind.BL
 				// A disposed provider is replaced, so a transaction that closed the previous one
 				// does not leave this object unusable.
 				if(conn == null || conn.IsDisposed)
-                    conn = Table.Catalog.CreateConnectionProvider();
+                    conn = ((IDbTable)Table).Catalog.CreateConnectionProvider();
                 return conn;
 			}
 		}

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Northwind.ORM;
 using RentaRel.BusinessLayer;
 using RentaRel;
+using RentaRel.Core;
 using RentaRel.BusinessLayer.Delegates;
 
 namespace Northwind.BL

@@ -1,6 +1,7 @@
 using Northwind.ORM;
 using RentaRel.BusinessLayer;
 using RentaRel;
+using RentaRel.Core;
 using RentaRel.BusinessLayer.Delegates;
 using System.Globalization;
 

@@ -57,7 +57,7 @@ namespace Northwind.BL {
                 // disposed, and after deserialization, since the field is not serialized.
                 if (((this.conn == null) 
                             || this.conn.IsDisposed)) {
-                    this.conn = this.Table.Catalog.CreateConnectionProvider();
+                    this.conn = ((IDbTable)this.Table).Catalog.CreateConnectionProvider();
                 }
                 return this.conn;
             }

@@ -8,7 +8,7 @@ namespace Northwind.BL
 	[Serializable]
 	public class SuppliersSearch : SearchEngineBuilderBase<SuppliersMeta>
 	{
-        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.ReadAccess;
+        public static readonly AccessFilterOptions RowLevelSecurityOptions = AccessFilterOptions.None;
 		
         protected override TextSourceInitializer EnsureMessageSource { get { return MessageHelper.EnsureInstance; } }		
 		/// <summary>
@@ -22,7 +22,7 @@ namespace Northwind.BL
 			engine.Filter.And(this.Table.Status, 1);			
 			// Row-level read access is applied for this actor, so two actors may see different
 			// result sets from the same search.
-			SecurityUtil.ApplyAccessFilterToSearchEngine(SuppliersDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Search, RowLevelSecurityOptions);
+			SecurityUtil.ApplyAccessFilterToSearchEngine(SuppliersDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);
 			// Every text column except the key and Status can be searched; Status is only
 			// displayed because the filter above pins it.
 			engine.SearchFields.Add(this.Table.Companyname, GetFieldCaption(this.Table.Companyname));  

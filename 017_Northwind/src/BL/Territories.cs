@@ -54,7 +54,7 @@ namespace Northwind.BL
         protected virtual IConnectionProvider _ConnectionProvider {
             get {
                 if(conn == null || conn.IsDisposed)
-                    conn=Table.Catalog.CreateConnectionProvider();
+                    conn=((IDbTable)Table).Catalog.CreateConnectionProvider();
                 return conn;
             }
         }

@@ -57,7 +57,7 @@ namespace Northwind.BL
 					// The provider is not serialized and may be disposed between calls, so a fresh
 					// one is created whenever needed.
 					if (conn == null || conn.IsDisposed)
-					conn = this.Table.Catalog.CreateConnectionProvider();
+					conn = ((IDbTable)this.Table).Catalog.CreateConnectionProvider();
 				return conn;
 			}
 		}
@@ -102,7 +102,7 @@ namespace Northwind.BL
 			FetchCustomercustomerdemoChildren();
 		}
 
-		void IBusinessObject.EnsureParents(params DbRelation[] parentsToFetch)
+		void IBusinessObject.EnsureParents(DbRelation[] parentsToFetch)
 		{
 		}
 

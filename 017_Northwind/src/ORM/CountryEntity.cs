@@ -823,9 +823,9 @@ namespace Northwind.ORM {
 
         {
 
-            // Only not-null constraints are checked, and the validation level does not change
+            // The Meta's field constraints (required, length, range) are checked; the level does not change
             // which rules run.
-            var bc = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.CheckNotNull);
+            var bc = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 
             return bc.GetBrokenRules();
 

@@ -608,9 +608,9 @@ namespace Northwind.ORM
         /// </remarks>        
         public override BusinessRuleCollection Validate(ValidationLevel level)
         {
-            // Only field constraints from the metadata regex checks are run; the level argument is
+            // Only the Meta's field constraints (required, length, range) are run; the level argument is
             // not used here.
-            BusinessRuleCollection allRules = OrmUtil.CheckFieldConstraints(this,OrmUtil.CheckFieldConstraintsFlags.MetaRegex);
+            BusinessRuleCollection allRules = OrmUtil.CheckFieldConstraints(this,OrmUtil.CheckFieldConstraintsFlags.Default);
 
             return allRules.GetBrokenRules();
         }

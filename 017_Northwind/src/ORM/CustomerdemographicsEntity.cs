@@ -326,7 +326,7 @@ namespace Northwind.ORM
         {
             // Auto-increment fields skip the null check, so a new entity without an Id can still
             // pass validation.
-            BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints<CustomerdemographicsEntity>(this, OrmUtil.CheckFieldConstraintsFlags.SkipNullCheckForAutoIncrementFields);
+            BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints<CustomerdemographicsEntity>(this, OrmUtil.CheckFieldConstraintsFlags.Default);
             return rules.GetBrokenRules();
         }
 

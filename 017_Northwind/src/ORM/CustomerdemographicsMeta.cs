@@ -65,23 +65,23 @@ namespace Northwind.ORM
 
       // The primary key is column index 2, which is ID.
       return new DbTableConfiguration(
-        tableName: Catalog.GetTableNameOverride("CUSTOMERDEMOGRAPHICS") ?? "CUSTOMERDEMOGRAPHICS",
-        catalog: new Catalog(),
-        columns: columns,
-        primaryKey: new[]{ 2 },
-        unique: new string[0],
-        foreignKeys: foreignKeys,
-        autoIncrementSeedsEnabled: false,
-        defaultPropertyNames: null);
+        Catalog.GetTableNameOverride("CUSTOMERDEMOGRAPHICS") ?? "CUSTOMERDEMOGRAPHICS",
+        new Catalog(),
+        columns,
+        new[]{ 2 },
+        new string[0],
+        foreignKeys,
+        false,
+        null);
     }
     private static DbColumnConfiguration[] MapColumns()
     {
       var columns = new DbColumnConfiguration[3];
-      columns[0] = new DbColumnConfiguration(columnName: ColumnNames[0], dbType: DbType.String, systemType: typeof(string), allowNulls: true, allowNullsIndexValue: 0, isAutoIncrement: AutoIncrementOverrides[0] ?? false, defaultValue: null, maxLength: 4000, unicode: false, concurrency: false, isComputed: false, propertyName: "Customerdesc", minValue: null, maxValue: null, dataObjectPropertyNameOnly: false, sequenceName: SequenceNameOverrides[0]);
+      columns[0] = new DbColumnConfiguration(ColumnNames[0], DbType.String, typeof(string), true, 0, AutoIncrementOverrides[0] ?? false, null, 4000, false, false, false, "Customerdesc", null, null, false, SequenceNameOverrides[0]);
       // The declared range -999 to 999 fits within short.
-      columns[1] = new DbColumnConfiguration(columnName: ColumnNames[1], dbType: DbType.Decimal, systemType: typeof(short), allowNulls: false, allowNullsIndexValue: 1, isAutoIncrement: AutoIncrementOverrides[1] ?? false, defaultValue: null, maxLength: 0, unicode: false, concurrency: false, isComputed: false, propertyName: "Status", minValue: -999, maxValue: 999, dataObjectPropertyNameOnly: false, sequenceName: SequenceNameOverrides[1]);
+      columns[1] = new DbColumnConfiguration(ColumnNames[1], DbType.Decimal, typeof(short), false, 1, AutoIncrementOverrides[1] ?? false, null, 0, false, false, false, "Status", -999, 999, false, SequenceNameOverrides[1]);
       // The declared range of plus or minus 999999999 fits within int.
-      columns[2] = new DbColumnConfiguration(columnName: ColumnNames[2], dbType: DbType.Decimal, systemType: typeof(int), allowNulls: false, allowNullsIndexValue: 2, isAutoIncrement: AutoIncrementOverrides[2] ?? false, defaultValue: null, maxLength: 0, unicode: true, concurrency: false, isComputed: false, propertyName: "Id", minValue: -999999999, maxValue: 999999999, dataObjectPropertyNameOnly: false, sequenceName: SequenceNameOverrides[2]);
+      columns[2] = new DbColumnConfiguration(ColumnNames[2], DbType.Decimal, typeof(int), false, 2, AutoIncrementOverrides[2] ?? false, null, 0, true, false, false, "Id", -999999999, 999999999, false, SequenceNameOverrides[2]);
       return columns;
     }
 

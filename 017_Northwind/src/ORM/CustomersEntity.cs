@@ -502,9 +502,9 @@ namespace Northwind.ORM
 		/// <param name="level">Validation level.</param>
 		public override BusinessRuleCollection Validate(ValidationLevel level)
 		{
-			// Only the string field constraints are checked. Status and Id are not validated here,
-			// even though both must be set before saving.
-			BusinessRuleCollection ruleSet = OrmUtil.CheckFieldConstraints<CustomersEntity>(this, OrmUtil.CheckFieldConstraintsFlags.Strings);
+			// The Meta's field constraints (required, length, range) are checked; Status and Id
+			// must be set before saving.
+			BusinessRuleCollection ruleSet = OrmUtil.CheckFieldConstraints<CustomersEntity>(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 			return ruleSet.GetBrokenRules();
 		}
 		#endregion

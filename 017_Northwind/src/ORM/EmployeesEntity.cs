@@ -1197,7 +1197,7 @@ namespace Northwind.ORM {
 		{
 			// Auto-increment fields are skipped, so a new entity whose key the database will
 			// assign still passes the field checks.
-			BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.SkipAutoIncrementFields);
+			BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 			// Only the rules that fail are returned; an empty collection means the entity is
 			// valid.
 			return rules.GetBrokenRules();

@@ -437,8 +437,8 @@ namespace Northwind.ORM
 
 	public override BusinessRuleCollection Validate(ValidationLevel level)
 	{
-		// Only not-null field constraints are checked, and only the broken rules are returned.
-		BusinessRuleCollection base_brc = OrmUtil.CheckFieldConstraints<EmployeesadditionaldataEntity>(this, OrmUtil.CheckFieldConstraintsFlags.NotNull);
+		// The Meta's field constraints (required, length, range) are checked; only the broken rules are returned.
+		BusinessRuleCollection base_brc = OrmUtil.CheckFieldConstraints<EmployeesadditionaldataEntity>(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 		return base_brc.GetBrokenRules();
 	}
 

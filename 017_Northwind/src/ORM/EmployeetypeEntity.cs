@@ -272,8 +272,8 @@ namespace Northwind.ORM
 
 		override public BusinessRuleCollection Validate(ValidationLevel level)
 		{
-			// Only length constraints are checked here. Unset required values are not reported.
-			BusinessRuleCollection result = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.LengthConstraints);
+			// The Meta's field constraints (required, length, range) are checked here.
+			BusinessRuleCollection result = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 			return result.GetBrokenRules();
 		}
 

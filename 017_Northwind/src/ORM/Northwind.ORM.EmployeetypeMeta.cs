@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using RentaRel.Core;
-using RentaRel.Core.SqlExpressions;
 using RentaRel.BusinessLayer;
 using System.Data.SqlClient;
 

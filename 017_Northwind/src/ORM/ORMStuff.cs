@@ -415,7 +415,7 @@ namespace Northwind.ORM
         {
             // Only field constraints plus a non-null primary key are checked. Only the broken
             // rules are returned, so an empty collection means valid.
-            BusinessRuleCollection ruleCollection = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.RequirePrimaryKeyNotNull);
+            BusinessRuleCollection ruleCollection = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
             
             return ruleCollection.GetBrokenRules();
         }
@@ -796,7 +796,7 @@ namespace Northwind.ORM
         /// </summary>
         public override BusinessRuleCollection Validate(ValidationLevel level)
         {
-            BusinessRuleCollection ruleCollection = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.RequirePrimaryKeyNotNull);
+            BusinessRuleCollection ruleCollection = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
             
             return ruleCollection.GetBrokenRules();
         }

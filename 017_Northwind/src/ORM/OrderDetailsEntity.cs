@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Data;
+using System.ComponentModel.DataAnnotations;
 
 using RentaRel.Core;
 using RentaRel.BusinessLayer;
@@ -675,9 +676,9 @@ namespace Northwind.ORM{
 
 		public override BusinessRuleCollection Validate(ValidationLevel level)
 		{
-			// Only requirement and data-type constraints are checked; the result keeps just the
+			// The Meta's field constraints (required, length, range) are checked; the result keeps the
 			// broken rules, so an empty collection means valid.
-			BusinessRuleCollection brc = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.CheckRequirements | OrmUtil.CheckFieldConstraintsFlags.CheckDataType);
+			BusinessRuleCollection brc = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 			#region Custom code during Validation (preserve this line for merging)
 			#endregion
 			return brc.GetBrokenRules();

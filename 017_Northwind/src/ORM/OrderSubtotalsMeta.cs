@@ -61,11 +61,11 @@ public sealed class OrderSubtotalsMeta: SealedDbTable
 	{
 		DbColumnConfiguration[] columns = MapColumns();
 		IDbRelationConfiguration[] foreignKeys = MapForeignKeys();
-		// The table name can be overridden through the catalog. The table has no keys or unique
-		// columns besides the mapped primary key, its relation list is empty, and readMetaData is
-		// set to true.
+		// The table name can be overridden through the catalog. The view has no keys or unique
+		// columns besides the mapped primary key, its relation list is empty, and it is marked as
+		// a view.
 		DbTableConfiguration tableConfiguration = new DbTableConfiguration(
-				Northwind.ORM.Catalog.GetTableNameOverride("ORDER_SUBTOTALS") ?? "ORDER_SUBTOTALS", new Catalog(), columns	, noKeys: new int[] { }, noUniqueColumns: new string[] {}, relations: foreignKeys, readMetaData: true, concurrencyColumns: null
+				Northwind.ORM.Catalog.GetTableNameOverride("ORDER_SUBTOTALS") ?? "ORDER_SUBTOTALS", new Catalog(), columns	, new int[] { }, new string[] {}, foreignKeys, true, null
 			);
 		return tableConfiguration;
 	}
@@ -74,11 +74,11 @@ public sealed class OrderSubtotalsMeta: SealedDbTable
 		DbColumnConfiguration[] columns = new DbColumnConfiguration[2];
 		// Both columns map DbType.Decimal to int. Orderid is limited to nine digits, -999999999 to
 		// 999999999, while Subtotal uses the full Int32 range.
-		columns[0] = new DbColumnConfiguration(ColumnNames[0],	DbType.Decimal, typeof(int),	isPrimaryKey: false, primaryKeyOrdinal: 0, isAutoIncrement: AutoIncrementOverrides[0] ?? false, defaultValue: null,
-			maxLength: default(int), isReadOnly: false, isNullable: false, isExpression: false, propertyName: "Orderid", minValue: -999999999, maxValue: 999999999, isUpdateIgnored: false, sequenceName: SequenceNameOverrides[0]);
+		columns[0] = new DbColumnConfiguration(ColumnNames[0],	DbType.Decimal, typeof(int),	false, 0, AutoIncrementOverrides[0] ?? false, null,
+			default(int), false, false, false, "Orderid", -999999999, 999999999, false, SequenceNameOverrides[0]);
 		// Column "SUBTOTAL"
-		columns[1] = new DbColumnConfiguration(ColumnNames[1],	DbType.Decimal, typeof(int),	isPrimaryKey: true, primaryKeyOrdinal: 1, isAutoIncrement: AutoIncrementOverrides[1] ?? false, defaultValue: null,
-			maxLength: default(int), isReadOnly: false, isNullable: false, isExpression: false, propertyName: "Subtotal", minValue: Int32.MinValue, maxValue: Int32.MaxValue, isUpdateIgnored: false, sequenceName: SequenceNameOverrides[1]);
+		columns[1] = new DbColumnConfiguration(ColumnNames[1],	DbType.Decimal, typeof(int),	true, 1, AutoIncrementOverrides[1] ?? false, null,
+			default(int), false, false, false, "Subtotal", Int32.MinValue, Int32.MaxValue, false, SequenceNameOverrides[1]);
 		return columns;
 	}
 	private static IDbRelationConfiguration[] MapForeignKeys()

@@ -1582,9 +1582,9 @@ namespace Northwind.ORM
 		/// <returns>A collection of broken business rules that are detected during validation.</returns>
 		public override BusinessRuleCollection Validate(ValidationLevel level)
 		{
-			// Only required-field constraints are checked here. The level argument does not change
+			// The Meta's field constraints (required, length, range) are checked. The level does not change
 			// what is checked.
-			BusinessRuleCollection brokenRules = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.CheckRequiredFields);
+			BusinessRuleCollection brokenRules = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 			return brokenRules.GetBrokenRules();
 		}
 

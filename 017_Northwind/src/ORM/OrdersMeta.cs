@@ -124,14 +124,14 @@ namespace Northwind.ORM
             IDbRelationConfiguration[] foreignKeys = MapForeignKeys();
 
             return new DbTableConfiguration(
-                tableName: Catalog.GetTableNameOverride("ORDERS") ?? "ORDERS",
-                catalog: new Catalog(),
-                columns: columns,
-                primaryKeyColumnIndices: new int[] { 0 },
-                parentPropertyNames: new string[] { "CustomersParent", "EmployeesParent", "ShippersParent" },
-                foreignKeys: foreignKeys,
-                isView: false,
-                sharedCustomProperties: null);
+                Catalog.GetTableNameOverride("ORDERS") ?? "ORDERS",
+                new Catalog(),
+                columns,
+                new int[] { 0 },
+                new string[] { "CustomersParent", "EmployeesParent", "ShippersParent" },
+                foreignKeys,
+                false,
+                null);
         }
 
         /// <summary>
@@ -143,35 +143,35 @@ namespace Northwind.ORM
             var columns = new DbColumnConfiguration[22];
             // The order id is stored as a decimal in the database but handled as int; the range of
             // plus or minus 999999999 holds at most nine digits, which stays inside int.
-            columns[0] = new DbColumnConfiguration(columnName: ColumnNames[0], dataType: DbType.Decimal, type: typeof(int), allowDBNull: false, ordinal: 0, isAutoIncrement: AutoIncrementOverrides[0] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: true, isForeignKey: false, allowSorting: false, propertyName: "Orderid", minValue: -999999999, maxValue: 999999999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[0]);
-            columns[1] = new DbColumnConfiguration(columnName: ColumnNames[1], dataType: DbType.Decimal, type: typeof(int), allowDBNull: true, ordinal: 1, isAutoIncrement: AutoIncrementOverrides[1] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: true, allowSorting: false, propertyName: "Employeeid", minValue: -999999999, maxValue: 999999999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[1]);
-            columns[2] = new DbColumnConfiguration(columnName: ColumnNames[2], dataType: DbType.DateTime, type: typeof(DateTime), allowDBNull: true, ordinal: 2, isAutoIncrement: AutoIncrementOverrides[2] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Orderdate", minValue: DateTime.MinValue, maxValue: DateTime.MaxValue, allowNegativeValues: false, sequenceName: SequenceNameOverrides[2]);
-            columns[3] = new DbColumnConfiguration(columnName: ColumnNames[3], dataType: DbType.DateTime, type: typeof(DateTime), allowDBNull: true, ordinal: 3, isAutoIncrement: AutoIncrementOverrides[3] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Requireddate", minValue: DateTime.MinValue, maxValue: DateTime.MaxValue, allowNegativeValues: false, sequenceName: SequenceNameOverrides[3]);
-            columns[4] = new DbColumnConfiguration(columnName: ColumnNames[4], dataType: DbType.DateTime, type: typeof(DateTime), allowDBNull: true, ordinal: 4, isAutoIncrement: AutoIncrementOverrides[4] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Shippeddate", minValue: DateTime.MinValue, maxValue: DateTime.MaxValue, allowNegativeValues: false, sequenceName: SequenceNameOverrides[4]);
-            columns[5] = new DbColumnConfiguration(columnName: ColumnNames[5], dataType: DbType.Decimal, type: typeof(int), allowDBNull: true, ordinal: 5, isAutoIncrement: AutoIncrementOverrides[5] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: true, allowSorting: false, propertyName: "Shipvia", minValue: -999999999, maxValue: 999999999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[5]);
+            columns[0] = new DbColumnConfiguration(ColumnNames[0], DbType.Decimal, typeof(int), false, 0, AutoIncrementOverrides[0] ?? false, null, 0, true, false, false, "Orderid", -999999999, 999999999, false, SequenceNameOverrides[0]);
+            columns[1] = new DbColumnConfiguration(ColumnNames[1], DbType.Decimal, typeof(int), true, 1, AutoIncrementOverrides[1] ?? false, null, 0, false, true, false, "Employeeid", -999999999, 999999999, false, SequenceNameOverrides[1]);
+            columns[2] = new DbColumnConfiguration(ColumnNames[2], DbType.DateTime, typeof(DateTime), true, 2, AutoIncrementOverrides[2] ?? false, null, 0, false, false, false, "Orderdate", DateTime.MinValue, DateTime.MaxValue, false, SequenceNameOverrides[2]);
+            columns[3] = new DbColumnConfiguration(ColumnNames[3], DbType.DateTime, typeof(DateTime), true, 3, AutoIncrementOverrides[3] ?? false, null, 0, false, false, false, "Requireddate", DateTime.MinValue, DateTime.MaxValue, false, SequenceNameOverrides[3]);
+            columns[4] = new DbColumnConfiguration(ColumnNames[4], DbType.DateTime, typeof(DateTime), true, 4, AutoIncrementOverrides[4] ?? false, null, 0, false, false, false, "Shippeddate", DateTime.MinValue, DateTime.MaxValue, false, SequenceNameOverrides[4]);
+            columns[5] = new DbColumnConfiguration(ColumnNames[5], DbType.Decimal, typeof(int), true, 5, AutoIncrementOverrides[5] ?? false, null, 0, false, true, false, "Shipvia", -999999999, 999999999, false, SequenceNameOverrides[5]);
             // Freight keeps decimal on both sides; its range of plus or minus 1e15 bounds the
             // magnitude rather than the number of decimal places.
-            columns[6] = new DbColumnConfiguration(columnName: ColumnNames[6], dataType: DbType.Decimal, type: typeof(decimal), allowDBNull: true, ordinal: 6, isAutoIncrement: AutoIncrementOverrides[6] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Freight", minValue: -1e15, maxValue: 1e15, allowNegativeValues: false, sequenceName: SequenceNameOverrides[6]);
-            columns[7] = new DbColumnConfiguration(columnName: ColumnNames[7], dataType: DbType.String, type: typeof(string), allowDBNull: true, ordinal: 7, isAutoIncrement: AutoIncrementOverrides[7] ?? false, defaultValue: null, maxLength: 80, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Shipname", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[7]);
-            columns[8] = new DbColumnConfiguration(columnName: ColumnNames[8], dataType: DbType.String, type: typeof(string), allowDBNull: true, ordinal: 8, isAutoIncrement: AutoIncrementOverrides[8] ?? false, defaultValue: null, maxLength: 120, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Shipaddress", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[8]);
-            columns[9] = new DbColumnConfiguration(columnName: ColumnNames[9], dataType: DbType.String, type: typeof(string), allowDBNull: true, ordinal: 9, isAutoIncrement: AutoIncrementOverrides[9] ?? false, defaultValue: null, maxLength: 30, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Shipcity", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[9]);
-            columns[10] = new DbColumnConfiguration(columnName: ColumnNames[10], dataType: DbType.String, type: typeof(string), allowDBNull: true, ordinal: 10, isAutoIncrement: AutoIncrementOverrides[10] ?? false, defaultValue: null, maxLength: 30, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Shipregion", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[10]);
-            columns[11] = new DbColumnConfiguration(columnName: ColumnNames[11], dataType: DbType.String, type: typeof(string), allowDBNull: true, ordinal: 11, isAutoIncrement: AutoIncrementOverrides[11] ?? false, defaultValue: null, maxLength: 20, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Shippostalcode", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[11]);
-            columns[12] = new DbColumnConfiguration(columnName: ColumnNames[12], dataType: DbType.String, type: typeof(string), allowDBNull: true, ordinal: 12, isAutoIncrement: AutoIncrementOverrides[12] ?? false, defaultValue: null, maxLength: 30, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Shipcountry", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[12]);
+            columns[6] = new DbColumnConfiguration(ColumnNames[6], DbType.Decimal, typeof(decimal), true, 6, AutoIncrementOverrides[6] ?? false, null, 0, false, false, false, "Freight", -1e15, 1e15, false, SequenceNameOverrides[6]);
+            columns[7] = new DbColumnConfiguration(ColumnNames[7], DbType.String, typeof(string), true, 7, AutoIncrementOverrides[7] ?? false, null, 80, false, false, false, "Shipname", null, null, false, SequenceNameOverrides[7]);
+            columns[8] = new DbColumnConfiguration(ColumnNames[8], DbType.String, typeof(string), true, 8, AutoIncrementOverrides[8] ?? false, null, 120, false, false, false, "Shipaddress", null, null, false, SequenceNameOverrides[8]);
+            columns[9] = new DbColumnConfiguration(ColumnNames[9], DbType.String, typeof(string), true, 9, AutoIncrementOverrides[9] ?? false, null, 30, false, false, false, "Shipcity", null, null, false, SequenceNameOverrides[9]);
+            columns[10] = new DbColumnConfiguration(ColumnNames[10], DbType.String, typeof(string), true, 10, AutoIncrementOverrides[10] ?? false, null, 30, false, false, false, "Shipregion", null, null, false, SequenceNameOverrides[10]);
+            columns[11] = new DbColumnConfiguration(ColumnNames[11], DbType.String, typeof(string), true, 11, AutoIncrementOverrides[11] ?? false, null, 20, false, false, false, "Shippostalcode", null, null, false, SequenceNameOverrides[11]);
+            columns[12] = new DbColumnConfiguration(ColumnNames[12], DbType.String, typeof(string), true, 12, AutoIncrementOverrides[12] ?? false, null, 30, false, false, false, "Shipcountry", null, null, false, SequenceNameOverrides[12]);
             // Status is a required decimal mapped to short, with a range of -999 to 999, three
             // digits, well within short.
-            columns[13] = new DbColumnConfiguration(columnName: ColumnNames[13], dataType: DbType.Decimal, type: typeof(short), allowDBNull: false, ordinal: 13, isAutoIncrement: AutoIncrementOverrides[13] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Status", minValue: -999, maxValue: 999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[13]);
-            columns[14] = new DbColumnConfiguration(columnName: ColumnNames[14], dataType: DbType.Decimal, type: typeof(int), allowDBNull: true, ordinal: 14, isAutoIncrement: AutoIncrementOverrides[14] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: true, allowSorting: false, propertyName: "Customersid", minValue: -999999999, maxValue: 999999999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[14]);
-            columns[15] = new DbColumnConfiguration(columnName: ColumnNames[15], dataType: DbType.Decimal, type: typeof(int), allowDBNull: true, ordinal: 15, isAutoIncrement: AutoIncrementOverrides[15] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Userid", minValue: -999999999, maxValue: 999999999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[15]);
-            columns[16] = new DbColumnConfiguration(columnName: ColumnNames[16], dataType: DbType.Decimal, type: typeof(int), allowDBNull: true, ordinal: 16, isAutoIncrement: AutoIncrementOverrides[16] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Businessunitid", minValue: -999999999, maxValue: 999999999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[16]);
-            columns[17] = new DbColumnConfiguration(columnName: ColumnNames[17], dataType: DbType.Decimal, type: typeof(int), allowDBNull: true, ordinal: 17, isAutoIncrement: AutoIncrementOverrides[17] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Teamid", minValue: -999999999, maxValue: 999999999, allowNegativeValues: false, sequenceName: SequenceNameOverrides[17]);
+            columns[13] = new DbColumnConfiguration(ColumnNames[13], DbType.Decimal, typeof(short), false, 13, AutoIncrementOverrides[13] ?? false, null, 0, false, false, false, "Status", -999, 999, false, SequenceNameOverrides[13]);
+            columns[14] = new DbColumnConfiguration(ColumnNames[14], DbType.Decimal, typeof(int), true, 14, AutoIncrementOverrides[14] ?? false, null, 0, false, true, false, "Customersid", -999999999, 999999999, false, SequenceNameOverrides[14]);
+            columns[15] = new DbColumnConfiguration(ColumnNames[15], DbType.Decimal, typeof(int), true, 15, AutoIncrementOverrides[15] ?? false, null, 0, false, false, false, "Userid", -999999999, 999999999, false, SequenceNameOverrides[15]);
+            columns[16] = new DbColumnConfiguration(ColumnNames[16], DbType.Decimal, typeof(int), true, 16, AutoIncrementOverrides[16] ?? false, null, 0, false, false, false, "Businessunitid", -999999999, 999999999, false, SequenceNameOverrides[16]);
+            columns[17] = new DbColumnConfiguration(ColumnNames[17], DbType.Decimal, typeof(int), true, 17, AutoIncrementOverrides[17] ?? false, null, 0, false, false, false, "Teamid", -999999999, 999999999, false, SequenceNameOverrides[17]);
             // CreatedBy and UpdatedBy are AnsiString with a length of 200, while the shipping text
             // columns are String. CreatedBy and CreatedOn are required; the update columns may be
             // null.
-            columns[18] = new DbColumnConfiguration(columnName: ColumnNames[18], dataType: DbType.AnsiString, type: typeof(string), allowDBNull: false, ordinal: 18, isAutoIncrement: AutoIncrementOverrides[18] ?? false, defaultValue: null, maxLength: 200, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Createdby", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[18]);
-            columns[19] = new DbColumnConfiguration(columnName: ColumnNames[19], dataType: DbType.DateTime, type: typeof(DateTime), allowDBNull: false, ordinal: 19, isAutoIncrement: AutoIncrementOverrides[19] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Createdon", minValue: DateTime.MinValue, maxValue: DateTime.MaxValue, allowNegativeValues: false, sequenceName: SequenceNameOverrides[19]);
-            columns[20] = new DbColumnConfiguration(columnName: ColumnNames[20], dataType: DbType.AnsiString, type: typeof(string), allowDBNull: true, ordinal: 20, isAutoIncrement: AutoIncrementOverrides[20] ?? false, defaultValue: null, maxLength: 200, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Updatedby", minValue: null, maxValue: null, allowNegativeValues: false, sequenceName: SequenceNameOverrides[20]);
-            columns[21] = new DbColumnConfiguration(columnName: ColumnNames[21], dataType: DbType.DateTime, type: typeof(DateTime), allowDBNull: true, ordinal: 21, isAutoIncrement: AutoIncrementOverrides[21] ?? false, defaultValue: null, maxLength: 0, isPrimaryKey: false, isForeignKey: false, allowSorting: false, propertyName: "Updatedon", minValue: DateTime.MinValue, maxValue: DateTime.MaxValue, allowNegativeValues: false, sequenceName: SequenceNameOverrides[21]);
+            columns[18] = new DbColumnConfiguration(ColumnNames[18], DbType.AnsiString, typeof(string), false, 18, AutoIncrementOverrides[18] ?? false, null, 200, false, false, false, "Createdby", null, null, false, SequenceNameOverrides[18]);
+            columns[19] = new DbColumnConfiguration(ColumnNames[19], DbType.DateTime, typeof(DateTime), false, 19, AutoIncrementOverrides[19] ?? false, null, 0, false, false, false, "Createdon", DateTime.MinValue, DateTime.MaxValue, false, SequenceNameOverrides[19]);
+            columns[20] = new DbColumnConfiguration(ColumnNames[20], DbType.AnsiString, typeof(string), true, 20, AutoIncrementOverrides[20] ?? false, null, 200, false, false, false, "Updatedby", null, null, false, SequenceNameOverrides[20]);
+            columns[21] = new DbColumnConfiguration(ColumnNames[21], DbType.DateTime, typeof(DateTime), true, 21, AutoIncrementOverrides[21] ?? false, null, 0, false, false, false, "Updatedon", DateTime.MinValue, DateTime.MaxValue, false, SequenceNameOverrides[21]);
 
             return columns;
         }
@@ -185,16 +185,16 @@ namespace Northwind.ORM
         {
             List<IDbRelationConfiguration> ret = new List<IDbRelationConfiguration>();
             ret.Add(new DbRelationConfiguration<CustomersMeta, OrdersMeta>(
-				fkNames: new string[] { Catalog.GetColumnNameOverride("CUSTOMERS", "ID") ?? "ID" },
-				pkNames: new string[] { Catalog.GetColumnNameOverride("ORDERS", "CUSTOMERSID") ?? "CUSTOMERSID" }
+				new string[] { Catalog.GetColumnNameOverride("CUSTOMERS", "ID") ?? "ID" },
+				new string[] { Catalog.GetColumnNameOverride("ORDERS", "CUSTOMERSID") ?? "CUSTOMERSID" }
 			));
             ret.Add(new DbRelationConfiguration<EmployeesMeta, OrdersMeta>(
-				fkNames: new string[] { Catalog.GetColumnNameOverride("EMPLOYEES", "EMPLOYEEID") ?? "EMPLOYEEID" },
-				pkNames: new string[] { Catalog.GetColumnNameOverride("ORDERS", "EMPLOYEEID") ?? "EMPLOYEEID" }
+				new string[] { Catalog.GetColumnNameOverride("EMPLOYEES", "EMPLOYEEID") ?? "EMPLOYEEID" },
+				new string[] { Catalog.GetColumnNameOverride("ORDERS", "EMPLOYEEID") ?? "EMPLOYEEID" }
 			));
             ret.Add(new DbRelationConfiguration<ShippersMeta, OrdersMeta>(
-				fkNames: new string[] { Catalog.GetColumnNameOverride("SHIPPERS", "SHIPPERID") ?? "SHIPPERID" },
-				pkNames: new string[] { Catalog.GetColumnNameOverride("ORDERS", "SHIPVIA") ?? "SHIPVIA" }
+				new string[] { Catalog.GetColumnNameOverride("SHIPPERS", "SHIPPERID") ?? "SHIPPERID" },
+				new string[] { Catalog.GetColumnNameOverride("ORDERS", "SHIPVIA") ?? "SHIPVIA" }
 			));
 
             return ret.ToArray();

@@ -289,7 +289,7 @@ namespace Northwind.ORM
         {
             // Only field constraints are checked, and just the broken rules are returned.
             BusinessRuleCollection violationCollection =
-                OrmUtil.CheckFieldConstraints(this as PlanetEntity, OrmUtil.CheckFieldConstraintsFlags.ReadOnly);
+                OrmUtil.CheckFieldConstraints(this as PlanetEntity, OrmUtil.CheckFieldConstraintsFlags.Default);
             return violationCollection.GetBrokenRules();
         }
 

@@ -274,7 +274,7 @@ namespace Northwind.ORM
         {
             // Only field constraints are checked, and auto-increment fields are skipped; the level
             // argument is not used.
-            BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints<ProductSalesFor1997Entity>(this, OrmUtil.CheckFieldConstraintsFlags.SkipAutoIncrementFields);
+            BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints<ProductSalesFor1997Entity>(this, OrmUtil.CheckFieldConstraintsFlags.Default);
 
             return rules.GetBrokenRules();
         }

@@ -3,15 +3,7 @@
 namespace Northwind.ORM
 {
 	using RentaRel.BusinessLayer;
-    using OrganizationParams = RentaRel.BusinessLayer.OrganizationParams;
-    using EntityDescriptorProtection = RentaRel.BusinessLayer.EntityDescriptorProtection;
-    using SplitOrderBy = RentaRel.BusinessLayer.SplitOrderBy;
-    using SortDirection = RentaRel.BusinessLayer.SortDirection;
-    using SingleStatusRuleType = RentaRel.BusinessLayer.SingleStatusRuleType;
-    using EntityNullPropertyValues = RentaRel.BusinessLayer.EntityNullPropertyValues;
-    using FieldPermissionType = RentaRel.BusinessLayer.FieldPermissionType;
     using FieldPermissionSet = RentaRel.BusinessLayer.FieldPermissionSet;
-    using BizHashtable = RentaRel.BusinessLayer.BizHashtable;
 
 	/// <summary>
 	/// ProductSalesFor1997 EntityDescriptor singleton.

@@ -10,6 +10,15 @@ namespace Northwind.ORM
 	/// <summary>Provides strongly typed access to stores procedures in the database.</summary>
 	static class SP
 	{
+		/// <summary>
+		/// Oracle returns a procedure's rows through the REF CURSOR argument CV_1; the other DBMSs
+		/// return them as the result of the call and take no such argument.
+		/// </summary>
+		private static bool ReturnsRowsThroughCursor(IConnectionProvider conn)
+		{
+			return conn.DBMS.ToString().StartsWith("Oracle", StringComparison.Ordinal);
+		}
+
 		/// <remarks>
 		/// The returned DataSet will contain one table if SP returns only one result set.
 		/// If SP returns multiple result sets, the returned DataSet will contain multiple tables.
@@ -36,7 +45,8 @@ namespace Northwind.ORM
 			inputParams.Add(new DbParameter("V_ORDERID", DbType.Decimal, 22, ParameterDirection.Input,true, 0, 0, null, DataRowVersion.Proposed, (!vOrderid.HasValue) ? DBNull.Value : (object)vOrderid.Value));
 			// CV_1 is the output cursor that carries the result set; SpArgumentPassMode.Result
 			// marks it as the source of the returned rows rather than a value to read back.
-			inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
+			if (ReturnsRowsThroughCursor(conn))
+				inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
 
 			// Every result set the procedure opens becomes one table in the DataSet; output
 			// parameter values are not copied into it.
@@ -70,7 +80,8 @@ namespace Northwind.ORM
 			// decided in the database.
 			inputParams.Add(new DbParameter("V_BEGINNING_DATE", DbType.DateTime, 0, ParameterDirection.Input,true, 0, 0, null, DataRowVersion.Proposed, !vBeginningDate.HasValue ? DBNull.Value : (object)vBeginningDate.Value));
 			inputParams.Add(new DbParameter("V_ENDING_DATE", DbType.DateTime, 0, ParameterDirection.Input,true, 0, 0, null, DataRowVersion.Proposed, !vEndingDate.HasValue ? DBNull.Value : (object)vEndingDate.Value));
-			inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
+			if (ReturnsRowsThroughCursor(conn))
+				inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
 
 			// The procedure name must match the database object exactly, including underscores,
 			// since it is passed as CommandType.StoredProcedure.
@@ -101,7 +112,8 @@ namespace Northwind.ORM
 			// here breaks binding at run time.
 			inputParams.Add(new DbParameter("V_BEGINNING_DATE", DbType.DateTime, 0, ParameterDirection.Input,true, 0, 0, null, DataRowVersion.Proposed, !vBeginningDate.HasValue ? DBNull.Value : (object)vBeginningDate.Value));
 			inputParams.Add(new DbParameter("V_ENDING_DATE", DbType.DateTime, 0, ParameterDirection.Input,true, 0, 0, null, DataRowVersion.Proposed, !vEndingDate.HasValue ? DBNull.Value : (object)vEndingDate.Value));
-			inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
+			if (ReturnsRowsThroughCursor(conn))
+				inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
 
 			DataSet result = DbUtil.ExecuteMultiQuery(conn, "SALES_BY_YEAR", inputParams,CommandType.StoredProcedure);
 			return new StoredProcedureResult(result, null);
@@ -132,7 +144,8 @@ namespace Northwind.ORM
 			// The order year is passed as text rather than a number, so callers must format it the
 			// way the procedure expects.
 			inputParams.Add(new DbParameter("IV_ORDYEAR", DbType.String, 1073741823, ParameterDirection.Input,true, 0, 0, null, DataRowVersion.Proposed, ivOrdyear != null ? (object)ivOrdyear : DBNull.Value));
-			inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
+			if (ReturnsRowsThroughCursor(conn))
+				inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
 
 			DataSet result = DbUtil.ExecuteMultiQuery(conn, "SALESBYCATEGORY", inputParams,CommandType.StoredProcedure);
 			return new StoredProcedureResult(result, null);
@@ -157,9 +170,10 @@ namespace Northwind.ORM
 		public static StoredProcedureResult TenMostExpensiveProducts(IConnectionProvider conn)
 		{
 			DbParameterCollection inputParams = new DbParameterCollection();
-			// This procedure takes no inputs; the cursor parameter is still required to receive
-			// the rows.
-			inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
+			// This procedure takes no inputs; on Oracle the cursor parameter is still required to
+			// receive the rows.
+			if (ReturnsRowsThroughCursor(conn))
+				inputParams.Add(new DbParameter("CV_1", DbType.Object, 0, ParameterDirection.Output, true, 0, 0, null, DataRowVersion.Proposed, null, SpArgumentPassMode.Result));
 
 			DataSet result = DbUtil.ExecuteMultiQuery(conn, "TEN_MOST_EXPENSIVE_PRODUCTS", inputParams,CommandType.StoredProcedure);
 			return new StoredProcedureResult(result, null);

@@ -293,9 +293,9 @@ namespace Northwind.ORM
         /// </summary>
         public override BusinessRuleCollection Validate(ValidationLevel level)
             {
-                // Only nullability is checked here, so unset mandatory fields break rules, but
-                // lengths and ranges are not checked.
-                BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.CheckNullability);
+                // The Meta's field constraints are checked: unset mandatory fields, lengths and
+                // ranges break rules.
+                BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
             return rules.GetBrokenRules();
         }
 

@@ -8,15 +8,7 @@ namespace Northwind.ORM
     using System.Configuration;
     using RentaRel.Core;
     using RentaRel.BusinessLayer;                           
-    using OrganizationParams = RentaRel.BusinessLayer.OrganizationParams;
-    using EntityDescriptorProtection = RentaRel.BusinessLayer.EntityDescriptorProtection;
-    using SplitOrderBy = RentaRel.BusinessLayer.SplitOrderBy;
-    using SortDirection = RentaRel.BusinessLayer.SortDirection;
-    using SingleStatusRuleType = RentaRel.BusinessLayer.SingleStatusRuleType;
-    using EntityNullPropertyValues = RentaRel.BusinessLayer.EntityNullPropertyValues;
-    using FieldPermissionType = RentaRel.BusinessLayer.FieldPermissionType;
     using FieldPermissionSet = RentaRel.BusinessLayer.FieldPermissionSet;
-    using BizHashtable = RentaRel.BusinessLayer.BizHashtable;
 
     /// <summary>The meta class representing the Shippers table in the Northwind database.</summary>
     [Serializable]

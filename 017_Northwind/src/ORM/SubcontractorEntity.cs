@@ -369,8 +369,8 @@ namespace Northwind.ORM
 		/// </summary>
 		public override RentaRel.BusinessLayer.BusinessRuleCollection Validate(RentaRel.BusinessLayer.ValidationLevel level)
 		{
-			// Only not-null constraints are checked; the level argument is not used.
-			var ruleCollection = RentaRel.BusinessLayer.OrmUtil.CheckFieldConstraints<Northwind.ORM.SubcontractorEntity>(this,RentaRel.BusinessLayer.OrmUtil.CheckFieldConstraintsFlags.NotNull);
+			// The Meta's field constraints (required, length, range) are checked; the level argument is not used.
+			var ruleCollection = RentaRel.BusinessLayer.OrmUtil.CheckFieldConstraints<Northwind.ORM.SubcontractorEntity>(this,RentaRel.BusinessLayer.OrmUtil.CheckFieldConstraintsFlags.Default);
 			return ruleCollection.GetBrokenRules();
 		}
 

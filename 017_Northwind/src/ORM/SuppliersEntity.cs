@@ -599,9 +599,9 @@ public override IDataObjectDescriptor GetDataObjectDescriptor()
 }
 public override BusinessRuleCollection Validate(ValidationLevel level)
 {
-    // Only not-null constraints are checked. Because null checks are disabled, an unset key or
+    // The Meta's field constraints are checked. Because null checks are disabled, an unset key or
     // status is reported here rather than by the getters.
-    BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints<SuppliersEntity>(this, OrmUtil.CheckFieldConstraintsFlags.CheckNotNulls);
+    BusinessRuleCollection rules = OrmUtil.CheckFieldConstraints<SuppliersEntity>(this, OrmUtil.CheckFieldConstraintsFlags.Default);
     return rules.GetBrokenRules();
 }
 public override void SetModifiedBy(IActor actionInitiator) 

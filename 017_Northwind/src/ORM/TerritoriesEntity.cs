@@ -487,9 +487,9 @@ namespace Northwind.ORM
     /// <returns>A collection of broken rules.</returns>
     public override BusinessRuleCollection Validate(ValidationLevel level)
     {
-      // Only the required-field constraints are checked. The level argument does not change which
+      // The Meta's field constraints (required, length, range) are checked. The level does not change which
       // rules run.
-      BusinessRuleCollection brc = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.CheckRequired);
+      BusinessRuleCollection brc = OrmUtil.CheckFieldConstraints(this, OrmUtil.CheckFieldConstraintsFlags.Default);
       return brc.GetBrokenRules();
     }
 

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests call the internal SP class.
+[assembly: InternalsVisibleTo("Northwind.Tests")]

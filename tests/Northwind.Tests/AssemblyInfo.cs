@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share the Northwind tables, the caches and the descriptors' settings: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
