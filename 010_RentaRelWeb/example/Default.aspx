@@ -14,6 +14,10 @@
     <li><a href="Category.aspx?Categoryid=1">Category 1</a> (<a href="Category.aspx?Categoryid=1&amp;readonly=1">read-only</a>): field binding</li>
     <li><a href="Lookup.aspx">Lookup</a>: a BoundLookup and its popup page</li>
     <li><a href="Commands.aspx">Commands</a>: toolbar and menu</li>
+    <li><a href="OrderDetails.aspx?Orderid=1">Order 1</a>: grid editing of its lines</li>
+    <li><a href="Search.aspx">Categories</a>, <a href="Search.aspx?engine=Orders">orders</a>: search filter and results</li>
+    <li><a href="CategoryForm.aspx?Categoryid=1">Category form</a>, <a href="ProductForm.aspx?Productid=1">product form</a>:
+        entity form user controls</li>
   </ul>
 </form>
 </body>

@@ -93,9 +93,9 @@ namespace RentaRel.Web
             // cast.
             DataGridItem item = (DataGridItem)calendar.NamingContainer;
             object fieldValue = DataBinder.Eval(item.DataItem, BoundField.BindingName);
-            // A null field value leaves no date selected; anything else goes through
+            // A null (or DBNull) field value leaves no date selected; anything else goes through
             // Convert.ToDateTime.
-            calendar.SelectedValue = fieldValue == null ? null : (DateTime?)Convert.ToDateTime(fieldValue);
+            calendar.SelectedValue = fieldValue == null || fieldValue == DBNull.Value ? null : (DateTime?)Convert.ToDateTime(fieldValue);
             bool isEditable = ConfigureAccessMode(calendar);
 
             // Transparent background and pointer cursor apply only when ConfigureAccessMode

@@ -128,6 +128,7 @@ namespace RentaRel.Web
 		{
 			// The inline-block display, nowrap, hidden overflow and ellipsis styles keep the text
 			// on a single line at this width and show an ellipsis where it is cut off.
+			fixedWidth = width;
 			Style["width"] = width.ToString();
 			Style["display"] = "inline-block";
 			Style["overflow"] = "hidden";

@@ -105,7 +105,7 @@ namespace RentaRel.Web
         /// <summary>
         /// Gets or sets a value indicating how the output control should behave in case of its accessMode 'read only'
         /// </summary>
-        [DefaultValue(BoundTextBox.ReadOnlyModeControl.Disabled)]
+        [DefaultValue(BoundTextBox.ReadOnlyModeControl.Label)]
         [Description("Gets or sets a value indicating how the output control should behave in case of its accessMode 'read only'"), Category("Appearance")]
         public BoundTextBox.ReadOnlyModeControl ReadOnlyMode { get; set; }
 

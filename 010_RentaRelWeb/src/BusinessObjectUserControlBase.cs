@@ -9,7 +9,6 @@ using System.Diagnostics.CodeAnalysis;
 using RentaRel.BusinessLayer;
 using RentaRel.Core;
 using System.Xml.Schema;
-using RentaRel.Web.Behavior;
 using eWorld.UI;
 
 namespace RentaRel.Web
@@ -310,7 +309,7 @@ namespace RentaRel.Web
 
         protected IComplexPropertyAdapter GetComplexPropertyAdapter(string propertyName)
         {
-            IDataObjectDescriptor descriptor = this.BizObject.GetDescriptor();
+            IBusinessObjectDescriptor descriptor = this.BizObject.GetDescriptor();
             IComplexPropertyAdapter complexPropertyAdapter = ArrayUtil.Find<IComplexPropertyAdapter>(descriptor.ComplexProperties,
                 adapt => adapt.PropertyName == propertyName
                 );
@@ -831,7 +830,7 @@ namespace RentaRel.Web
 
         protected IChildrenAdapter GetChildrenAdapter(string propertyName)
         {
-            IDataObjectDescriptor descriptor = this.BizObject.GetDescriptor();
+            IBusinessObjectDescriptor descriptor = this.BizObject.GetDescriptor();
             IChildrenAdapter childrenAdapter = ArrayUtil.Find<IChildrenAdapter>(descriptor.Children,
                 adapt => adapt.PropertyName == propertyName
                 );

@@ -598,7 +598,9 @@ namespace RentaRel.Web
             btnControlCell.ColumnSpan = this.tblControlContainer.Rows.Count > 0 ? 
                 this.tblControlContainer.Rows[0].Cells.Count : 1;
 
-            int row = this.tblControlContainer.Rows.Add(new TableRow());
+            // The new row's index is taken before adding it: Mono's Rows.Add returns the new count, not the index.
+            int row = this.tblControlContainer.Rows.Count;
+            this.tblControlContainer.Rows.Add(new TableRow());
             this.tblControlContainer.Rows[row].Cells.Add(btnControlCell);
 
             Table tblBtnControlContainer = new Table();
@@ -674,10 +676,9 @@ namespace RentaRel.Web
             extraCell.Width = new Unit("100%");
             btnRow.Cells.Add(extraCell);
 
-            // This check leaves out FindFilterButtonVisible. With only the find button enabled,
-            // the row is hidden.
+            // The row is hidden only when none of its buttons is visible.
             bool btnVisible = this.SearchButtonVisible || this.ResetButtonVisible
-                || this.SaveButtonVisible || this.OpenPredefinedFilterVisible;
+                || this.SaveButtonVisible || this.OpenPredefinedFilterVisible || this.FindFilterButtonVisible;
 
             if (!btnVisible)
                 this.tblControlContainer.Rows[row].Visible = false;
@@ -1254,8 +1255,8 @@ namespace RentaRel.Web
         {
             SearchProviderBuilder spBuilder = new SearchProviderBuilder();
 
-            if( !string.IsNullOrEmpty(this.AutoCompleteSkinID) )
-                lookup.SkinID = this.AutoCompleteSkinID;         
+            if( !string.IsNullOrEmpty(this.LookupBuilderSkinID) )
+                spBuilder.SkinID = this.LookupBuilderSkinID;         
 
             spBuilder.ApplyStyleSheetSkin(this.Page);          
 
@@ -1309,7 +1310,7 @@ namespace RentaRel.Web
                     result = this.CreateDropDownList(field, isEndValueControl, val);
                 else
                 {
-                    if (field.DataType == typeof(DateTime))
+                    if (TypeUtil.IsDate(field.DataType))
                         result = this.CreateCalendar(field, isEndValueControl, val);
                     else
                         result = this.CreateTextBox(field, isEndValueControl, val);
@@ -1838,7 +1839,8 @@ namespace RentaRel.Web
         private static object ParseValue(IBindableField field, 
             string s, IMessageFormatter formatter)
         {
-            return NumberParser.ParseValue(field.DataType, s, formatter);
+            // An empty entry is no value: NumberParser returns text, even empty text, as it is.
+            return string.IsNullOrEmpty(s) ? null : NumberParser.ParseValue(field.DataType, s, formatter);
         }
 
         /// <summary>

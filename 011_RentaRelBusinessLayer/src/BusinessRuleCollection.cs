@@ -42,6 +42,12 @@ namespace RentaRel.BusinessLayer
             get { return this.rules.Count; }
         }
 
+        /// <summary>Gets the rule at the index.</summary>
+        public BusinessRule this[int index]
+        {
+            get { return this.rules[index]; }
+        }
+
         /// <summary>Gets whether no rule is broken.</summary>
         public bool AllRulesAreObeyed
         {

@@ -10,7 +10,7 @@ namespace RentaRel.Web.Tests
 {
     /// <summary>
     /// Test helper: drives the site as a browser does, with its own session cookie. Post sends back the fields of the
-    /// last page (view state included) with the given changes; redirects are not followed.
+    /// last page (view state and selected list options included) with the given changes; redirects are not followed.
     /// </summary>
     public sealed class Browser
     {
@@ -107,6 +107,15 @@ namespace RentaRel.Web.Tests
             }
             foreach (Match area in Regex.Matches(html, "<textarea[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
                 fields[Attribute(area.Value, "name")] = HttpUtility.HtmlDecode(area.Groups[1].Value.TrimStart('\r', '\n'));
+            // A list that is not disabled sends its selected option, or its first one.
+            foreach (Match list in Regex.Matches(html, "(<select[^>]*>)(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match option = Regex.Match(list.Groups[2].Value, "<option[^>]*selected=\"selected\"[^>]*>");
+                if (!option.Success)
+                    option = Regex.Match(list.Groups[2].Value, "<option[^>]*>");
+                if (!list.Groups[1].Value.Contains("disabled") && option.Success)
+                    fields[Attribute(list.Groups[1].Value, "name")] = Attribute(option.Value, "value");
+            }
             return fields;
         }
 

@@ -5,8 +5,8 @@ using Npgsql;
 namespace RentaRel.Web.Tests
 {
     /// <summary>
-    /// Test data: rows of Northwind's CATEGORIES table (017_Northwind/sql/postgresql.sql) in the PostgreSQL database
-    /// the example site uses (RENTAREL_PG).
+    /// Test data: rows of Northwind's CATEGORIES, ORDERS and ORDER_DETAILS tables (017_Northwind/sql/postgresql.sql) in
+    /// the PostgreSQL database the example site uses (RENTAREL_PG).
     /// </summary>
     public static class ExampleDb
     {
@@ -48,6 +48,54 @@ namespace RentaRel.Web.Tests
                 connection.Open();
                 command.ExecuteNonQuery();
             }
+        }
+
+        /// <summary>Adds an active order of the date with a line (product, unit price 10, quantity) per pair.</summary>
+        public static int AddOrder(DateTime orderDate, params int[] productsAndQuantities)
+        {
+            using (NpgsqlConnection connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                NpgsqlCommand order = new NpgsqlCommand("INSERT INTO \"ORDERS\" (\"ORDERDATE\", \"STATUS\", \"CREATEDBY\", \"CREATEDON\") VALUES (@date, 1, 'tests', now()) RETURNING \"ORDERID\"", connection);
+                order.Parameters.AddWithValue("date", orderDate);
+                int id = Convert.ToInt32(order.ExecuteScalar());
+                for (int i = 0; i < productsAndQuantities.Length; i += 2)
+                {
+                    NpgsqlCommand line = new NpgsqlCommand("INSERT INTO \"ORDER_DETAILS\" (\"ORDERID\", \"PRODUCTID\", \"UNITPRICE\", \"QUANTITY\", \"DISCOUNT\", \"STATUS\") VALUES (@id, @product, 10, @quantity, 0, 1)", connection);
+                    line.Parameters.AddWithValue("id", id);
+                    line.Parameters.AddWithValue("product", productsAndQuantities[i]);
+                    line.Parameters.AddWithValue("quantity", productsAndQuantities[i + 1]);
+                    line.ExecuteNonQuery();
+                }
+                return id;
+            }
+        }
+
+        public static void DeleteOrder(int id)
+        {
+            using (NpgsqlConnection connection = new NpgsqlConnection(ConnectionString))
+            using (NpgsqlCommand command = new NpgsqlCommand("DELETE FROM \"ORDER_DETAILS\" WHERE \"ORDERID\" = @id; DELETE FROM \"ORDERS\" WHERE \"ORDERID\" = @id", connection))
+            {
+                command.Parameters.AddWithValue("id", id);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>The first column of the query's rows, as text; the values are the parameters @p0, @p1, ...</summary>
+        public static string[] Column(string sql, params object[] values)
+        {
+            DataTable rows = new DataTable();
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(sql, ConnectionString))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    adapter.SelectCommand.Parameters.AddWithValue("p" + i, values[i]);
+                adapter.Fill(rows);
+            }
+            string[] result = new string[rows.Rows.Count];
+            for (int i = 0; i < result.Length; i++)
+                result[i] = Convert.ToString(rows.Rows[i][0], System.Globalization.CultureInfo.InvariantCulture);
+            return result;
         }
     }
 }

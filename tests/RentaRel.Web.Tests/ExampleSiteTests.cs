@@ -12,7 +12,8 @@ namespace RentaRel.Web.Tests
     /// to the selected row (J3-J5), the user session and its texts in two cultures (J10); then the permission styles
     /// those displays rest on.
     /// </summary>
-    public class ExampleSiteTests : IClassFixture<HostFixture>
+    [Collection(ExampleSite.Name)]
+    public class ExampleSiteTests
     {
         private readonly HostFixture host;
 

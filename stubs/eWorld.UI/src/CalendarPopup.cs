@@ -63,6 +63,9 @@ namespace eWorld.UI
         public Style SelectedDateStyle { get; set; }
         public Style ClearDateStyle { get; set; }
 
+        /// <summary>Text of the link that clears the date; "&amp;times;" when empty.</summary>
+        public string ClearDateText { get; set; }
+
         /// <summary>
         /// The date in the text box, or null when the text is empty, is not a date in <see cref="Culture"/> or lies
         /// outside the bounds.
@@ -113,7 +116,7 @@ namespace eWorld.UI
                 writer.AddAttribute(HtmlTextWriterAttribute.Onclick,
                     "document.getElementById('" + this.textBox.ClientID + "').value=''; return false;");
                 writer.RenderBeginTag(HtmlTextWriterTag.A);
-                writer.Write("&times;");
+                writer.Write(string.IsNullOrEmpty(this.ClearDateText) ? "&times;" : System.Web.HttpUtility.HtmlEncode(this.ClearDateText));
                 writer.RenderEndTag();
             }
         }

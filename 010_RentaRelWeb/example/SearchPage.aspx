@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="RentaRel.Web.SearchPage" %>
