@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using RentaRel.BusinessLayer.Aspects.Tests.Gadgets;
+using RentaRel.BusinessLayer.Tests;
 using Xunit;
 
 // RpcHelper.MethodRemoter and Log.AsyncMode are process-wide: the tests of this assembly run one at a time.

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using RentaRel.BusinessLayer.Tests;
 using RentaRel.Core;
 
 namespace RentaRel.BusinessLayer.Aspects.Tests.Gadgets
