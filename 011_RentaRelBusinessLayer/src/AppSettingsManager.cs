@@ -39,9 +39,9 @@ namespace RentaRel.BusinessLayer
 
         /// <summary>
         /// Finds the settings that match the filter's set fields; unset (null) fields match anything.
-        /// The actor's own settings come first: a filter without an actor finds only global
-        /// settings, one with an actor finds its settings and, with IncludeGlobalSettings, the
-        /// global ones. A filter with a context finds that context and, with
+        /// Global settings come first and the actor's own after them, so that an applied list
+        /// leaves the actor's value: a filter without an actor finds only global settings, one
+        /// with an actor finds its settings and, with IncludeGlobalSettings, the global ones. A filter with a context finds that context and, with
         /// IncludeContextFreeSettings, the settings without a context; a filter without a context
         /// finds the context-free settings, or with IncludeContextualSettings those of any context.
         /// </summary>
@@ -84,7 +84,7 @@ namespace RentaRel.BusinessLayer
             List<AppSettingsEntity> settings = new List<AppSettingsEntity>();
             select.FillCollection(settings, meta.NewEntityReader());
             // OrderBy is stable, so each group keeps the order of the ids.
-            return settings.OrderBy(setting => setting.ActorId == null).Cast<IAppSetting>().ToList();
+            return settings.OrderBy(setting => setting.ActorId != null).Cast<IAppSetting>().ToList();
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace RentaRel.BusinessLayer
         /// <summary>Creates a new, unsaved setting.</summary>
         IAppSetting NewSetting();
 
-        /// <summary>Finds the settings that match the filter, the actor's own and global ones, user settings first.</summary>
+        /// <summary>Finds the settings that match the filter, global ones first and the actor's own after them.</summary>
         IList<IAppSetting> Find(IAppSetting filter);
 
         /// <summary>Finds the settings that match the filter.</summary>

@@ -231,11 +231,11 @@ namespace RentaRel.BusinessLayer
                         tranDetails.Add(p, ReflectionUtil.GetPublicPropertyValue(obj, p));
             }
             string objId;
-            // A collection id is joined with ";", so an id of {3, 7} is logged as "3;7".
+            // A collection id is joined with ",", so an id of {3, 7} is logged as "3,7".
             if (objectId == null)
                 objId = null;
             else if (objectId is System.Collections.IEnumerable && !(objectId is string))
-                objId = ArrayUtil.Concat((System.Collections.IEnumerable)objectId, ";");
+                objId = ArrayUtil.Concat((System.Collections.IEnumerable)objectId, ",");
             else
                 objId = objectId.ToString();
             Transaction(tranName, tranDescription, actor, objectType, objId, tranDetails);

@@ -42,9 +42,8 @@ namespace RentaRel.BusinessLayer.Aspects
     {
       ILogDetailProvider detailProvider = LogAspectConfiguration.DetailProvider;
 
-      // OnExit also runs when the method throws; a failed call is logged as an unsuccessful transaction.
-      Action<string, string, IActor, string, object, object, string[]> log = eventArgs.Exception == null ? (Action<string, string, IActor, string, object, object, string[]>)Log.Transaction : Log.UnsuccessfulTran;
-      log(
+      // OnExit also runs when the method throws, so failed calls are logged as well.
+      Log.Transaction(
         GetName(eventArgs),
         GetDescription(eventArgs),
         detailProvider.GetActor(eventArgs),

@@ -114,7 +114,8 @@ namespace RentaRel.BusinessLayer.Aspects.Tests
         public void LogTransactionWritesTheActorTableAndKeyOfEachCall()
         {
             Gadget saved = SaveNew(name);
-            Assert.Throws<InvalidOperationException>(() => new Gadget { Name = name + "-failed" }.SaveAndFail(actor));
+            Gadget failed = new Gadget { Name = name + "-failed" };
+            Assert.Throws<InvalidOperationException>(() => failed.SaveAndFail(actor));
 
             DataTable rows = LogRows();
             Assert.Equal(2, rows.Rows.Count);
@@ -125,7 +126,8 @@ namespace RentaRel.BusinessLayer.Aspects.Tests
             Assert.Equal(GadgetMeta.GadgetTableName, tran["ObjectType"]);
             Assert.Equal(saved.GadgetId.ToString(), tran["ObjectID"]);
             Assert.Equal("Gadget.SaveAndFail", rows.Rows[1]["Title"]);
-            Assert.Equal("UnsuccessfulTran", rows.Rows[1]["Category"]);
+            Assert.Equal("Transaction", rows.Rows[1]["Category"]);
+            Assert.Equal(failed.GadgetId.ToString(), rows.Rows[1]["ObjectID"]);
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 namespace RentaRel.BusinessLayer.Tests.BusinessObjects
 {
     /// <summary>
-    /// SettingsUtil on PostgreSQL's AppSettings table: user and global settings are saved, found (the user's first)
+    /// SettingsUtil on PostgreSQL's AppSettings table: user and global settings are saved, found (global ones first)
     /// and applied to a module's members by path. The actor getter that SettingsUtil binds by name lives in
     /// RentaRel.Web (010, not built); the tests' App.config names TestActors.GetCurrentActor (actor 7001) instead.
     /// </summary>
@@ -38,7 +38,7 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
         }
 
         [Fact]
-        public void SavedSettingsAreFoundUserFirstAndAppliedByPath()
+        public void SavedSettingsAreAppliedByPathAndTheUsersOwnValueWins()
         {
             string moduleName = typeof(Module).ToString();
             string caption = BusinessObjectTestData.UniqueName();
@@ -47,10 +47,7 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
             {
                 SettingsUtil.SaveGlobalSetting(typeof(Module), null, "Grid", "Caption", caption);
                 SettingsUtil.SaveUserSetting(typeof(Module), null, "PageSize", null, 20);
-
-                IList<IAppSetting> found = SettingsUtil.GetModuleSettings(typeof(Module), null);
-                Assert.Equal(new[] { "PageSize", "Grid" }, found.Select(s => s.Component));
-                Assert.Equal(new object[] { "7001", null }, found.Select(s => s.ActorId));
+                SettingsUtil.SaveGlobalSetting(typeof(Module), null, "PageSize", null, 50);
 
                 Module module = new Module();
                 SettingsUtil.SetupModule(module, null);
@@ -77,10 +74,10 @@ namespace RentaRel.BusinessLayer.Tests.BusinessObjects
                 SettingsUtil.SaveGlobalSetting(module, null, "Free", null, 3);
                 SettingsUtil.SaveUserSetting(module, "ctxA", "A", null, 4);
 
-                Assert.Equal(new[] { "A:4", "Free:3" }, SettingsUtil.GetModuleSettings(module, "ctxA").Select(s => s.Component + ":" + s.Value));
+                Assert.Equal(new[] { "Free:3", "A:4" }, SettingsUtil.GetModuleSettings(module, "ctxA").Select(s => s.Component + ":" + s.Value));
                 Assert.Equal(new[] { "Free" }, SettingsUtil.GetModuleSettings(module, null).Select(s => s.Component));
                 Assert.Equal(new[] { "B" }, SettingsUtil.GetComponentSettings(module, "ctxB", "B").Select(s => s.Component));
-                Assert.Equal(new[] { "ctxA", "ctxB", null }, SettingsUtil.GetModuleContexts(module));
+                Assert.Equal(new[] { null, "ctxA", "ctxB" }, SettingsUtil.GetModuleContexts(module));
                 Assert.Equal(4, Rows("SELECT * FROM \"AppSettings\" WHERE {0}", module).Rows.Count);
             }
             finally { DeleteSettings(module); }

@@ -20,7 +20,7 @@ namespace RentaRel.BusinessLayer.Tests.Foundations
             try
             {
                 Log.AsyncMode = false;
-                Log.Transaction("tran " + tag, "saved", actor, "Order", 42, null);
+                Log.Transaction("tran " + tag, "saved", actor, "Order", new object[] { 3, 7 }, (object)null);
                 Log.AppError("error " + tag, "went wrong", null);
                 Log.AppWarning("warning " + tag, "look", null);
                 Log.AppInfo("info " + tag, "fyi", null);
@@ -29,7 +29,7 @@ namespace RentaRel.BusinessLayer.Tests.Foundations
                 Assert.Equal("4711", tran["ActorID"]);
                 Assert.Equal("log tester", tran["ActorName"]);
                 Assert.Equal("Order", tran["ObjectType"]);
-                Assert.Equal("42", tran["ObjectID"]);
+                Assert.Equal("3,7", tran["ObjectID"]);
                 Assert.Equal("Transaction", tran["Category"]);
                 Assert.Equal("saved", tran["Message"]);
                 Assert.Equal("went wrong", Read("error " + tag, 0)["Message"]);
