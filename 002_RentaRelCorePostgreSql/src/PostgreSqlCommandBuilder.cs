@@ -43,7 +43,9 @@ namespace RentaRel.Core.PostgreSql
             native.Size = dbParameter.Size;
             native.SourceColumn = dbParameter.SourceColumn;
             native.SourceVersion = dbParameter.SourceVersion;
-            native.Value = dbParameter.Value;
+            // A bool on a parameter of another DbType (a NUMBER(1) column's Decimal) goes as 1/0, which Npgsql
+            // writes for a numeric parameter.
+            native.Value = (dbParameter.Value is bool && dbParameter.DbType != DbType.Boolean) ? ((bool)dbParameter.Value ? 1 : 0) : dbParameter.Value;
             return native;
         }
 

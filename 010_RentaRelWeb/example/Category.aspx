@@ -10,7 +10,7 @@
     <tr><td>Active</td><td><rr:BoundCheckBox ID="chkActive" runat="server" /></td></tr>
   </table>
   <asp:Label ID="lblError" runat="server" />
-  <asp:Label ID="lblInfo" runat="server" />
+  <asp:Label ID="lblInfo" runat="server" EnableViewState="false" />
   <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
   <a href="Default.aspx">Home</a>
 </form>

@@ -6,9 +6,9 @@ using RentaRel.BusinessLayer;
 namespace RentaRel.Web.Example
 {
     /// <summary>
-    /// Field binding: the fields of the Categories record named by the query ("Categoryid") bound to BoundTextBox and
-    /// BoundCheckBox controls. A GET shows the saved values, Save writes the edited ones (nothing when a value does not
-    /// parse, its error is shown instead), and "readonly=1" shows the fields as labels.
+    /// Field binding: the fields of the Categories record named by the query ("Categoryid"), or of a new one without
+    /// it, bound to BoundTextBox and BoundCheckBox controls. A GET shows the saved values, Save writes the edited ones
+    /// (nothing when a value does not parse, its error is shown instead), and "readonly=1" shows the fields as labels.
     /// </summary>
     public class CategoryPage : ExamplePage
     {
@@ -23,8 +23,11 @@ namespace RentaRel.Web.Example
         protected void Page_Load(object sender, EventArgs e)
         {
             category = CategoriesFactory.NewBusinessObject(UserSession.UiCulture, null);
-            category.Categoryid = int.Parse(Request.QueryString["Categoryid"]);
-            category.Fetch(UserSession.Actor, DataAccessScope.EntityOnly, true);
+            if (Request.QueryString["Categoryid"] != null)
+            {
+                category.Categoryid = int.Parse(Request.QueryString["Categoryid"]);
+                category.Fetch(UserSession.Actor, DataAccessScope.EntityOnly, true);
+            }
 
             binding = new BusinessObjectBindingContext(UserSession.Formatter, lblError, UiMessages.DefaultParseError,
                 UiMessages.IntegerParseError, UiMessages.NumberParseError, UiMessages.DateTimeParseError);

@@ -13,7 +13,7 @@
   <asp:Button ID="btnAccept" runat="server" Text="Accept" OnClick="btnAccept_Click" />
   <asp:Button ID="btnReject" runat="server" Text="Reject" OnClick="btnReject_Click" />
   <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
-  <p><asp:Label ID="lblInfo" runat="server" /></p>
+  <p><asp:Label ID="lblInfo" runat="server" EnableViewState="false" /></p>
   <a href="Default.aspx">Home</a>
 </form>
 </body>

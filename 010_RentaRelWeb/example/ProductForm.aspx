@@ -5,7 +5,7 @@
 <body>
 <form id="form1" runat="server">
   <ex:ProductForm ID="product" runat="server" />
-  <p><asp:Label ID="lblInfo" runat="server" /></p>
+  <p><asp:Label ID="lblInfo" runat="server" EnableViewState="false" /></p>
   <a href="Default.aspx">Home</a>
 </form>
 </body>

@@ -12,17 +12,22 @@ namespace RentaRel.Web
         private readonly List<IParentBinding> parentBindings = new List<IParentBinding>();
         private readonly List<IChildrenBinding> childrenBindings = new List<IChildrenBinding>();
         private readonly List<IComplexPropertyBinding> complexPropertyBindings = new List<IComplexPropertyBinding>();
+        private IValueObjectBindingContext fieldBindings;
 
         /// <summary>
-        /// Initializes empty bindings.
+        /// The field bindings, created on first use: a form's control is built before its page sets up the session.
         /// </summary>
-        public EntityBindingContext()
+        public IValueObjectBindingContext FieldBindings
         {
-            this.FieldBindings = new BusinessObjectBindingContext(UserSession.Formatter, null, UiMessages.DefaultParseError,
-                UiMessages.IntegerParseError, UiMessages.NumberParseError, UiMessages.DateTimeParseError);
+            get
+            {
+                if (this.fieldBindings == null)
+                    this.fieldBindings = new BusinessObjectBindingContext(UserSession.Formatter, null, UiMessages.DefaultParseError,
+                        UiMessages.IntegerParseError, UiMessages.NumberParseError, UiMessages.DateTimeParseError);
+                return this.fieldBindings;
+            }
+            set { this.fieldBindings = value; }
         }
-
-        public IValueObjectBindingContext FieldBindings { get; set; }
 
         public IList<IParentBinding> ParentBindings
         {

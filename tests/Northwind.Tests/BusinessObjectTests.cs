@@ -17,7 +17,7 @@ namespace Northwind.Tests
         [Fact]
         public void CategoryIsCreatedFetchedChangedAndDeactivated()
         {
-            TestActor actor = TestActor.Editor("Categories");
+            TestActor actor = TestActor.Editor("Categories", "Products");
             string name = "Cat " + Guid.NewGuid().ToString("N").Substring(0, 20);
             // LogTransaction's entries are written inline, so that they can be read back here.
             Log.AsyncMode = false;
@@ -44,10 +44,24 @@ namespace Northwind.Tests
                 DataTable log = NorthwindDb.Query("SELECT \"Title\" FROM \"AppLog\" WHERE \"ObjectType\" = 'CATEGORIES' AND \"ObjectID\" = {0} AND \"ActorID\" = {1} ORDER BY \"LogID\"",
                     category.Categoryid.ToString(), actor.Id.ToString());
                 Assert.Equal(new[] { "Categories.Save", "Categories.Save", "Categories.Deactivate" }, Column(log));
+
+                // A bool on DISCONTINUED's numeric parameter is written as 1/0.
+                Products product = ProductsFactory.NewBusinessObject(null, null);
+                product.Productname = name;
+                product.Categoryid = category.Categoryid;
+                product.Discontinued = false;
+                product.Save(actor, true);
+                product.Discontinued = true;
+                product.Save(actor, true);
+                Products fetchedProduct = ProductsFactory.NewBusinessObject(null, null);
+                fetchedProduct.Productid = product.Productid;
+                Assert.True(fetchedProduct.Fetch(actor, DataAccessScope.EntityOnly, true));
+                Assert.True(fetchedProduct.Discontinued);
             }
             finally
             {
                 Log.AsyncMode = true;
+                NorthwindDb.Execute("DELETE FROM \"PRODUCTS\" WHERE \"PRODUCTNAME\" = {0}", name);
                 NorthwindDb.Execute("DELETE FROM \"CATEGORIES\" WHERE \"CATEGORYNAME\" = {0}", name);
             }
         }

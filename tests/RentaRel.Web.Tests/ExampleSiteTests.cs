@@ -115,10 +115,21 @@ namespace RentaRel.Web.Tests
 
                 browser.Post("Commands.aspx", new Dictionary<string, string> { { "lstCategories", id.ToString() }, { "__EVENTTARGET", "commands" }, { "__EVENTARGUMENT", "Accept" } });
                 Assert.EndsWith("/Category.aspx?Categoryid=" + id + "&onCloseUrl=%2fCommands.aspx", browser.Location);
+
+                // New opens the Category page without an id: a new category, which Save inserts.
+                browser.Get("Commands.aspx");
+                string newUrl = Regex.Match(browser.Html, "value=\"New\" onclick=\"window\\.location\\.href = &#39;/([^&]*)&#39;").Groups[1].Value;
+                Assert.Equal("Category.aspx?onCloseUrl=%2fCommands.aspx", newUrl);
+                browser.Get(newUrl);
+                browser.Post(newUrl, new Dictionary<string, string> { { "txtName", name + " new" }, { "btnSave", "Save" } });
+                Assert.Contains("Data successfully saved.", browser.Html);
+                Assert.Single(ExampleDb.Column("SELECT \"CATEGORYID\" FROM \"CATEGORIES\" WHERE \"CATEGORYNAME\" = @p0", name + " new"));
             }
             finally
             {
                 ExampleDb.DeleteCategory(id);
+                foreach (string newId in ExampleDb.Column("SELECT \"CATEGORYID\" FROM \"CATEGORIES\" WHERE \"CATEGORYNAME\" = @p0", name + " new"))
+                    ExampleDb.DeleteCategory(int.Parse(newId));
             }
         }
 
@@ -166,7 +177,10 @@ namespace RentaRel.Web.Tests
                 Assert.Contains("value=\";toolbar_n2;\" name=\"toolbar$ctl03\"", admin.Html);
                 Assert.Contains("value=\";menu_ctl00n0;\" name=\"menu$ctl01\"", admin.Html);
                 Assert.Contains("value=\";menu_ctl00n4;\" name=\"menu$ctl03\"", admin.Html);
-                admin.Post("Commands.aspx", new Dictionary<string, string> { { "lstCategories", id.ToString() } });
+                // Picking a row posts back, as the radio button's script does.
+                string pick = Regex.Match(admin.Html, "value=\"" + id + "\" onclick=\"setTimeout\\(&#39;__doPostBack\\(\\\\&#39;([^\\\\]+)\\\\&#39;").Groups[1].Value;
+                Assert.NotEmpty(pick);
+                admin.Post("Commands.aspx", new Dictionary<string, string> { { "lstCategories", id.ToString() }, { "__EVENTTARGET", pick }, { "__EVENTARGUMENT", "" } });
                 Assert.Contains("value=\";\" name=\"toolbar$ctl01\"", admin.Html);
                 Assert.Contains("value=\";\" name=\"toolbar$ctl03\"", admin.Html);
             }

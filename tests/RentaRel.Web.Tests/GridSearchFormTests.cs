@@ -125,18 +125,20 @@ namespace RentaRel.Web.Tests
             int id = ExampleDb.AddCategory(name, "form");
             try
             {
-                Browser browser = SignIn();
+                // The form page as a new session's first request: the session's default user is signed in.
+                Browser browser = new Browser(host.BaseUrl);
                 string url = "CategoryForm.aspx?Categoryid=" + id;
                 browser.Get(url);
                 Assert.Contains("<span id=\"category_lblHeader\">" + name + "</span>", browser.Html);
                 Assert.Contains("<span id=\"category_lblIdCaption\">Category*</span></td><td><span>" + id + "</span>", browser.Html);
 
-                browser.Post(url, new Dictionary<string, string> { { "category$txtName", "" }, { "__EVENTTARGET", "category$btnSave" } });
-                Assert.Contains("<br /><span style=\"color:Red;\">Category name is required. </span>", browser.Html);
-                Assert.Equal(name, ExampleDb.GetCategory(id)["CATEGORYNAME"]);
-
                 browser.Post(url, new Dictionary<string, string> { { "category$txtName", name + " x" }, { "__EVENTTARGET", "category$btnSave" } });
                 Assert.Contains("Data successfully saved.", browser.Html);
+                Assert.Equal(name + " x", ExampleDb.GetCategory(id)["CATEGORYNAME"]);
+
+                browser.Post(url, new Dictionary<string, string> { { "category$txtName", "" }, { "__EVENTTARGET", "category$btnSave" } });
+                Assert.Contains("<br /><span style=\"color:Red;\">Category name is required. </span>", browser.Html);
+                Assert.DoesNotContain("Data successfully saved.", browser.Html);
                 Assert.Equal(name + " x", ExampleDb.GetCategory(id)["CATEGORYNAME"]);
 
                 browser.Post(url, new Dictionary<string, string> { { "__EVENTTARGET", "category$btnDeactivate" } });
