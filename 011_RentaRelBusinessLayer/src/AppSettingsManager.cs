@@ -41,9 +41,10 @@ namespace RentaRel.BusinessLayer
         /// Finds the settings that match the filter's set fields; unset (null) fields match anything.
         /// Global settings come first and the actor's own after them, so that an applied list
         /// leaves the actor's value: a filter without an actor finds only global settings, one
-        /// with an actor finds its settings and, with IncludeGlobalSettings, the global ones. A filter with a context finds that context and, with
-        /// IncludeContextFreeSettings, the settings without a context; a filter without a context
-        /// finds the context-free settings, or with IncludeContextualSettings those of any context.
+        /// with an actor finds its settings and, with IncludeGlobalSettings, the global ones. A
+        /// filter with a context finds that context and, with IncludeContextFreeSettings, the
+        /// settings without a context; a filter without a context finds the context-free
+        /// settings, or with IncludeContextualSettings those of any context.
         /// </summary>
         public IList<IAppSetting> Find(IAppSetting filter, AppSettingsFilterOptions options)
         {
