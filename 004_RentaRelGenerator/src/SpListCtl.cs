@@ -100,25 +100,36 @@ namespace RentaRel.Generator
 			}
 
 			Enabled = false;
-
-			string prefixFilter = uiExcludedPrefixes.Text.Trim();
-			string[] excludedPrefixes = ParseExcludedPrefixes(prefixFilter);
-			IList<SqlObjectHeader> headers = metaSource.FetchStoredProcedures(excludedPrefixes);
-
-			// Without BeginUpdate all inserts in the for loop would refresh all elements, what would be very slow
-			uiProcedures.BeginUpdate();
-			uiProcedures.Items.Clear();
-			foreach (SqlObjectHeader header in headers)
+			try
 			{
-				ListViewItem item = uiProcedures.Items.Add(header.Name);
-				item.SubItems.Add(header.TypeName);
-				item.Tag = header.Type;
-				// Ticks are restored by name, so a procedure that no longer comes back from the
-				// database drops out of the selection.
-				item.Checked = selectedProcsInProjectSettings.ContainsKey(header.Name);
+				string prefixFilter = uiExcludedPrefixes.Text.Trim();
+				string[] excludedPrefixes = ParseExcludedPrefixes(prefixFilter);
+				IList<SqlObjectHeader> headers = metaSource.FetchStoredProcedures(excludedPrefixes);
+
+				// Without BeginUpdate all inserts in the for loop would refresh all elements, what would be very slow
+				uiProcedures.BeginUpdate();
+				try
+				{
+					uiProcedures.Items.Clear();
+					foreach (SqlObjectHeader header in headers)
+					{
+						ListViewItem item = uiProcedures.Items.Add(header.Name);
+						item.SubItems.Add(header.TypeName);
+						item.Tag = header.Type;
+						// Ticks are restored by name, so a procedure that no longer comes back from the
+						// database drops out of the selection.
+						item.Checked = selectedProcsInProjectSettings.ContainsKey(header.Name);
+					}
+				}
+				finally
+				{
+					uiProcedures.EndUpdate();
+				}
 			}
-			uiProcedures.EndUpdate();
-			Enabled = true;
+			finally
+			{
+				Enabled = true;
+			}
 		}
 
 		private static string[] ParseExcludedPrefixes(string prefixFilter)
