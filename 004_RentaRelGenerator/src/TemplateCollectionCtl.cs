@@ -264,10 +264,12 @@ namespace RentaRel.Generator
         public IList<TemplateComponentVariableDefinition> CreateComponentVariableDefinitionList()
         {
             List<TemplateComponentVariableDefinition> list = new List<TemplateComponentVariableDefinition>();
-            // Each entry is cast to Template. A null entry, or one of another ITemplate type,
-            // throws here.
+            // Each entry is cast to Template. A null entry is skipped; one of another ITemplate
+            // type throws here.
             foreach (Template template in this.Templates)
             {
+                if (template == null)
+                    continue;
                 foreach (TemplateComponentVariableDefinition var in template.ComponentVariableDefinitions)
                 {
                     // Names are compared case-sensitively, and the first definition found,
