@@ -82,8 +82,8 @@ namespace RentaRel.Generator.DB2 {
 				sql += "WHERE TABSCHEMA NOT IN ('SYSCAT', 'SYSFUN', 'SYSIBM', 'SYSIBMADM', 'SYSIBMINTERNAL', 'SYSIBMTS', 'SYSPROC', 'SYSPUBLIC', 'SYSSTAT', 'SYSTOOLS')";
 			else
 				sql += "WHERE TABSCHEMA = @schema";
-			// TYPE 'T' sorts before 'V', so tables come first. Other types give a null ObjectType,
-			// and the cast then throws.
+			// TYPE 'T' sorts before 'V', so tables come first. Other types are not read.
+			sql += " AND TYPE IN ('T', 'V')";
 			sql += " ORDER BY TYPE ASC, TABNAME ASC";
 
 			DataTable table = new DataTable();
@@ -139,9 +139,7 @@ namespace RentaRel.Generator.DB2 {
 			// Only foreign keys are checked here. Unique constraints are not read for DB2.
 			EnsureNoMultipleConstraintsOfTheSameTypeForASingleColumn(tableName, fkData);
 
-			// IsForeignKey is already a query column, so adding it again throws a
-			// DuplicateNameException.
-			tableFields.Columns.Add("IsForeignKey", typeof(Boolean));
+			// IsForeignKey is already a query column, set here like IsPrimaryKey above.
 			foreach(DataRow row in tableFields.Rows) {
 				row["IsForeignKey"] = (0 < fkData.Select(string.Format("FKCOLUMN_NAME = '{0}'", row["COLNAME"])).Length ? true : false);
 			}
