@@ -238,9 +238,10 @@ namespace RentaRel.Generator.MySql
 			sb.AppendLine("FROM INFORMATION_SCHEMA.KEY_COLUMN_USAGE ");
 			sb.AppendLine("INNER JOIN INFORMATION_SCHEMA.TABLE_CONSTRAINTS ON  ");
 			sb.AppendLine("	INFORMATION_SCHEMA.TABLE_CONSTRAINTS.CONSTRAINT_NAME = INFORMATION_SCHEMA.KEY_COLUMN_USAGE.CONSTRAINT_NAME ");
-			// The join matches on both constraint name and table name, since constraint names such
+			// The join matches on constraint name, table name and schema, since constraint names such
 			// as PRIMARY repeat from table to table.
 			sb.AppendLine(" AND INFORMATION_SCHEMA.TABLE_CONSTRAINTS.TABLE_NAME = INFORMATION_SCHEMA.KEY_COLUMN_USAGE.TABLE_NAME ");
+			sb.AppendLine(" AND INFORMATION_SCHEMA.TABLE_CONSTRAINTS.TABLE_SCHEMA = INFORMATION_SCHEMA.KEY_COLUMN_USAGE.TABLE_SCHEMA ");
 			sb.AppendLine("WHERE INFORMATION_SCHEMA.KEY_COLUMN_USAGE.TABLE_NAME = @tableName ");
 			parameters.Add(new DbParameter("tableName", DbType.AnsiString, tableName, ParameterDirection.Input));
 
