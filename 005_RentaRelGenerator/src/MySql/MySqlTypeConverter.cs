@@ -207,6 +207,8 @@ namespace RentaRel.Generator.MySql
 				case "LONGBLOB":
 				case "BINARY":
 				case "VARBINARY":
+				case "CHAR":
+				case "NCHAR":
 				case "VARCHAR":
 				case "NVARCHAR":
 				case "TINYTEXT":
