@@ -88,7 +88,7 @@ namespace RentaRel.Generator.PostgreSql {
 			sql.AppendLine("SELECT TABLE_NAME as ObjectName, CASE TABLE_TYPE WHEN 'BASE TABLE' THEN 0 WHEN 'VIEW' THEN 1 END AS ObjectType ");
 			sql.AppendLine("FROM INFORMATION_SCHEMA.TABLES ");
 			// Leaves out the system schemas, so only user objects are listed.
-			sql.AppendLine("WHERE TABLE_SCHEMA NOT IN ('pg_catalog', 'information_schema') ");
+			sql.AppendLine("WHERE TABLE_SCHEMA NOT IN ('pg_catalog', 'information_schema') AND TABLE_TYPE IN ('BASE TABLE', 'VIEW') ");
 			if(!string.IsNullOrEmpty(this.Catalog)) {
 				// ILIKE compares without regard to case, so a catalog or schema given in other
 				// casing still matches.
@@ -107,8 +107,8 @@ namespace RentaRel.Generator.PostgreSql {
 
 			List<SqlObjectHeader> tables = new List<SqlObjectHeader>();
 			foreach(DataRow dr in table.Rows) {
-				// ObjectType is 0 for a table and 1 for a view. Any other table type yields null
-				// from the CASE, and this cast then throws.
+				// ObjectType is 0 for a table and 1 for a view. Other table types are filtered
+				// out by the query.
 				tables.Add(new SqlObjectHeader((string)dr["ObjectName"], (SqlObjectType)dr["ObjectType"]));
 			}
 			return tables;
@@ -155,7 +155,7 @@ namespace RentaRel.Generator.PostgreSql {
 			sqlGetColumns.AppendLine("0 AS IsRowGuidColumn, 0 AS IsPrimaryKey, 0 AS IsForeignKey, 0 AS HasUniqueConstraint, ");
 			// Strips the nextval wrapper, quotes and the ::regclass cast to leave the sequence
 			// name. It is filled only when the default starts with nextval(, otherwise it is null.
-			sqlGetColumns.AppendLine("case position('nextval(' in column_default) when 1 then trim(trailing '\"''::regclass)' from trim(leading 'nextval(''\"' from column_default)) end as SequenceName ");
+			sqlGetColumns.AppendLine("case position('nextval(' in column_default) when 1 then regexp_replace(regexp_replace(column_default, '^nextval\\(''\"?', ''), '\"?''::regclass\\)$', '') end as SequenceName ");
 			sqlGetColumns.AppendLine("FROM INFORMATION_SCHEMA.COLUMNS ");
 			// Without a schema, a name found in several schemas returns the columns of all of them
 			// together.
