@@ -167,8 +167,8 @@ namespace RentaRel.Generator.SQLite
 		    int precision = col["NUMERIC_PRECISION"] != DBNull.Value ? Convert.ToInt32(col["NUMERIC_PRECISION"]) : 0;
 			int scale = col["NUMERIC_SCALE"] != DBNull.Value ? Convert.ToInt32(col["NUMERIC_SCALE"]) : 0;
 			bool nullable = Convert.ToBoolean(col["IS_NULLABLE"]);
-            // Convert.ToInt32 maps DBNull to 0, so a column without a length gets a length of 0.
-            int maxLength = Convert.ToInt32(col["CHARACTER_MAXIMUM_LENGTH"]);
+            // A DBNull length is mapped to 0, so a column without a length gets a length of 0.
+            int maxLength = col["CHARACTER_MAXIMUM_LENGTH"] != DBNull.Value ? Convert.ToInt32(col["CHARACTER_MAXIMUM_LENGTH"]) : 0;
             bool autoIncrement = Convert.ToBoolean(col["AUTOINCREMENT"]);
             string defaultValue = col["COLUMN_DEFAULT"].ToString();
             bool isPrimaryKeyPart = Convert.ToBoolean(col["PRIMARY_KEY"]);
