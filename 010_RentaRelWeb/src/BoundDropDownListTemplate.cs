@@ -96,7 +96,7 @@ namespace RentaRel.Web
       // The empty choice must be present before selecting, since a null cell selects index 0.
       EnsureNullItem(ddl);
 
-      if (cellValue != null)
+      if (cellValue != null && !Convert.IsDBNull(cellValue))
       {
         // The value must match an item's value as text; a value absent from the code list makes
         // SelectedValue throw during binding.
