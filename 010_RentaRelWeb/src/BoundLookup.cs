@@ -869,7 +869,7 @@ namespace RentaRel.Web
 			lbl.CopyBaseAttributes(this);
 			// The read-only class falls back to the edit class when it is empty.
 			lbl.CssClass = (readOnlyCss != "") ? readOnlyCss : editCss;
-			lbl.Text = Text;
+			lbl.Text = HttpUtility.HtmlEncode(Text);
 			lbl.BackColor = BackColor;
 			lbl.RenderControl(output);
 		}
