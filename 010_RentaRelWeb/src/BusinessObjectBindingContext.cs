@@ -218,6 +218,8 @@ namespace RentaRel.Web
      throw new Exception("Business object doesn't contain the specified property: " + binding.Field.BindingName + ".");
 
     object value = prop.GetValue(bizObject, null);
+    if (binding.BoundControl == null)
+     continue;
     IControlPropertyBinder binder = ControlPropertyBinderFactory.CreateBindableControlProperty(binding.BoundControl);
     binder.SetValue(binding.BoundControl, binding.BoundControl.TwoWayBoundProperty, value, formatter);
 
@@ -304,12 +306,17 @@ namespace RentaRel.Web
      if (binding.BoundControl.ErrorLabel != null)
      {
       // When the control has no label of its own, its errors are appended to the main label. The
-      // unhandled-rules step below may later overwrite that text.
+      // unhandled-rules step below appends after that text.
       binding.BoundControl.ErrorLabel.Text += errorLabelText;
      }
      else if (mainErrorLabel != null)
      {
       mainErrorLabel.Text += errorLabelText;
+      Control mainCtl = mainErrorLabel as Control;
+      if (mainCtl != null && rules.Count > 0)
+      {
+       mainCtl.Visible = true;
+      }
      }
      continue;
     }
@@ -330,7 +337,7 @@ namespace RentaRel.Web
     }
    }
    // Rules not claimed by any bound field or externally validated property go to the main label.
-   // This replaces its text rather than appending.
+   // This appends to its text.
    if(mainErrorLabel != null)
    {
     // Properties validated elsewhere on the form are excluded here so their messages are not shown
@@ -344,7 +351,7 @@ namespace RentaRel.Web
     BusinessRuleCollection unhandled = brokenRules.GetUnhandledRules(affectedFieldsArray, true);
     if(unhandled.Count > 0)
     {
-     mainErrorLabel.Text = unhandled.ToString(formatter);
+     mainErrorLabel.Text += unhandled.ToString(formatter);
      Control ctl = mainErrorLabel as Control;
      if(ctl != null)
      {
