@@ -301,7 +301,7 @@ namespace RentaRel.Web
    Type classType = assembly.GetType(this.factoryClassFullName);
    // The lookup is by exact argument types, so an overload with the same name but different
    // parameters is not picked.
-   MethodInfo factoryMethod = classType.GetMethod(this.factoryMethodName, this.factoryMethodArgTypes);
+   MethodInfo factoryMethod = classType.GetMethod(this.factoryMethodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, this.factoryMethodArgTypes, null);
    return factoryMethod;
   }
 
@@ -314,10 +314,10 @@ namespace RentaRel.Web
   /// <returns>Object resulting from parameter set.</returns>
   private T BuildObject(IDictionary<string, object> paramsAndValues)
   {
-   MethodInfo factoryMethod = GetFactoryMethod();
+   MethodInfo factoryMethod = this.factoryMethodName == null ? null : GetFactoryMethod();
 
    // Invoke the factory method.
-   object[] args = new object[factoryMethodParameters.Length];
+   object[] args = new object[factoryMethodParameters == null ? 0 : factoryMethodParameters.Length];
    for(int i = 0; i < args.Length; i++)
    {
     string parameterName = factoryMethodParameters[i];
@@ -330,7 +330,7 @@ namespace RentaRel.Web
    {
     args = null;
    }
-   T bizObject = (T)factoryMethod.Invoke(null, args);
+   T bizObject = factoryMethod == null ? Activator.CreateInstance<T>() : (T)factoryMethod.Invoke(null, args);
 
    // Set properties.
    foreach(KeyValuePair<string, string> pair in this.parameterToPropertyMappings)
@@ -341,7 +341,8 @@ namespace RentaRel.Web
     object value = paramsAndValues[parameterName];
     // ChangeType throws for a null value with a non-nullable property type, and for types that are
     // not IConvertible.
-    object propValue = Convert.ChangeType(value, prop.PropertyType);
+    Type nullableType = Nullable.GetUnderlyingType(prop.PropertyType);
+    object propValue = (nullableType != null && value == null) ? null : Convert.ChangeType(value, nullableType ?? prop.PropertyType);
     prop.SetValue(bizObject, propValue, null);
    }
 
