@@ -292,9 +292,9 @@ namespace RentaRel.Web
 		{
 			get 
 			{
-				// The insert indexes are the positions the new objects occupied in the data source
-				// when they were added. Removing or inserting objects before them shifts the
-				// objects, but not these indexes.
+				// The insert indexes are the positions the new objects occupy in the data source.
+				// Removing or inserting objects before them through this adapter shifts these
+				// indexes along with the objects.
 				int[] result = HttpContext.Current.Session[insertIndexesSessionKey] as int[];
 
 				if (null != result) 
@@ -386,9 +386,9 @@ namespace RentaRel.Web
 				indexes[i] = index;
 			}
 
-			// Assigning here replaces any earlier inserted indexes, so rows inserted before this
-			// call are no longer tracked in insert mode.
-			InsertedItemsIndexes = indexes;
+			// Earlier inserted indexes are kept, so rows inserted before this call stay tracked
+			// in insert mode.
+			InsertedItemsIndexes = ArrayUtil.Union(InsertedItemsIndexes, indexes);
 
 			if (rebind)
 			{
@@ -446,7 +446,9 @@ namespace RentaRel.Web
 				dataSource.Insert(objIndex, emptyObjects[i]);
 			}
 
-			InsertedItemsIndexes = indexes;
+			// Tracked rows at or after index have moved down by the number of inserted objects.
+			EditedItemsIndexes = ShiftIndexes(EditedItemsIndexes, index, emptyObjects.Length);
+			InsertedItemsIndexes = ArrayUtil.Union(ShiftIndexes(InsertedItemsIndexes, index, emptyObjects.Length), indexes);
 
 			if (rebind)
 			{
@@ -555,13 +557,13 @@ namespace RentaRel.Web
 			ValidateIndexes(indexes);
 
 			// The indexes being removed are dropped from both tracked lists before the objects
-			// themselves are removed. Remaining indexes that lie above a removed position are not
-			// shifted down.
+			// themselves are removed. Remaining indexes that lie above a removed position are
+			// shifted down by the number of removed positions below them.
 			List<int> remainingEditedIndexes = ArrayUtil.GetDifference<List<int>, int>(EditedItemsIndexes, indexes);
-			EditedItemsIndexes = remainingEditedIndexes.ToArray();
+			EditedItemsIndexes = ShiftIndexesAfterRemoval(remainingEditedIndexes, indexes);
 
 			List<int> remainingInsertedIndexes = ArrayUtil.GetDifference<List<int>, int>(InsertedItemsIndexes, indexes);
-			InsertedItemsIndexes = remainingInsertedIndexes.ToArray();
+			InsertedItemsIndexes = ShiftIndexesAfterRemoval(remainingInsertedIndexes, indexes);
 			
 			// All indexes were checked against the current count beforehand, so a bad index throws
 			// before any state is changed.
@@ -583,6 +585,40 @@ namespace RentaRel.Web
 					throw new ArgumentOutOfRangeException("Index out of range.");
 				}
 			}
+		}
+
+		private static int[] ShiftIndexes(int[] indexes, int position, int count)
+		{
+			int[] result = new int[indexes.Length];
+
+			for (int i = 0; i < indexes.Length; i++)
+			{
+				result[i] = indexes[i] >= position ? indexes[i] + count : indexes[i];
+			}
+
+			return result;
+		}
+
+		private static int[] ShiftIndexesAfterRemoval(List<int> remaining, int[] removed)
+		{
+			int[] result = new int[remaining.Count];
+
+			for (int i = 0; i < remaining.Count; i++)
+			{
+				int shift = 0;
+
+				foreach (int r in removed)
+				{
+					if (r < remaining[i])
+					{
+						shift++;
+					}
+				}
+
+				result[i] = remaining[i] - shift;
+			}
+
+			return result;
 		}
 
 		/// <summary>
