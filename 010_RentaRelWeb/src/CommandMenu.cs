@@ -540,7 +540,9 @@ namespace RentaRel.Web {
 			
 			AddNonDefaultVal(settings, "DynamicVerticalOffset", DynamicVerticalOffset);
 			AddNonDefaultVal(settings, "ItemWrap", ItemWrap);
-			AddNonDefaultVal(settings, "Orientation", Orientation);
+			// The menu defaults to Vertical, so only Horizontal is stored.
+			if (Orientation != Orientation.Vertical)
+				settings.Add("Orientation", Orientation);
 			AddNonDefaultString(settings, "ScrollDownImageUrl", ScrollDownImageUrl);
 			AddNonDefaultString(settings, "ScrollDownText", ScrollDownText);
 			AddNonDefaultString(settings, "ScrollUpImageUrl", ScrollUpImageUrl);
