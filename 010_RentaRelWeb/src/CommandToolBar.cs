@@ -382,9 +382,9 @@ namespace RentaRel.Web {
                     continue; // NotGrantedStyle is explicitly set to None - we will not touch this command.
                 }
 
-                // Only commands that take parameters are checked. A MaxParameterSetSize of 0 or -1
-                // means the command is left untouched.
-                bool shouldProcessCmd = cmd.MaxParameterSetSize >= 1;
+                // Only commands that take parameters are checked. A MaxParameterSetSize of 0
+                // means the command is left untouched; a negative value means unbounded.
+                bool shouldProcessCmd = cmd.MaxParameterSetSize != 0;
                 if (!shouldProcessCmd) {
                     continue;
                 }
