@@ -162,6 +162,10 @@ namespace RentaRel.Web
 				string replacementString = parentReplacementString.StartsWith("parent.")
 					? parentReplacementString
 					: "parent." + parentReplacementString;
+				if (!replacementString.EndsWith("."))
+				{
+					replacementString += ".";
+				}
 
 				// Every "parent." in the template is replaced, so a context value "top.frame"
 				// turns "parent.f()" into "parent.top.frame.f()"; a value already starting with
