@@ -75,7 +75,7 @@ namespace RentaRel.Web
                         // "12.5" truncates to 12, differs, and stays an error.
                         Decimal trunc = Decimal.Truncate((Decimal)val2);
                         Boolean isInteger = (trunc == (Decimal)val2);
-                        if (isInteger)
+                        if (isInteger && trunc >= long.MinValue && trunc <= long.MaxValue)
                             val = Decimal.ToInt64(trunc);
                     }
                 }
