@@ -521,11 +521,11 @@ namespace RentaRel.Web
         {
           executeOnClientStr += PrependToExecuteOnClient;
         }
-        // The backing field is read directly, not the getter, so the generator is not triggered
-        // here. The script is empty until something sets it.
-        if (!String.IsNullOrEmpty(invokeServerSideExecution))
+        // The property getter is used, so the generator runs on demand when the script is still
+        // empty.
+        if (!String.IsNullOrEmpty(InvokeServerSideExecution))
         {
-          executeOnClientStr += invokeServerSideExecution;
+          executeOnClientStr += InvokeServerSideExecution;
         }
         if (!String.IsNullOrEmpty(AppendToExecuteOnClient))
         {
