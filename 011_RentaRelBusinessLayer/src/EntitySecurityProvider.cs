@@ -484,13 +484,13 @@ namespace RentaRel.BusinessLayer
     }
 
     /// <summary>
-    /// ReadAllPermission returns true before any database query. Otherwise a one-row lookup checks
-    /// the record against the read filter.
+    /// In a single-tenant database, ReadAllPermission returns true before any database query.
+    /// Otherwise a one-row lookup checks the record against the read filter.
     /// </summary>
     public bool CanReadEntity(IActor user, IBusinessObject entity)
     {
       var meta = entity.GetDescriptor();
-      if (user.HasPermission(meta.Permissions.ReadAllPermission))
+      if (IsSingleTenantDatabase && user.HasPermission(meta.Permissions.ReadAllPermission))
         return true;
 
       return RpcHelper.InvokeMethod<bool, IActor, IBusinessObject, AccessMode>(this, DbCanAccessEntity, user, entity, AccessMode.Read);
@@ -582,8 +582,8 @@ namespace RentaRel.BusinessLayer
     }
 
     /// <summary>
-    /// Delete requires DeletePermission. After that it uses the same ReadAll shortcut and then the
-    /// Delete-mode row filter, where a team member needs CanDelete.
+    /// Delete requires DeletePermission. After that a single-tenant database uses the same ReadAll
+    /// shortcut; otherwise the Delete-mode row filter applies, where a team member needs CanDelete.
     /// </summary>
     public bool CanDeleteEntity(IActor user, IBusinessObject entity)
     {
@@ -592,7 +592,7 @@ namespace RentaRel.BusinessLayer
       if (!user.HasPermission(meta.Permissions.DeletePermission))
           return false;
 
-      bool srOk = user.HasPermission(meta.Permissions.ReadAllPermission);
+      bool srOk = IsSingleTenantDatabase && user.HasPermission(meta.Permissions.ReadAllPermission);
       if (srOk)
         return true;
 
