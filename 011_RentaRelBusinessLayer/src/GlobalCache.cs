@@ -59,11 +59,10 @@ namespace RentaRel.BusinessLayer
         private static Dictionary<string, object> GetCategoryItems(string category)
         {
             Dictionary<string, object> items;
-            // The lookup runs without the lock, and two threads can each make a new dictionary,
-            // the second replacing the first along with items already added to it.
-            if (!categoriesAndItems.TryGetValue(category, out items))
+            // The lookup and the creation run under one lock, so each category gets a single dictionary.
+            lock (categoriesAndItems)
             {
-                lock (categoriesAndItems)
+                if (!categoriesAndItems.TryGetValue(category, out items))
                 {
                     items = new Dictionary<string, object>();
                     categoriesAndItems[category] = items;
@@ -132,8 +131,9 @@ namespace RentaRel.BusinessLayer
             if (catItems == null || catItems.Count == 0) return;
 
             List<string> keys = new List<string>(catItems.Count);
-            foreach (KeyValuePair<string, object> kvp in catItems)
-                keys.Add(kvp.Key);
+            lock (catItems)
+                foreach (KeyValuePair<string, object> kvp in catItems)
+                    keys.Add(kvp.Key);
             // Only categories with more than 5 items are cleared here; smaller ones are emptied
             // through the refresh action as each removed item is reported.
             bool scavengeFromCategoryDictionary = catItems.Count > 5;
