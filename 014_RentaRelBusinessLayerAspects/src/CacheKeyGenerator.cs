@@ -2,6 +2,7 @@ namespace RentaRel.BusinessLayer.Aspects
 {
   using System;
   using System.Linq;
+  using System.Globalization;
   using System.Text;
   using PostSharp.Aspects;
   using RentaRel.Core;
@@ -35,7 +36,7 @@ namespace RentaRel.BusinessLayer.Aspects
 
       IActor actor = GetActor(eventArgs);
       // The argument order in the key follows the parameter order; null arguments add only the
-      // separator, so (null, 5) gives "T.M::5hash".
+      // separator, so (null, 5) gives "T.M::" followed by the key text for 5.
       var arguments = (object[])(eventArgs.Arguments.ToArray()) ?? new object[0];
 
       foreach (var item in arguments)
@@ -78,6 +79,10 @@ namespace RentaRel.BusinessLayer.Aspects
         {
           AppendEntityHashToCacheKey(key, (IEntity)arg);
         }
+        else if (IsImutableType(arg.GetType()))
+        {
+          AppendImmutableValueToCacheKey(key, arg);
+        }
         else
         {
           // Hash codes can collide and default reference hashes differ per instance, so equal
@@ -87,7 +92,7 @@ namespace RentaRel.BusinessLayer.Aspects
       }
       else if (IsImutableType(arg.GetType()))
       {
-        key.Append(arg.GetHashCode());
+        AppendImmutableValueToCacheKey(key, arg);
       }
       else
       {
@@ -95,6 +100,16 @@ namespace RentaRel.BusinessLayer.Aspects
       }
 
       return true;
+    }
+
+    private static void AppendImmutableValueToCacheKey(StringBuilder key, object arg)
+    {
+      var text = Convert.ToString(arg, CultureInfo.InvariantCulture) ?? string.Empty;
+      key.Append(arg.GetHashCode());
+      key.Append('|');
+      key.Append(text.Length);
+      key.Append('|');
+      key.Append(text);
     }
 
     private static void AppendEntityHashToCacheKey(StringBuilder key, IEntity entity)
