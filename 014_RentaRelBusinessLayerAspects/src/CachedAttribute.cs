@@ -66,7 +66,7 @@ namespace RentaRel.BusinessLayer.Aspects
     public sealed override void OnExit(MethodExecutionArgs eventArgs)
     {
       bool dontCacheOnExit = GetDontCacheOnExit(eventArgs);
-      if (dontCacheOnExit)
+      if (dontCacheOnExit || eventArgs.Exception != null)
       {
         return;
       }
