@@ -14,7 +14,8 @@ internal sealed class OracleSelectRenderer: ISelectRenderer {
 
         // ROWNUM is assigned before ORDER BY is applied, so a row limit on a sorted query must
         // sort in a subquery first.
-        bool mustSelectDistinctOrder = select.OrderBy != null && select.OrderBy.Count > 0;
+        bool mustSelectDistinctOrder = (select.OrderBy != null && select.OrderBy.Count > 0) || select.Distinct
+            || (select.GroupBy != null && select.GroupBy.Fields.Count > 0);
 
         // Top of zero or less means no limit.
         if(select.Top > 0 && mustSelectDistinctOrder) {
@@ -26,7 +27,7 @@ internal sealed class OracleSelectRenderer: ISelectRenderer {
     }
 
     /// <summary>
-    /// Used when there is no limit, or a limit with no ORDER BY, where taking any Top rows is
+    /// Used when there is no limit, or a limit with no ORDER BY, DISTINCT or GROUP BY, where taking any Top rows is
     /// acceptable.
     /// </summary>
     private static void RenderSingleQuery(SelectStatement select, DbmsType dbms, StringBuilder output, DbParameterCollection parameters) 
