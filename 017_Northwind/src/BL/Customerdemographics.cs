@@ -157,9 +157,9 @@ namespace Northwind.BL
 			se.DisplayFields.Add(Table.Customerdesc, GetFieldCaption(Table.Customerdesc));
 			se.DisplayFields.Add(Table.Status, GetFieldCaption(Table.Status));
 
-			// HasPermission is called on the actor directly, so a null actor throws here despite
-			// the null handling described for the parameter.
-			if (actorRequestingData.HasPermission("Customerdemographics_SearchByPk"))
+			// A null actor skips the permission check, matching the null handling described
+			// for the parameter.
+			if (actorRequestingData == null || actorRequestingData.HasPermission("Customerdemographics_SearchByPk"))
 				se.DisplayFields.Add(Table.Id, GetFieldCaption(Table.Id));
 
 			// To tell the search engine what subtype each row maps to,
