@@ -89,9 +89,8 @@ namespace Northwind.BL
 				EmployeesDescriptor.Instance, Table, actorRequestingData, se,
 				AccessMode.Read, RowLevelSecurityOptions);
 			
-			// HasPermission is called on the actor directly, so a null actor throws here even
-			// though the security filter above accepts null.
-			if (actorRequestingData.HasPermission("Employees_SearchByPk"))
+			// A null actor means code-based security is ignored, matching the security filter above.
+			if (actorRequestingData == null || actorRequestingData.HasPermission("Employees_SearchByPk"))
 				se.SearchFields.Add(Table.Employeeid, GetFieldCaption(Table.Employeeid));
 			se.SearchFields.Add(Table.Lastname, GetFieldCaption(Table.Lastname));
 			se.SearchFields.Add(Table.Firstname, GetFieldCaption(Table.Firstname));
@@ -133,7 +132,7 @@ namespace Northwind.BL
 
 			// The primary key is shown only with the same permission that allows searching by it,
 			// so the search and display lists stay consistent.
-			if (actorRequestingData.HasPermission("Employees_SearchByPk"))
+			if (actorRequestingData == null || actorRequestingData.HasPermission("Employees_SearchByPk"))
 				se.DisplayFields.Add(Table.Employeeid, GetFieldCaption(Table.Employeeid));
 			se.DisplayFields.Add(Table.Lastname, GetFieldCaption(Table.Lastname));
 			se.DisplayFields.Add(Table.Firstname, GetFieldCaption(Table.Firstname));
