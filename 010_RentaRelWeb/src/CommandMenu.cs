@@ -1449,7 +1449,8 @@ namespace RentaRel.Web {
 					continue;
 
 				// there's nothing to check if the command doesn't have any parameters
-				if (cmd.MaxParameterSetSize >= 1) {
+				// A negative MaxParameterSetSize means unbounded.
+				if (cmd.MaxParameterSetSize != 0) {
 					// The value returned here decides whether GrantExecute is called below. The
 					// record-count check runs regardless of it.
 					bool validationToPerform = cmd.PrepareForExecution();
