@@ -67,6 +67,9 @@ namespace RentaRel.Generator.Tests
                 Assert.Equal(new[] { "id", "name" }, customer.Fields.Select(f => f.ColumnName));
                 Assert.True(customer.Fields[0].AutoIncrement);
                 Assert.Equal("customer_id_seq", customer.Fields[0].SequenceName);
+                using (IConnectionProvider conn = ConnectionProviderFactory.CreateConnectionProvider(DbmsType.PostgreSql, schema.ConnectionString))
+                    DbUtil.ExecuteNonQuery(conn, "CREATE TABLE entry (id serial PRIMARY KEY)", new DbParameterCollection(), CommandType.Text);
+                Assert.Equal("entry_id_seq", Read(source, "entry", "entry").Fields[0].SequenceName);
                 Table line = Read(source, "order_line", "customer", "orders", "order_line");
                 Assert.Equal(2, line.NumberOfPrimaryKeyFields);
                 Assert.Equal("orders", line.ForeignKeys[0].ParentTableName);

@@ -53,13 +53,15 @@ namespace RentaRel.Web.Tests
                 browser.Post(url, new Dictionary<string, string> { { "grdDetails", "1" }, { "btnRemove", "Remove" } });
                 Assert.Contains(">Total: 20<", browser.Html);
                 browser.Post(url, new Dictionary<string, string> { { "btnInsert", "Insert" } });
+                browser.Post(url, new Dictionary<string, string> { { "btnInsert", "Insert" } });
                 browser.Post(url, new Dictionary<string, string>
                 {
                     { Editable(browser, 0), "3" }, { Editable(browser, 1), "4.5" }, { Editable(browser, 2), "3" }, { Editable(browser, 3), "0" },
+                    { Editable(browser, 0, 1), "4" }, { Editable(browser, 1, 1), "2" }, { Editable(browser, 2, 1), "2" }, { Editable(browser, 3, 1), "0" },
                     { "btnSave", "Save" }
                 });
                 Assert.Contains("Data successfully saved.", browser.Html);
-                Assert.Equal(new[] { "1:20", "3:3" }, ExampleDb.Column("SELECT \"PRODUCTID\" || ':' || \"QUANTITY\" FROM \"ORDER_DETAILS\" WHERE \"ORDERID\" = @p0 AND \"STATUS\" = 1 ORDER BY \"PRODUCTID\"", id));
+                Assert.Equal(new[] { "1:20", "3:3", "4:2" }, ExampleDb.Column("SELECT \"PRODUCTID\" || ':' || \"QUANTITY\" FROM \"ORDER_DETAILS\" WHERE \"ORDERID\" = @p0 AND \"STATUS\" = 1 ORDER BY \"PRODUCTID\"", id));
             }
             finally
             {
@@ -168,10 +170,10 @@ namespace RentaRel.Web.Tests
         }
 
         /// <summary>The name of the grid's editable control in the column, or null when no row is being edited.</summary>
-        private static string Editable(Browser browser, int column)
+        private static string Editable(Browser browser, int column, int row = 0)
         {
-            Match match = Regex.Match(browser.Html, "<(?:input type=\"text\" value=\"[^\"]*\"|select) name=\"(grdDetails\\$ctl\\d+\\$ctl0" + column + ")\"(?! disabled)");
-            return match.Success ? match.Groups[1].Value : null;
+            MatchCollection matches = Regex.Matches(browser.Html, "<(?:input type=\"text\" value=\"[^\"]*\"|select) name=\"(grdDetails\\$ctl\\d+\\$ctl0" + column + ")\"(?! disabled)");
+            return matches.Count > row ? matches[row].Groups[1].Value : null;
         }
 
         private static string Button(Browser browser, string text)

@@ -81,6 +81,15 @@ namespace RentaRel.BusinessLayer.Tests.Security
             Assert.Equal(delete, SecurityUtil.CanDeleteEntity(deleter, row));
         }
 
+        [Fact]
+        public void ReadAllReadsAndDeletesNoRowOfAnotherOrganisationInAMultiTenantDatabase()
+        {
+            Actor readAll = data.Actor(data.Alice, data.UnitA1, ItemPermissions.Read, ItemPermissions.ReadAll, ItemPermissions.Delete);
+            Assert.True(SecurityUtil.CanDeleteEntity(readAll, data.Items["otherunit"]));
+            Assert.False(SecurityUtil.CanReadEntity(readAll, data.Items["otherorg"]));
+            Assert.False(SecurityUtil.CanDeleteEntity(readAll, data.Items["otherorg"]));
+        }
+
         [Theory]
         [InlineData(11, 0, 41, true, ItemPermissions.Create)]                 // own unit, owned by the actor
         [InlineData(11, 0, 41, false)]                                        // no create permission

@@ -42,6 +42,12 @@ namespace RentaRel.Core.Tests.Providers
             select.OrderBy.Add(product.Name);
             Assert.Equal("SELECT * FROM (SELECT PRODUCT.ID AS ID, PRODUCT.NAME AS NAME FROM PRODUCT WHERE PRODUCT.CATEGORYID = :PRODUCT_CATEGORYID"
                 + " ORDER BY PRODUCT.NAME) subquery WHERE ROWNUM <= 5", select.ToString(dbms));
+
+            // Distinct rows, too, are limited after they are made distinct.
+            SelectStatement names = new SelectStatement(product, product.Name);
+            names.Distinct = true;
+            names.Top = 5;
+            Assert.Equal("SELECT * FROM (SELECT DISTINCT PRODUCT.NAME AS NAME FROM PRODUCT) subquery WHERE ROWNUM <= 5", names.ToString(dbms));
         }
 
         [Fact]
