@@ -8,8 +8,8 @@ namespace RentaRel.Web.Tests
 {
     /// <summary>
     /// 010's jobs in the example site, served by WebHost and driven over HTTP as a browser would: field binding on the
-    /// Category page (J1), the lookup and its popup (J2), the toolbar and menu built from Commands.xml with a redirect
-    /// to the selected row (J3-J5), the user session and its texts in two cultures (J10); then the permission styles
+    /// Category page, the lookup and its popup, the toolbar and menu built from Commands.xml with a redirect
+    /// to the selected row, the user session and its texts in two cultures; then the permission styles
     /// those displays rest on.
     /// </summary>
     [Collection(ExampleSite.Name)]

@@ -8,8 +8,8 @@ namespace RentaRel.Web.Tests
 {
     /// <summary>
     /// 010's grid, search and entity-form jobs in the example site, served by WebHost and driven over HTTP: an order's
-    /// lines edited in a BoundDataGrid (J8), the search filter and its results over categories and orders (J6, J7),
-    /// the category form and the product form's category lookup on BusinessObjectUserControlBase (J9).
+    /// lines edited in a BoundDataGrid, the search filter and its results over categories and orders,
+    /// the category form and the product form's category lookup on BusinessObjectUserControlBase.
     /// </summary>
     [Collection(ExampleSite.Name)]
     public class GridSearchFormTests

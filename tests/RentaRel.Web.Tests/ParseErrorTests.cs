@@ -9,7 +9,7 @@ using Xunit;
 namespace RentaRel.Web.Tests
 {
     /// <summary>
-    /// The parse rules that field binding (J1) rests on: each data type reports its own parse error under the bound
+    /// The parse rules that field binding rests on: each data type reports its own parse error under the bound
     /// field, with the field's caption, on the field's own label; a form with any parse error sets nothing, one
     /// without sets every field in its type.
     /// </summary>

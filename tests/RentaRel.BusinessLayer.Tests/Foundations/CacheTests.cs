@@ -5,7 +5,7 @@ using Xunit;
 namespace RentaRel.BusinessLayer.Tests.Foundations
 {
     /// <summary>
-    /// The global and per-user caches (J6) on the Enterprise Library caching stand-in: set, get, remove, remove a
+    /// The global and per-user caches on the Enterprise Library caching stand-in: set, get, remove, remove a
     /// category, flush and expiry.
     /// </summary>
     public class CacheTests

@@ -8,8 +8,8 @@ using Xunit;
 namespace RentaRel.BusinessLayer.Tests.Foundations
 {
     /// <summary>
-    /// The foundation jobs: code lists (J5), date intervals (J16), formatted messages (J18), primary key strings
-    /// (J19), Croatian number checks (J15) and the super user (J10), then the rules and broken-rule exceptions the
+    /// The foundation jobs: code lists, date intervals, formatted messages, primary key strings,
+    /// Croatian number checks and the super user, then the rules and broken-rule exceptions the
     /// business objects rest on.
     /// </summary>
     public class FoundationTests

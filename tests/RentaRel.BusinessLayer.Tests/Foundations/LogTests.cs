@@ -6,7 +6,7 @@ using Xunit;
 namespace RentaRel.BusinessLayer.Tests.Foundations
 {
     /// <summary>
-    /// The application log (J1, J2): Log's entries reach the AppLog table through the AppLogTableTraceListener that
+    /// The application log: Log's entries reach the AppLog table through the AppLogTableTraceListener that
     /// App.config names for the Enterprise Library stand-in's Logger, inline and in async mode.
     /// </summary>
     public class LogTests
