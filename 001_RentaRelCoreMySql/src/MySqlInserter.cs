@@ -33,8 +33,7 @@ namespace RentaRel.Core.MySql
 
 			// The new key is never returned through a parameter here; Execute reads it with a
 			// separate query instead.
-			DbParameter returnedSequence = null;
-			return returnedSequence;
+			return null;
 		}
 
 		private static bool IsAutoIdFieldInColumnValueList(InsertStatement insert)
@@ -104,9 +103,7 @@ namespace RentaRel.Core.MySql
 			{
 				if (insertExpression.Column.AutoIncrement) continue;
 
-                // Every value expression is cast to IRenderSql, so each one must implement it.
-                IRenderSql expression = insertExpression.ValueExpression as IRenderSql;
-				expression.Render(dbms, output, parameters);
+				insertExpression.ValueExpression.Render(dbms, output, parameters);
 
 				count++;
 				if (count < numberOfFieldsToRender)

@@ -48,8 +48,7 @@ sealed class PostgreSqlInserter : IInserter
             }
 
             // Always returns null; the generated key is read from the RETURNING row in Execute.
-            DbParameter realNextSeqVal = null;
-                return realNextSeqVal;
+            return null;
         }
 
         static bool IsAutoIdFieldInColumnValueList(InsertStatement insert) {

@@ -13,7 +13,7 @@ namespace RentaRel.Core
         /// <summary>
         /// After Init the alias is never null: a null alias falls back to the table name.
         /// </summary>
-        private string alias; // if empty, defaults to name
+        private string alias; // if null, defaults to name
         private DbColumnCollection columns;
         private string[] primaryKeyFields;
 

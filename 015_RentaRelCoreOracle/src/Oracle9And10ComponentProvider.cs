@@ -20,35 +20,35 @@ namespace RentaRel.Core.Oracle
 
         static Dictionary<Type, object> CreateComponents()
         {
-            var temp = new Dictionary<Type, object>();
+            var components = new Dictionary<Type, object>();
 
-            temp[typeof(IDbCommandBuilder)] = new OracleCommandBuilder();
-            temp[typeof(IDataAdapterBuilder)] = new OracleDataAdapterBuilder();
-            temp[typeof(IParameterRenderer)] = new OracleParameterRenderer();
-            temp[typeof(IFunctionRenderer)] = GenericDbmsComponents.NewFunctionRenderer();
-            temp[typeof(IAggregateFunctionRenderer)] = GenericDbmsComponents.NewAggregateFunctionRenderer();
-            temp[typeof(IColumnRenderer)] = new OracleColumnRenderer();
-            temp[typeof(ITableRenderer)] = new OracleTableRenderer();
+            components[typeof(IDbCommandBuilder)] = new OracleCommandBuilder();
+            components[typeof(IDataAdapterBuilder)] = new OracleDataAdapterBuilder();
+            components[typeof(IParameterRenderer)] = new OracleParameterRenderer();
+            components[typeof(IFunctionRenderer)] = GenericDbmsComponents.NewFunctionRenderer();
+            components[typeof(IAggregateFunctionRenderer)] = GenericDbmsComponents.NewAggregateFunctionRenderer();
+            components[typeof(IColumnRenderer)] = new OracleColumnRenderer();
+            components[typeof(ITableRenderer)] = new OracleTableRenderer();
             // Settings.ContainsPredicateEnabled is read only once, while the table is being built.
             // Changing it after first use has no effect on which renderer is handed out.
             if (Settings.ContainsPredicateEnabled)
             {
-                temp[typeof(IContainsPredicateRenderer)] = new OracleContainsPredicateRenderer();
+                components[typeof(IContainsPredicateRenderer)] = new OracleContainsPredicateRenderer();
             }
             else
             {
-                temp[typeof(IContainsPredicateRenderer)] = GenericDbmsComponents.NewContainsPredicateRenderer();
+                components[typeof(IContainsPredicateRenderer)] = GenericDbmsComponents.NewContainsPredicateRenderer();
             }
-            temp[typeof(ILikePredicateRenderer)] = GenericDbmsComponents.NewLikePredicateRenderer();
-            temp[typeof(IFromClauseRenderer)] = GenericDbmsComponents.NewFromClauseRenderer();
-            temp[typeof(IInserter)] = new OracleInserter();
-            temp[typeof(ISelectRenderer)] = new OracleSelectRenderer();
-            temp[typeof(IUpdater)] = GenericDbmsComponents.NewUpdater();
-            temp[typeof(IDeleteRenderer)] = GenericDbmsComponents.NewDeleteRenderer();
-            temp[typeof(IHierarchicalQueryExecutor)] = GenericDbmsComponents.NewHierarchicalQueryExecutor();
-            temp[typeof(IConnectionProviderBuilder)] = new OracleConnectionProviderBuilder();
+            components[typeof(ILikePredicateRenderer)] = GenericDbmsComponents.NewLikePredicateRenderer();
+            components[typeof(IFromClauseRenderer)] = GenericDbmsComponents.NewFromClauseRenderer();
+            components[typeof(IInserter)] = new OracleInserter();
+            components[typeof(ISelectRenderer)] = new OracleSelectRenderer();
+            components[typeof(IUpdater)] = GenericDbmsComponents.NewUpdater();
+            components[typeof(IDeleteRenderer)] = GenericDbmsComponents.NewDeleteRenderer();
+            components[typeof(IHierarchicalQueryExecutor)] = GenericDbmsComponents.NewHierarchicalQueryExecutor();
+            components[typeof(IConnectionProviderBuilder)] = new OracleConnectionProviderBuilder();
 
-            return temp;
+            return components;
         }
 
         /// <summary>

@@ -27,8 +27,8 @@ namespace RentaRel.Core.Oracle
             bool shouldSubstring = originalParameterName.Length > MaxOriginalNameLen;
             if (shouldSubstring)
             {
-                string shortedSuffix = originalParameterName.Substring(0, MaxOriginalNameLen);
-                result = shortedSuffix + "_" + parameterIndexInCollection;
+                string truncatedName = originalParameterName.Substring(0, MaxOriginalNameLen);
+                result = truncatedName + "_" + parameterIndexInCollection;
             }
             else
             {

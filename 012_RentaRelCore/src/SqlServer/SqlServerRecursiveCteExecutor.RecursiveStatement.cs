@@ -167,7 +167,7 @@ namespace RentaRel.Core.SqlServer
                 // key to the child's foreign key. Each pass therefore adds the children of the
                 // rows found so far.
                 DbRelation relFromParentPkToChildFk = new DbRelation(this.Superriors, this.GetSuperriorsPK(), this.TargetTable, this.GetTargetFK(), null /*properyName*/);
-                cte.Relations.Add(relFromParentPkToChildFk, false /*silent*/, false /*setAssociationType*/);
+                cte.Relations.Add(relFromParentPkToChildFk, false /*outerJoin*/, false /*childIsOptional*/);
                 return cte;
             }
 
@@ -236,8 +236,8 @@ namespace RentaRel.Core.SqlServer
                 IDbColumn[] pk = new IDbColumn[Relation.ParentPrimaryKey.Length];
                 for (int i = 0; i < pk.Length; i++)
                 {
-                    string parentFkColName = Relation.ParentPrimaryKey[i].ColumnName;
-                    pk[i] = this.Superriors.Columns.GetByColumnName(parentFkColName);
+                    string parentPkColumnName = Relation.ParentPrimaryKey[i].ColumnName;
+                    pk[i] = this.Superriors.Columns.GetByColumnName(parentPkColumnName);
                 }
                 return pk;
             }
@@ -251,8 +251,8 @@ namespace RentaRel.Core.SqlServer
                 IDbColumn[] fk = new IDbColumn[Relation.ChildForeignKey.Length];
                 for (int i = 0; i < fk.Length; i++)
                 {
-                    string parentFkColName = Relation.ChildForeignKey[i].ColumnName;
-                    fk[i] = this.TargetTable.Columns.GetByColumnName(parentFkColName);
+                    string childFkColumnName = Relation.ChildForeignKey[i].ColumnName;
+                    fk[i] = this.TargetTable.Columns.GetByColumnName(childFkColumnName);
                 }
                 return fk;
             }
@@ -262,8 +262,8 @@ namespace RentaRel.Core.SqlServer
                 IDbColumn[] pk = new IDbColumn[Relation.ParentPrimaryKey.Length];
                 for (int i = 0; i < pk.Length; i++)
                 {
-                    string parentFkColName = Relation.ParentPrimaryKey[i].ColumnName;
-                    pk[i] = this.Hierarchy.Columns.GetByColumnName(parentFkColName);
+                    string parentPkColumnName = Relation.ParentPrimaryKey[i].ColumnName;
+                    pk[i] = this.Hierarchy.Columns.GetByColumnName(parentPkColumnName);
                 }
                 return pk;
             }
