@@ -374,37 +374,37 @@ namespace RentaRel.BusinessLayer
 
             {
                 object val=TryGetColumnValue(row,Table.Title.PropertyName);
-                this._Title= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._Title= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.Message.PropertyName);
-                this._Message= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._Message= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.ActorID.PropertyName);
-                this._ActorID= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ActorID= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.ActorName.PropertyName);
-                this._ActorName= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ActorName= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.ObjectType.PropertyName);
-                this._ObjectType= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectType= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.ObjectID.PropertyName);
-                this._ObjectID= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectID= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.Category.PropertyName);
-                this._Category= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._Category= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
@@ -416,17 +416,17 @@ namespace RentaRel.BusinessLayer
 
             {
                 object val=TryGetColumnValue(row,Table.MachineName.PropertyName);
-                this._MachineName= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._MachineName= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.AppDomainName.PropertyName);
-                this._AppDomainName= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._AppDomainName= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.FormattedMessage.PropertyName);
-                this._FormattedMessage= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._FormattedMessage= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
@@ -498,43 +498,43 @@ namespace RentaRel.BusinessLayer
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.Title.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._Title= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._Title= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.Message.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._Message= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._Message= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.ActorID.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._ActorID= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ActorID= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.ActorName.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._ActorName= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ActorName= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.ObjectType.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._ObjectType= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectType= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.ObjectID.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._ObjectID= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectID= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.Category.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._Category= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._Category= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
@@ -546,19 +546,19 @@ namespace RentaRel.BusinessLayer
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.MachineName.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._MachineName= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._MachineName= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.AppDomainName.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._AppDomainName= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._AppDomainName= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.FormattedMessage.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._FormattedMessage= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._FormattedMessage= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
@@ -620,17 +620,17 @@ namespace RentaRel.BusinessLayer
             // null maps to null here. DBNull is not filtered, so a DBNull at index 0, 8 or 12
             // makes Convert throw InvalidCastException. Values go through the tracking setters.
             this._LogID = entityValues[0]!=null ? (int?)Convert.ToInt32(entityValues[0]) : null;
-            this._Title = entityValues[1]!=null ? (string)Convert.ToString(entityValues[1]) : null;
-            this._Message = entityValues[2]!=null ? (string)Convert.ToString(entityValues[2]) : null;
-            this._ActorID = entityValues[3]!=null ? (string)Convert.ToString(entityValues[3]) : null;
-            this._ActorName = entityValues[4]!=null ? (string)Convert.ToString(entityValues[4]) : null;
-            this._ObjectType = entityValues[5]!=null ? (string)Convert.ToString(entityValues[5]) : null;
-            this._ObjectID = entityValues[6]!=null ? (string)Convert.ToString(entityValues[6]) : null;
-            this._Category = entityValues[7]!=null ? (string)Convert.ToString(entityValues[7]) : null;
+            this._Title = entityValues[1]!=null ? Convert.ToString(entityValues[1]) : null;
+            this._Message = entityValues[2]!=null ? Convert.ToString(entityValues[2]) : null;
+            this._ActorID = entityValues[3]!=null ? Convert.ToString(entityValues[3]) : null;
+            this._ActorName = entityValues[4]!=null ? Convert.ToString(entityValues[4]) : null;
+            this._ObjectType = entityValues[5]!=null ? Convert.ToString(entityValues[5]) : null;
+            this._ObjectID = entityValues[6]!=null ? Convert.ToString(entityValues[6]) : null;
+            this._Category = entityValues[7]!=null ? Convert.ToString(entityValues[7]) : null;
             this._Timestamp = entityValues[8]!=null ? (DateTime?)Convert.ToDateTime(entityValues[8]) : null;
-            this._MachineName = entityValues[9]!=null ? (string)Convert.ToString(entityValues[9]) : null;
-            this._AppDomainName = entityValues[10]!=null ? (string)Convert.ToString(entityValues[10]) : null;
-            this._FormattedMessage = entityValues[11]!=null ? (string)Convert.ToString(entityValues[11]) : null;
+            this._MachineName = entityValues[9]!=null ? Convert.ToString(entityValues[9]) : null;
+            this._AppDomainName = entityValues[10]!=null ? Convert.ToString(entityValues[10]) : null;
+            this._FormattedMessage = entityValues[11]!=null ? Convert.ToString(entityValues[11]) : null;
             this._Status = entityValues[12]!=null ? (byte?)Convert.ToByte(entityValues[12]) : null;
         }
 

@@ -30,9 +30,8 @@ namespace RentaRel.BusinessLayer
             if (logEntry != null)
             {
                 AppLogEntity appLogRecord = BuildEntityFromLogEntry(logEntry);
-                // The return value is true when the record is invalid; invalid records are skipped
-                // without any log entry.
-                bool isInvalid = ValidateAppLogRecord(appLogRecord);
+                // Records with field errors are skipped without any log entry.
+                bool isInvalid = HasFieldErrors(appLogRecord);
                 if (!isInvalid)
                 {
                     IEntityDAO dao = new EntityDAO(appLogRecord, new AppLogCatalog().CreateConnectionProvider());   
@@ -134,11 +133,11 @@ namespace RentaRel.BusinessLayer
         }
 
         /// <summary>
-        /// Checks if record is valid.
+        /// Checks whether any field of the record is invalid.
         /// </summary>
         /// <param name="appLogRecord">The record to validate.</param>
         /// <returns>True if data in the record is not valid.</returns>                
-        private static bool ValidateAppLogRecord(AppLogEntity appLogRecord)
+        private static bool HasFieldErrors(AppLogEntity appLogRecord)
         {
             FieldError[] errors = appLogRecord.ValidateAllFields();            
             // Any field error code other than None makes the record invalid.

@@ -849,10 +849,10 @@ namespace RentaRel.BusinessLayer
       var select = new SelectStatement(vUserPrivileges, vUserPrivileges.Columns);
       select.Where.And(vUserPrivileges.UserId, userInfo.UserId);
 
-      var pro = new List<VAdmUserPrivilegesEntity>();
-      select.FillCollection(pro, vUserPrivileges.NewEntityReader());
+      var privileges = new List<VAdmUserPrivilegesEntity>();
+      select.FillCollection(privileges, vUserPrivileges.NewEntityReader());
 
-      return pro;
+      return privileges;
     }
 
     private static Actor CreateActorInfo(VAdmUserInfoEntity userInfo, List<VAdmUserPrivilegesEntity> userPrivileges)

@@ -241,17 +241,17 @@ namespace RentaRel.BusinessLayer
 
             {
                 object val=TryGetColumnValue(row,Table.ObjectType.PropertyName);
-                this._ObjectType= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectType= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.ObjectId.PropertyName);
-                this._ObjectId= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectId= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 object val=TryGetColumnValue(row,Table.OwnerId.PropertyName);
-                this._OwnerId= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._OwnerId= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
@@ -308,19 +308,19 @@ namespace RentaRel.BusinessLayer
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.ObjectType.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._ObjectType= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectType= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.ObjectId.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._ObjectId= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._ObjectId= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
                 IDbColumn column=fieldMetaData.Columns.GetByPropertyName(Table.OwnerId.PropertyName);
                 object val=column!=null ? GetColumnValue(row,column) : DBNull.Value;
-                this._OwnerId= val!=DBNull.Value ? (string)Convert.ToString(val) : null;
+                this._OwnerId= val!=DBNull.Value ? Convert.ToString(val) : null;
             }
 
             {
@@ -371,9 +371,9 @@ namespace RentaRel.BusinessLayer
         public override void FromObjectArray(object[] entityValues)
         {
             this._LockId = entityValues[0]!=null ? (int?)Convert.ToInt32(entityValues[0]) : null;
-            this._ObjectType = entityValues[1]!=null ? (string)Convert.ToString(entityValues[1]) : null;
-            this._ObjectId = entityValues[2]!=null ? (string)Convert.ToString(entityValues[2]) : null;
-            this._OwnerId = entityValues[3]!=null ? (string)Convert.ToString(entityValues[3]) : null;
+            this._ObjectType = entityValues[1]!=null ? Convert.ToString(entityValues[1]) : null;
+            this._ObjectId = entityValues[2]!=null ? Convert.ToString(entityValues[2]) : null;
+            this._OwnerId = entityValues[3]!=null ? Convert.ToString(entityValues[3]) : null;
             this._Mode = entityValues[4]!=null ? (int?)Convert.ToInt32(entityValues[4]) : null;
             this._ExpiresOn = entityValues[5]!=null ? (DateTime?)Convert.ToDateTime(entityValues[5]) : null;
         }
