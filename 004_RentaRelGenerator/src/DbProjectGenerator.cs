@@ -224,7 +224,7 @@ namespace RentaRel.Generator
 				ITemplateInputComponent input = OrmComponent.ForTableArray(tables, procedures);
 				if (!template.IsValidInputComponent(input))
 					continue;
-				string fileName = GenUtil.GetSingleFieldVariableOrSetting(template);
+				string fileName = GenUtil.GetSingleFileVariableOrSetting(template);
 				string path = string.IsNullOrEmpty(fileName)
 					? GenUtil.CreateClassOutputFilePath("Catalog", null, template, properties.OutputFolder)
 					: GenUtil.CreateSingleFilePathForTemplate(template, properties.OutputFolder, fileName);

@@ -196,7 +196,7 @@ namespace RentaRel.Generator
                 foreach (string className in this.selectedItems)
                 {
                     // Progress counts items already processed. With 4 selected classes it goes 0,
-                    // 3 (2.5 rounded), 5, 8, staying below 10.
+                    // 2 (2.5 rounded to even), 5, 8, staying below 10.
                     int progress = Convert.ToInt32(ObjectCreationCostPct * filesCount / this.selectedItems.Length);
                     if (this.stopGenerator)
                     {
@@ -387,7 +387,7 @@ namespace RentaRel.Generator
         {
             // The file name comes from the template's variables or settings and is also returned
             // for the progress message.
-            string fileName = GenUtil.GetSingleFieldVariableOrSetting(template);
+            string fileName = GenUtil.GetSingleFileVariableOrSetting(template);
             string templateOutputFilePath = GenUtil.CreateSingleFilePathForTemplate(template, this.outputFolder, fileName);
 
             // Encoding.UTF8 keeps non-ASCII characters in source comments intact.

@@ -51,7 +51,7 @@ namespace RentaRel.Generator
         /// Name of the one file a single-file template writes; empty for templates that write a
         /// file per item.
         /// </summary>
-        public static string GetSingleFieldVariableOrSetting(ITemplate template)
+        public static string GetSingleFileVariableOrSetting(ITemplate template)
         {
             return GetVariableOrSetting(template, SpecialVariable.SingleFile);
         }
@@ -61,7 +61,7 @@ namespace RentaRel.Generator
         /// </summary>
         public static List<ITemplate> GetMultiFileTemplates(ITemplate[] templates)
         {
-            return Filter(templates, t => string.IsNullOrEmpty(GetSingleFieldVariableOrSetting(t)));
+            return Filter(templates, t => string.IsNullOrEmpty(GetSingleFileVariableOrSetting(t)));
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace RentaRel.Generator
         /// </summary>
         public static List<ITemplate> GetSingleFileTemplates(ITemplate[] templates)
         {
-            return Filter(templates, t => !string.IsNullOrEmpty(GetSingleFieldVariableOrSetting(t)));
+            return Filter(templates, t => !string.IsNullOrEmpty(GetSingleFileVariableOrSetting(t)));
         }
 
         private static List<ITemplate> Filter(ITemplate[] templates, Predicate<ITemplate> match)

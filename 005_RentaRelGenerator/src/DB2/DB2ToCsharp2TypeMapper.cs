@@ -31,8 +31,8 @@ namespace RentaRel.Generator.DB2
 				int digitsAfterComma = scale;
 				// Above 18 whole digits with no fraction, the bound is clamped to the long range
 				// instead of a 19-or-more-digit literal.
-				bool isLargerThanDecimal = (digitsAfterComma == 0) && (digitsPreComma > 18);
-				if (isLargerThanDecimal)
+				bool isLargerThanLong = (digitsAfterComma == 0) && (digitsPreComma > 18);
+				if (isLargerThanLong)
 				{
 					result = Int64.MinValue.ToString(CultureInfo.InvariantCulture);
 				}

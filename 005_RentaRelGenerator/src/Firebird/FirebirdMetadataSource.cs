@@ -11,7 +11,7 @@ namespace RentaRel.Generator.Firebird
 {
 	internal static class FirebirdTypeConverter
 	{
-		// From > CSharp > Type > ReverseDbType > CSharp nullable > OleDbType
+		// Firebird type, C# type, CLR type, nullable C# type, DbType
 		static readonly object[] TypeMatrix = new Object[] {
 			new Object[]{ "BIGINT", "long", typeof(Int64), "long?", "Int64" }, 
 			new Object[]{ "BLOB", "byte[]", typeof(byte[]), "byte[]", "Binary" }, 

@@ -260,8 +260,8 @@ namespace RentaRel.Generator.PostgreSql {
 			bool isComputed = Convert.ToInt32(col["IsComputed"]) == 1;
 			// A column of type timestamp or rowversion is kept out of concurrency checks, as is a
 			// computed one.
-			bool isRowGuidColumn = dataType == "timestamp" || dataType == "rowversion";
-			bool isExcludedFromConcurrency = isComputed ? true : isRowGuidColumn;
+			bool isRowVersion = dataType == "timestamp" || dataType == "rowversion";
+			bool isExcludedFromConcurrency = isComputed ? true : isRowVersion;
 			string sequence = null;
 			if(col["SequenceName"] != DBNull.Value)
 				sequence = (string)col["SequenceName"];			

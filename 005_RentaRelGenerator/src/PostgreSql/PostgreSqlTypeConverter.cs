@@ -69,16 +69,16 @@ namespace RentaRel.Generator.PostgreSql
         {
             foreach (object[] item in TypeMatrix)
             {
-                string k1 = (string)item[0];
-                string v1 = (string)item[1];
-                Type v2 = (Type)item[2];
-                string v3 = (string)item[3];
-                string v4 = (string)item[4];
+                string pgType = (string)item[0];
+                string cSharpType = (string)item[1];
+                Type clrType = (Type)item[2];
+                string cSharpNullableType = (string)item[3];
+                string dbTypeName = (string)item[4];
 
-                pgToCSharp.Add(k1, v1);
-                pgToType.Add(k1, v2);
-                pgToCSharpNullable.Add(k1, v3);
-                pgToDbType.Add(k1, v4);
+                pgToCSharp.Add(pgType, cSharpType);
+                pgToType.Add(pgType, clrType);
+                pgToCSharpNullable.Add(pgType, cSharpNullableType);
+                pgToDbType.Add(pgType, dbTypeName);
             }
         }
 

@@ -163,7 +163,7 @@ namespace RentaRel.Generator.SQLite
 		private static TableField CreateTableFieldFromFieldDataRow(Table table, IClassItemNamingConvention classItemTemplate, ITypeMapper typeTemplate, DataRow col, int indexInParentTable)
 		{
 			string columnName = col["COLUMN_NAME"].ToString();
-		    string fbFirebirdType = col["DATA_TYPE"].ToString(); // Example: INTEGER
+		    string sqliteType = col["DATA_TYPE"].ToString(); // Example: INTEGER
 		    int precision = col["NUMERIC_PRECISION"] != DBNull.Value ? Convert.ToInt32(col["NUMERIC_PRECISION"]) : 0;
 			int scale = col["NUMERIC_SCALE"] != DBNull.Value ? Convert.ToInt32(col["NUMERIC_SCALE"]) : 0;
 			bool nullable = Convert.ToBoolean(col["IS_NULLABLE"]);
@@ -179,7 +179,7 @@ namespace RentaRel.Generator.SQLite
             bool isComputed = false;
 		    string computationFormula = null;
 
-            var fieldFn = new TableField(table, columnName, classItemTemplate, fbFirebirdType, typeTemplate, precision, scale, nullable, indexInParentTable, autoIncrement, defaultValue, maxLength, isPrimaryKeyPart, isForeignKeyPart, unique, isComputed, computationFormula);
+            var fieldFn = new TableField(table, columnName, classItemTemplate, sqliteType, typeTemplate, precision, scale, nullable, indexInParentTable, autoIncrement, defaultValue, maxLength, isPrimaryKeyPart, isForeignKeyPart, unique, isComputed, computationFormula);
             return fieldFn;
 		}
 

@@ -32,21 +32,21 @@ namespace RentaRel.Generator.SQLite
             if (SQLiteTypeConverter.IsSQLiteFixedPoint(sqliteDataType))
             {
                 String res;
-                int exp = precision - scale;
-                int mantisa = scale;
-                bool takeMinLong = (mantisa == 0) && (exp > 18);
+                int integerDigits = precision - scale;
+                int fractionDigits = scale;
+                bool takeMinLong = (fractionDigits == 0) && (integerDigits > 18);
                 if (takeMinLong)
                 {
                     res = System.Int64.MinValue.ToString(CultureInfo.InvariantCulture);
                 }
-                else if (exp > 0)
+                else if (integerDigits > 0)
                 {
                     res = "-";
-                    res += "".PadLeft(exp, '9');
+                    res += "".PadLeft(integerDigits, '9');
                     if (scale > 0)
                     {
                         res += ".";
-                        res += "".PadLeft(mantisa, '9');
+                        res += "".PadLeft(fractionDigits, '9');
                     }
                 }
                 else
@@ -74,21 +74,21 @@ namespace RentaRel.Generator.SQLite
         {
             if (SQLiteTypeConverter.IsSQLiteFixedPoint(sqliteDataType))
             {
-                int exp = precision - scale;
-                int mantisa = scale;
+                int integerDigits = precision - scale;
+                int fractionDigits = scale;
                 String res;
-                bool takeMaxLong = (mantisa == 0) && (exp > 18);
+                bool takeMaxLong = (fractionDigits == 0) && (integerDigits > 18);
                 if (takeMaxLong)
                 {
                     res = System.Int64.MaxValue.ToString(CultureInfo.InvariantCulture);
                 }
-                else if (exp > 0)
+                else if (integerDigits > 0)
                 {
-                    res = "".PadLeft(exp, '9');
+                    res = "".PadLeft(integerDigits, '9');
                     if (scale > 0)
                     {
                         res += ".";
-                        res += "".PadLeft(mantisa, '9');
+                        res += "".PadLeft(fractionDigits, '9');
                     }
                 }
                 else
