@@ -96,11 +96,11 @@ namespace RentaRel.Web
             // A null (or DBNull) field value leaves no date selected; anything else goes through
             // Convert.ToDateTime.
             calendar.SelectedValue = fieldValue == null || fieldValue == DBNull.Value ? null : (DateTime?)Convert.ToDateTime(fieldValue);
-            bool isEditable = ConfigureAccessMode(calendar);
+            bool isReadOnly = ConfigureAccessMode(calendar);
 
             // Transparent background and pointer cursor apply only when ConfigureAccessMode
-            // reports the calendar editable.
-            if (isEditable)
+            // reports the calendar read-only.
+            if (isReadOnly)
             {
                 calendar.BackColor = System.Drawing.Color.Transparent;
                 calendar.Style["cursor"] = "pointer";

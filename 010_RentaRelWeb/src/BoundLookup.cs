@@ -70,7 +70,7 @@ namespace RentaRel.Web
 		private TextBox txtPopupUrl = new TextBox();
 		
 		private string forcedHideLookupJScript;
-		private string forcedDisplayValuesFunctionArgumentCount;
+		private string forcedDisplayValuesJScript;
 		
 		private bool fieldCaptionIsDefaultToolTip = true;
 		#endregion
@@ -715,17 +715,17 @@ namespace RentaRel.Web
 			{ 
 				// This is the function the popup calls through CreateAcceptCommand and the clear
 				// button calls directly, so renaming it changes both.
-				if (forcedDisplayValuesFunctionArgumentCount == null)
+				if (forcedDisplayValuesJScript == null)
 					return ClientID + "__SetVals";
 				else
-					return forcedDisplayValuesFunctionArgumentCount;
+					return forcedDisplayValuesJScript;
 			}
 			set
 			{ 
 				if (value != null && value.Trim() != "")
-					forcedDisplayValuesFunctionArgumentCount = value.Trim();
+					forcedDisplayValuesJScript = value.Trim();
 				else
-					forcedDisplayValuesFunctionArgumentCount = null;
+					forcedDisplayValuesJScript = null;
 			}
 		}
 
@@ -943,22 +943,22 @@ namespace RentaRel.Web
 			sb.Append(GetDisplayLookupFunctionName());
 			sb.Append("(){ ");
 			
-			string lookupTopPartOfDescript;
+			string lookupTop;
             // Absolute mode uses fixed pixel values. Below mode computes the position in the
             // browser, 20 px below the control's top offset.
             if (PopupPosition == PopupPositionMode.Absolute)
-                lookupTopPartOfDescript = PopupTopPx.ToString();
+                lookupTop = PopupTopPx.ToString();
             else
-                lookupTopPartOfDescript = "20 + Biz_BoundLookup_GetElementTopOffset('" + ClientID + "', true)";
+                lookupTop = "20 + Biz_BoundLookup_GetElementTopOffset('" + ClientID + "', true)";
 
-            string lookupLeftPart;
+            string lookupLeft;
             if (PopupPosition == PopupPositionMode.Absolute)
-                lookupLeftPart = PopupLeftPx.ToString();
+                lookupLeft = PopupLeftPx.ToString();
             else
-                lookupLeftPart = "Biz_BoundLookup_GetElementLeftOffset('" + ClientID + "', true)";
+                lookupLeft = "Biz_BoundLookup_GetElementLeftOffset('" + ClientID + "', true)";
 
 			// Query keys may be null and then are written as empty strings inside the quotes.
-			sb.Append(String.Format(displayLookupCallFormat, selectedValueTxt.ClientID, ClientID, ClientID + "__Div", ClientID + "__Frame", ClientID + "__Url", SelectedValueQueryKey, TextQueryKey, lookupTopPartOfDescript, lookupLeftPart));
+			sb.Append(String.Format(displayLookupCallFormat, selectedValueTxt.ClientID, ClientID, ClientID + "__Div", ClientID + "__Frame", ClientID + "__Url", SelectedValueQueryKey, TextQueryKey, lookupTop, lookupLeft));
 		    
 			sb.Append("} ");
 			return sb.ToString();

@@ -188,8 +188,8 @@ namespace RentaRel.Web
             boundCtrl.Text = Formatter.Format(dispValue);
             // Runs after ApplyStyle, so the transparent background and pointer cursor below
             // override any colour set by the style or skin when ConfigureAccessMode returns true.
-            bool isRedable = ConfigureAccessMode(boundCtrl);
-            if (isRedable == true)
+            bool isReadOnly = ConfigureAccessMode(boundCtrl);
+            if (isReadOnly == true)
             {
                 boundCtrl.BackColor = System.Drawing.Color.Transparent;
                 boundCtrl.Style["cursor"] = "pointer";

@@ -114,16 +114,16 @@ namespace RentaRel.Web
 					return new int[0];
 				}
 				
-				string[] selectedIndexes = grid.SelectedValues;
-				List<int> result = new List<int>(selectedIndexes.Length);
+				string[] selectedKeys = grid.SelectedValues;
+				List<int> result = new List<int>(selectedKeys.Length);
 				
 				for (int i = 0; i < dataSource.Count; i++)
 				{
 					// Keys are compared as strings, so the key field's string form must be unique
 					// within the data source; duplicate keys would select more than one row.
-					string indexValue = Convert.ToString(DataBinder.Eval(dataSource[i], grid.DataKeyField));
+					string keyValue = Convert.ToString(DataBinder.Eval(dataSource[i], grid.DataKeyField));
 					
-					if (ArrayUtil.Contains(selectedIndexes, indexValue))
+					if (ArrayUtil.Contains(selectedKeys, keyValue))
 					{
 						result.Add(i);
 					}

@@ -84,7 +84,7 @@ namespace RentaRel.Web {
 		
 		private int maxParameterSetSize = -1;
 		
-		private int nextCommandItemClientIdSuffix = 0;
+		private int nextCommandItemClientIdSuffix = firstItemTrElementIdSuffix;
 
 		// this is used to avoid extra calls to CreateMenuItems
 		private bool menuItemsCreated = false;
@@ -289,7 +289,7 @@ namespace RentaRel.Web {
 			
 			// Numbering and the id map restart from zero on every build so the creation numbers
 			// stay aligned with a fresh item collection.
-			nextCommandItemClientIdSuffix = 0;
+			nextCommandItemClientIdSuffix = firstItemTrElementIdSuffix;
 			
 			cmdIndicesAndIdSuffixes.Clear();
 
@@ -1479,12 +1479,12 @@ namespace RentaRel.Web {
 		/// </summary>
 		private static bool CheckRecordCountForCommand(ICommand cmd) {
 			// check if command would even find the record count okay - if not - disable it
-			bool minCountOkay = cmd.MinParameterSetSize >= 0;
-			if (minCountOkay && cmd.Parameters.Count < cmd.MinParameterSetSize)
+			bool minParametersCheckApplicable = cmd.MinParameterSetSize >= 0;
+			if (minParametersCheckApplicable && cmd.Parameters.Count < cmd.MinParameterSetSize)
 				return false;
 
-			bool maxCountOkay = cmd.MaxParameterSetSize >= 0;
-			if (maxCountOkay && cmd.Parameters.Count > cmd.MaxParameterSetSize)
+			bool maxParametersCheckApplicable = cmd.MaxParameterSetSize >= 0;
+			if (maxParametersCheckApplicable && cmd.Parameters.Count > cmd.MaxParameterSetSize)
 				return false;
 
 			return true;

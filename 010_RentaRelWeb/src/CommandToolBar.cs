@@ -39,7 +39,7 @@ namespace RentaRel.Web {
 
         /// <summary>
         /// Arguments in order: toolbar client ID, command count, then the client IDs of the
-        /// hidden-items, hidden-items and tooltips text boxes as filled in OnPreRender. The client
+        /// disabled-items, hidden-items and tooltips text boxes as filled in OnPreRender. The client
         /// script relies on this order.
         /// </summary>
         private const string monitorInIntervalsFunctionCall = "Biz_CommandToolBar_MonitorInIntervals('{0}', {1}, '{2}', '{3}', '{4}'); ";
@@ -150,15 +150,15 @@ namespace RentaRel.Web {
                 // A negative toolbar limit (default -1) means no filtering. Otherwise the
                 // command's own MinParameterSetSize must be at least the toolbar's. For example,
                 // with a toolbar minimum of 1, a command with minimum 0 is skipped.
-                bool cmdSizeOK = MinParameterSetSize >= 0 ? cmd.MinParameterSetSize >= MinParameterSetSize : true;
+                bool hasCorrectMinParams = MinParameterSetSize >= 0 ? cmd.MinParameterSetSize >= MinParameterSetSize : true;
                 // With a toolbar maximum of 5, a command whose MaxParameterSetSize is 10 is
                 // skipped. A command with -1 passes, since -1 <= 5.
-                bool condition2 = MaxParameterSetSize >= 0 ? cmd.MaxParameterSetSize <= MaxParameterSetSize : true;
+                bool hasCorrectMaxParams = MaxParameterSetSize >= 0 ? cmd.MaxParameterSetSize <= MaxParameterSetSize : true;
 
-                if (!cmdSizeOK) {
+                if (!hasCorrectMinParams) {
                     continue;
                 }
-                else if (!condition2) {
+                else if (!hasCorrectMaxParams) {
                     continue;
                 }
 
@@ -395,8 +395,8 @@ namespace RentaRel.Web {
 
                 // A wrong selection size disables or hides the command with an empty reason. The
                 // permission check below can still add a second entry for the same button.
-                bool isSingleton = CheckRecordCountForCommand(cmd);
-                if (!isSingleton) {
+                bool hasCorrectRecordCount = CheckRecordCountForCommand(cmd);
+                if (!hasCorrectRecordCount) {
                     DisableOrHideCommand(cmd, "");
                 }
 
@@ -435,8 +435,8 @@ namespace RentaRel.Web {
             CommandStyle cmdStyle = this.CommandHierarchy.FindCommand(cmd.Key);
             // A command with no style in the hierarchy is treated as Automatic, which disables it.
             // None matches no case, so nothing is recorded.
-            CommandStyle.DisableStyle cmdEse = cmdStyle != null ? cmdStyle.NotGrantedStyle : CommandStyle.DisableStyle.Automatic;
-            switch (cmdEse) {
+            CommandStyle.DisableStyle notGrantedStyle = cmdStyle != null ? cmdStyle.NotGrantedStyle : CommandStyle.DisableStyle.Automatic;
+            switch (notGrantedStyle) {
                 case CommandStyle.DisableStyle.Automatic:
                 case CommandStyle.DisableStyle.Disable:
 					// When reasons are turned off, an empty tooltip is still passed so the tooltip

@@ -1388,7 +1388,7 @@ namespace RentaRel.Web
             // The calendar takes the formatter's culture only when its DateProvider is a
             // CultureInfo.
             if (this.formatter.DateProvider is CultureInfo)
-                cal.Culture = (CultureInfo)(CultureInfo)this.formatter.DateProvider;
+                cal.Culture = (CultureInfo)this.formatter.DateProvider;
 
             cal.Nullable = true;
             cal.DisableTextBoxEntry = false;

@@ -42,8 +42,8 @@ namespace RentaRel.Web
         public object GetValue(IBoundControl control, string propertyName, System.Type dataType, IMessageFormatter formatter, out ParseError errorCode)
         {
             errorCode = ParseError.AllOk;
-            PropertyInfo text = control.GetType().GetProperty(propertyName);
-            string s = text.GetValue( control, null) as string;
+            PropertyInfo property = control.GetType().GetProperty(propertyName);
+            string s = property.GetValue( control, null) as string;
             if (s == null)
                 return null;
             // Trimming comes before the empty check, so text of only spaces counts as empty.
@@ -108,11 +108,11 @@ namespace RentaRel.Web
 
         public void SetValue(IBoundControl control, string propertyName, object val, IMessageFormatter formatter)
         {
-            PropertyInfo text = control.GetType().GetProperty(propertyName);
+            PropertyInfo property = control.GetType().GetProperty(propertyName);
             // The formatter alone decides how null and every other value are written back into the
             // control text.
             string s = formatter.Format(val);
-            text.SetValue(control, s, null);
+            property.SetValue(control, s, null);
         }
     }
 }

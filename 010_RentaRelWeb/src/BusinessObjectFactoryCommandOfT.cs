@@ -159,7 +159,7 @@ namespace RentaRel.Web
   /// Sets a delegate which provides a message source for business object that implements ICaptionProvider,
   /// ISelfValidatingObject etc.
   /// </summary>
-  /// <param name="method">Method to be executed on a target object.</param>
+  /// <param name="method">Method that returns the message source.</param>
   public virtual void SetMessageSourceBuilder(Function<ITextSource> method)
   {
    this.messageSourceBuilder = method;
@@ -169,7 +169,7 @@ namespace RentaRel.Web
   /// Sets a delegate which provides a culture info for message source of business object that implements
   /// ICaptionProvider, ISelfValidatingObject etc.
   /// </summary>
-  /// <param name="method">Method to be executed on a target object.</param>
+  /// <param name="method">Method that returns the culture of the message source.</param>
   public virtual void SetMessageSourceCultureProvider(Function<CultureInfo> method)
   {
    this.messageSourceCultureProvider = method;
@@ -223,7 +223,7 @@ namespace RentaRel.Web
   /// method is defined, we consider a default constructor to be a factory method ("new" keyword used in C#; "new"
   /// operator used in VBasic).
   /// </summary>
-  /// <param name="staticFactoryMethod">Created object type.</param>
+  /// <param name="staticFactoryMethod">Static method that creates the object.</param>
   public virtual void SetFactoryMethod(Function<T> staticFactoryMethod)
   {
    // A null delegate throws NullReferenceException here rather than ArgumentNullException.
