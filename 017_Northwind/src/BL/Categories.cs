@@ -34,7 +34,7 @@ namespace Northwind.BL
 		{
 			// New objects start active; Deactivate sets this to 0 to mark a logical deletion
 			// instead of removing the row.
-			_Status = 1;
+			_Status = RecordStatus.Active;
 		}
 
 		/// <summary>
@@ -268,7 +268,7 @@ namespace Northwind.BL
 			}
 			// Only the status column is written, so other unsaved field changes on this object are
 			// not persisted.
-			_Status = 0;
+			_Status = RecordStatus.Deactivated;
 			DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status);
 		}
 

@@ -21,7 +21,7 @@ namespace Northwind.BL {
             // reflect recent category changes.
             var meta = new CategoriesMeta();
             // Only categories with status 1 are listed.
-            SearchCondition filter = new SearchCondition(meta.Status, 1);
+            SearchCondition filter = new SearchCondition(meta.Status, RecordStatus.Active);
             // Falls back to Categoryname when the descriptor has no default property. The same
             // column serves as both display text and sort order.
             IDbColumn sortByField = (string.IsNullOrEmpty(CategoriesDescriptor.Instance.Fields.DefaultPropertyName) ? meta.Categoryname : meta.Columns.GetByPropertyName(CategoriesDescriptor.Instance.Fields.DefaultPropertyName));

@@ -36,7 +36,7 @@ namespace Northwind.BL
 		protected internal Continent(): base()
 		{
 			// New continents start active. Deactivate sets Status to 0.
-			Status = 1;
+			Status = RecordStatus.Active;
 		}
 
 		protected internal Continent(CultureInfo messageSourceCulture): this()
@@ -186,7 +186,7 @@ namespace Northwind.BL
 				throw new InvalidOperationException("ID is not set.");
 			// Delete is soft: only the Status column is written, and the row and its countries
 			// stay in the table.
-			this.Status = 0;
+			this.Status = RecordStatus.Deactivated;
 			DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status);
 		}
 
@@ -227,7 +227,7 @@ namespace Northwind.BL
 			// itself is set from this object below.
 			CountryChildren = dao.FetchChildrenWithParents<List<CountryEntity>>(
 			CountryMeta.Instance.FK_Continentid, orderByField,
-			CountryMeta.Instance.Status, 1, joinRels);
+			CountryMeta.Instance.Status, RecordStatus.Active, joinRels);
 			CountryChildren.SetParents(CountryMeta.Instance.FK_Continentid, this);
 
 			// This snapshot of ids is what SaveCountryChildren compares against to find removed
@@ -275,7 +275,7 @@ namespace Northwind.BL
 			// Status set to 0 rather than being deleted. This is why the snapshot must be taken
 			// before SaveCollection changes anything and refreshed only afterwards.
 			dao.UpdateEntitiesRemovedFromCollection<long>(
-			CountryChildren, oldCountryChildrenIDs, CountryMeta.Instance.Status, 0);
+			CountryChildren, oldCountryChildrenIDs, CountryMeta.Instance.Status, RecordStatus.Deactivated);
 			SetOldCountryChildrenIDs();
 
 		}
@@ -298,7 +298,7 @@ namespace Northwind.BL
 		{
 			CountryEntity newChild = new CountryEntity(this.MessageSource.CurrentCulture);
 			newChild.NullCheckEnabled = false;
-			newChild.Status = 1;
+			newChild.Status = RecordStatus.Active;
 			newChild.Id = ArrayUtil.NextNegativeId(CountryChildren, item => item.Id);
 			newChild.SetParent(newChild.Table.FK_Continentid, this);
 			return newChild;

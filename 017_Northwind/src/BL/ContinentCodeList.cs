@@ -14,7 +14,7 @@ namespace Northwind.BL
 			ContinentMeta table = new ContinentMeta();
 			// Only Status 1 entries are listed; the Id is the code, and the default property (or
 			// Id) is both the text and the sort column.
-			SearchCondition searchCondition = new SearchCondition(table.Status, 1);
+			SearchCondition searchCondition = new SearchCondition(table.Status, RecordStatus.Active);
             IDbColumn col = String.IsNullOrEmpty( ContinentDescriptor.Instance.Fields.DefaultPropertyName ) ? table.Id : 
                 table.Columns.GetByPropertyName( ContinentDescriptor.Instance.Fields.DefaultPropertyName );
 			return OrmUtil.FetchCodeList( null, table.Id, col, searchCondition, col );

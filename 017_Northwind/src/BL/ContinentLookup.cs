@@ -16,7 +16,7 @@ namespace Northwind.BL
 			SearchEngine se = new SearchEngine(Table);
 
 			// Only rows with Status equal to 1 are offered in the lookup.
-			se.Filter.And(Table.Status, 1);
+			se.Filter.And(Table.Status, RecordStatus.Active);
             
             // The descriptor's default property picks the single searched and displayed column;
             // when none is set, Name is used.

@@ -23,7 +23,7 @@ namespace Northwind.BL
 			se.Relations.Add(Table.FK_Planetid.Clone(null, false, "parentPlanetid", true));
 
 			// Like the lookup, only rows with Status 1 appear.
-			se.Filter.And(Table.Status, 1);
+			se.Filter.And(Table.Status, RecordStatus.Active);
 
 			// Search fields
 			if (actorRequestingData.HasPermission("Continent_SearchByPk"))

@@ -25,7 +25,7 @@ namespace Northwind.BL
         protected internal Country()
         {
             // Default values.
-            _Status = 1;
+            _Status = RecordStatus.Active;
         }
 
         protected internal Country(System.Globalization.CultureInfo messageSourceCulture) : this()
@@ -225,7 +225,7 @@ namespace Northwind.BL
             if (GetPrimaryKeyValue() == null) throw new InvalidOperationException("ID is not set.");
             // Deactivation is a soft delete: only the Status column is written as 0, and the row
             // and its linked employees stay in the database.
-            _Status = 0;
+            _Status = RecordStatus.Deactivated;
             DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status);
         }
 
@@ -280,7 +280,7 @@ namespace Northwind.BL
             // Only children with Status 1 are loaded, so deactivated employees never appear in
             // this list. The birth-country relation is left out of the parents to fetch because
             // this object is set as that parent below.
-            EmployeesChildren = dao.FetchChildrenWithParents<List<EmployeesEntity>>(EmployeesMeta.Instance.FK_Bornincountryid, orderBy, EmployeesMeta.Instance.Status, 1, parentsForFetching);
+            EmployeesChildren = dao.FetchChildrenWithParents<List<EmployeesEntity>>(EmployeesMeta.Instance.FK_Bornincountryid, orderBy, EmployeesMeta.Instance.Status, RecordStatus.Active, parentsForFetching);
 
             EmployeesChildren.SetParents(EmployeesMeta.Instance.FK_Bornincountryid, this, true);
             // This snapshot of loaded IDs is what SaveEmployeesChildren compares against to find
@@ -344,7 +344,7 @@ namespace Northwind.BL
             EmployeesEntity result = new EmployeesEntity(MessageSource.CurrentCulture)
             {
                 NullCheckEnabled = false,
-                Status = 1,
+                Status = RecordStatus.Active,
                 Employeeid = ArrayUtil.NextNegativeId<EmployeesEntity>(EmployeesChildren, item => item.Employeeid)
             };
             // Links the child to this country through the birth relation so it has the right key
@@ -390,7 +390,7 @@ namespace Northwind.BL
                 .Columns.GetByPropertyName(EmployeesEntityDescriptor.Instance.Fields.OrderByPropertyName);
             var parentsForFetching = ArrayUtil.Except(EmployeesMeta.Instance.ForeignKeys, EmployeesMeta.Instance.FK_Citizenofcountryid);
             // Same as the birth collection, but filtered on the citizenship relation.
-            EmployeesChildren2 = dao.FetchChildrenWithParents<List<EmployeesEntity>>(EmployeesMeta.Instance.FK_Citizenofcountryid, orderBy, EmployeesMeta.Instance.Status, 1, parentsForFetching);
+            EmployeesChildren2 = dao.FetchChildrenWithParents<List<EmployeesEntity>>(EmployeesMeta.Instance.FK_Citizenofcountryid, orderBy, EmployeesMeta.Instance.Status, RecordStatus.Active, parentsForFetching);
 
             EmployeesChildren2.SetParents(EmployeesMeta.Instance.FK_Citizenofcountryid, this, true);
             SetOldEmployeesChildren2IDs();
@@ -445,7 +445,7 @@ namespace Northwind.BL
             EmployeesEntity result = new EmployeesEntity(MessageSource.CurrentCulture)
             {
                 NullCheckEnabled = false,
-                Status = 1,
+                Status = RecordStatus.Active,
                 Employeeid = ArrayUtil.NextNegativeId<EmployeesEntity>(EmployeesChildren2, item => item.Employeeid)
             };
             result.SetParent(result.Table.FK_Citizenofcountryid, this);
@@ -489,7 +489,7 @@ namespace Northwind.BL
                 .Columns.GetByPropertyName(EmployeesEntityDescriptor.Instance.Fields.OrderByPropertyName);
             var parentsForFetching = ArrayUtil.Except(EmployeesMeta.Instance.ForeignKeys, EmployeesMeta.Instance.FK_Livesincountryid);
             // Same as the birth collection, but filtered on the residence relation.
-            EmployeesChildren3 = dao.FetchChildrenWithParents<List<EmployeesEntity>>(EmployeesMeta.Instance.FK_Livesincountryid, orderBy, EmployeesMeta.Instance.Status, 1, parentsForFetching);
+            EmployeesChildren3 = dao.FetchChildrenWithParents<List<EmployeesEntity>>(EmployeesMeta.Instance.FK_Livesincountryid, orderBy, EmployeesMeta.Instance.Status, RecordStatus.Active, parentsForFetching);
 
             EmployeesChildren3.SetParents(EmployeesMeta.Instance.FK_Livesincountryid, this, true);
             SetOldEmployeesChildren3IDs();
@@ -543,7 +543,7 @@ namespace Northwind.BL
             EmployeesEntity result = new EmployeesEntity(MessageSource.CurrentCulture)
             {
                 NullCheckEnabled = false,
-                Status = 1,
+                Status = RecordStatus.Active,
                 Employeeid = ArrayUtil.NextNegativeId<EmployeesEntity>(EmployeesChildren3, item => item.Employeeid)
             };
             result.SetParent(result.Table.FK_Livesincountryid, this);

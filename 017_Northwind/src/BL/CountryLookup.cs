@@ -15,7 +15,7 @@ namespace Northwind.BL {
             SearchEngine se = new SearchEngine( Table );
             // The lookup lists only countries with Status equal to 1, and the access filter then
             // limits them further.
-            se.Filter.And( Table.Status, 1 );
+            se.Filter.And( Table.Status, RecordStatus.Active );
             SecurityUtil.ApplyAccessFilterToSearchEngine( CountryDescriptor.Instance, Table, actorRequestingData, se, AccessMode.Read, RowLevelSecurityOptions );
             // End of Business Layer Blueprint's Catalog
             

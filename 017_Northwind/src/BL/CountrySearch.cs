@@ -19,7 +19,7 @@ namespace Northwind.BL {
             SearchEngine se = new SearchEngine( Table );
             se.Relations.Add( Table.FK_Continentid.Clone( null, false, "parentContinentid", true ) );
             // Status is filtered to 1 before row-level security is applied.
-            se.Filter.And( Table.Status, 1 );
+            se.Filter.And( Table.Status, RecordStatus.Active );
             SecurityUtil.ApplyAccessFilterToSearchEngine( CountryDescriptor.Instance, Table, actorRequestingData, se, AccessMode.Read, RowLevelSecurityOptions );
             // End of Business Layer Blueprint's Catalog
             

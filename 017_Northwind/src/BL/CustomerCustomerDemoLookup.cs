@@ -21,7 +21,7 @@ namespace Northwind.BL
 		public override ISearchEngine CreateSearchEngine(IActor actorRequestingData)
 		{
 			SearchEngine searchEngine = new SearchEngine(Table);
-			searchEngine.Filter.And(Table.Status, 1);
+			searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
 			SecurityUtil.ApplyAccessFilterToSearchEngine(
 				CustomercustomerdemoDescriptor.Instance, 

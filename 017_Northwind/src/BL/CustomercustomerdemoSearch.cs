@@ -36,7 +36,7 @@ namespace Northwind.BL
 
 			// Only rows whose Status equals 1 are searched. The row-level access filter is added
 			// on top of this condition.
-			search.Filter.And(Table.Status, 1);
+			search.Filter.And(Table.Status, RecordStatus.Active);
             SecurityUtil.ApplyAccessFilterToSearchEngine(CustomercustomerdemoDescriptor.Instance, Table, actorRequestingData, search, AccessMode.Read, RowLevelSecurityOptions);
 
             search.SearchFields.Add(Table.Status, GetFieldCaption(Table.Status));
@@ -51,10 +51,10 @@ namespace Northwind.BL
             if (actorRequestingData.HasPermission("Customercustomerdemo_SearchByPk")) search.DisplayFields.Add(Table.Id, GetFieldCaption(Table.Id));
 			// When the parent descriptor names a default property, that column is displayed. A
 			// null or empty name falls back to Customerdesc.
-			IDbColumn fk1 = string.IsNullOrEmpty(((IDataObjectDescriptor)CustomerdemographicsDescriptor.Instance).Fields.DefaultPropertyName) ? customerdemographics1.Customerdesc : customerdemographics1.Columns.GetByPropertyName(((IDataObjectDescriptor)CustomerdemographicsDescriptor.Instance).Fields.DefaultPropertyName);
-			search.DisplayFields.Add(fk1, GetFieldCaption(Table.Customerdemographicsid));
-			IDbColumn id2 = string.IsNullOrEmpty(((IDataObjectDescriptor)CustomersDescriptor.Instance).Fields.DefaultPropertyName) ? customers2.Companyname : customers2.Columns.GetByPropertyName(((IDataObjectDescriptor)CustomersDescriptor.Instance).Fields.DefaultPropertyName);
-			search.DisplayFields.Add(id2, GetFieldCaption(Table.Customersid));
+			IDbColumn parentCustomerdemographicsDefaultColumn = string.IsNullOrEmpty(((IDataObjectDescriptor)CustomerdemographicsDescriptor.Instance).Fields.DefaultPropertyName) ? customerdemographics1.Customerdesc : customerdemographics1.Columns.GetByPropertyName(((IDataObjectDescriptor)CustomerdemographicsDescriptor.Instance).Fields.DefaultPropertyName);
+			search.DisplayFields.Add(parentCustomerdemographicsDefaultColumn, GetFieldCaption(Table.Customerdemographicsid));
+			IDbColumn parentCustomersDefaultColumn = string.IsNullOrEmpty(((IDataObjectDescriptor)CustomersDescriptor.Instance).Fields.DefaultPropertyName) ? customers2.Companyname : customers2.Columns.GetByPropertyName(((IDataObjectDescriptor)CustomersDescriptor.Instance).Fields.DefaultPropertyName);
+			search.DisplayFields.Add(parentCustomersDefaultColumn, GetFieldCaption(Table.Customersid));
             // The subtype column is added with no caption, and only when the descriptor names a
             // subtype property.
             if (((IDataObjectDescriptor)CustomercustomerdemoDescriptor.Instance).Fields.SubtypeIdPropertyName != null)

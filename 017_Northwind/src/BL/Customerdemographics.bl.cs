@@ -23,7 +23,7 @@ namespace Northwind.BL
         {
 			// New instances start with status 1; Deactivate sets it to 0 and writes only that
 			// column, so 1 is the active state this type compares against.
-			this._Status = 1;
+			this._Status = RecordStatus.Active;
         }
         /// <summary>
         /// Chains to the parameterless constructor so a culture-specific object still starts with
@@ -267,7 +267,7 @@ namespace Northwind.BL
 				
 			// Soft delete: the row stays and only the status column is updated, so other fields
 			// changed in memory are not written.
-			this._Status = 0; // Deleted
+			this._Status = RecordStatus.Deactivated; // Deleted
 
             // Update the instance.
             DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status); 

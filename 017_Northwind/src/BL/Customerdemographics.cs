@@ -65,7 +65,7 @@ namespace Northwind.BL
 			SearchEngine se = new SearchEngine(Table);
 
 			// Do not show deleted or obsolete rows.
-			se.Filter.And(Table.Status, 1);
+			se.Filter.And(Table.Status, RecordStatus.Active);
 
 			// Row-level rules are combined with the active-status filter, so a lookup lists only
 			// active rows that the actor may read.
@@ -76,17 +76,17 @@ namespace Northwind.BL
 			// The lookup column comes from the entity descriptor's default property and falls back
 			// to Customerdesc when that name is empty or null. The same column serves as the
 			// single search and display field so the lookup shows one recognizable value.
-			IDbColumn idboPropertyName = string.IsNullOrEmpty(
+			IDbColumn defaultPropertyColumn = string.IsNullOrEmpty(
 					CustomerdemographicsEntityDescriptor.Instance.
 						Fields.DefaultPropertyName) ?
-					((IDbColumn) Table.Customerdesc) :
+					Table.Customerdesc :
 					Table.Columns.GetByPropertyName(CustomerdemographicsEntityDescriptor.
 						Instance.Fields.DefaultPropertyName);
 
 			// The caption is taken from the chosen column, so a configured default property is
 			// labeled with its own caption rather than the Customerdesc caption.
-			se.SearchFields.Add(idboPropertyName, GetFieldCaption(idboPropertyName));
-			se.DisplayFields.Add(idboPropertyName, GetFieldCaption(idboPropertyName));
+			se.SearchFields.Add(defaultPropertyColumn, GetFieldCaption(defaultPropertyColumn));
+			se.DisplayFields.Add(defaultPropertyColumn, GetFieldCaption(defaultPropertyColumn));
 
 			return se;
 		}
@@ -145,7 +145,7 @@ namespace Northwind.BL
 			SearchEngine se = new SearchEngine(Table);
 
 			// Do not show deleted or obsolete rows.
-			se.Filter.And(Table.Status, 1);
+			se.Filter.And(Table.Status, RecordStatus.Active);
 
 			SecurityUtil.ApplyAccessFilterToSearchEngine(
 				CustomerdemographicsDescriptor.Instance, Table, actorRequestingData, se,
@@ -213,22 +213,22 @@ namespace Northwind.BL
 			// Only active rows (Status = 1) enter the code list; no row-level security filter is
 			// applied here, and the actor argument is not used in the body.
 			SearchCondition condition = new SearchCondition(
-				table.Status, 1);
+				table.Status, RecordStatus.Active);
 
 			// This falls back to Customerdesc when the business descriptor has no default
 			// property; the lookup uses the entity descriptor, so the two can pick different
 			// columns.
-			IDbColumn idboName = string.IsNullOrEmpty(
+			IDbColumn defaultPropertyColumn = string.IsNullOrEmpty(
 					CustomerdemographicsDescriptor.Instance.
 						Fields.DefaultPropertyName) ?
-					((IDbColumn) table.Customerdesc) :
+					table.Customerdesc :
 					table.Columns.GetByPropertyName(CustomerdemographicsDescriptor.
 						Instance.Fields.DefaultPropertyName);
 
 			// The display column is passed twice, once as the displayed value and once as the sort
 			// column, so entries come back ordered by their visible text.
 			return OrmUtil.FetchCodeList(
-				null, table.Id, idboName, condition, idboName);
+				null, table.Id, defaultPropertyColumn, condition, defaultPropertyColumn);
 		}
 	}
 

@@ -81,7 +81,7 @@ namespace Northwind.BL
 			se.Relations.Add(Table.FK_Typeid.Clone(null, false, "parentTypeid", true));
 
 			// Do not show deleted or obsolete rows.
-			se.Filter.And(Table.Status, 1);
+			se.Filter.And(Table.Status, RecordStatus.Active);
 
 			// The access filter is ANDed after the status filter, so rows must be active and also
 			// pass the actor's row-level rules.
@@ -159,8 +159,8 @@ namespace Northwind.BL
 				string.IsNullOrEmpty(
 					CountryDescriptor.Instance.Fields.
 						DefaultPropertyName) ?
-							(IDbColumn) metaParentBornincountryid.Name :
-							(IDbColumn) metaParentBornincountryid.Columns.
+							metaParentBornincountryid.Name :
+							metaParentBornincountryid.Columns.
 								GetByPropertyName(
 									CountryDescriptor.Instance.Fields.
 										DefaultPropertyName);
@@ -169,8 +169,8 @@ namespace Northwind.BL
 				string.IsNullOrEmpty(
 					CountryDescriptor.Instance.Fields.
 						DefaultPropertyName) ?
-							(IDbColumn) metaParentCitizenofcountryid.Name :
-							(IDbColumn) metaParentCitizenofcountryid.Columns.
+							metaParentCitizenofcountryid.Name :
+							metaParentCitizenofcountryid.Columns.
 								GetByPropertyName(
 									CountryDescriptor.Instance.Fields.
 										DefaultPropertyName);
@@ -179,8 +179,8 @@ namespace Northwind.BL
 				string.IsNullOrEmpty(
 					CountryDescriptor.Instance.Fields.
 						DefaultPropertyName) ?
-							(IDbColumn) metaParentLivesincountryid.Name :
-							(IDbColumn) metaParentLivesincountryid.Columns.
+							metaParentLivesincountryid.Name :
+							metaParentLivesincountryid.Columns.
 								GetByPropertyName(
 									CountryDescriptor.Instance.Fields.
 										DefaultPropertyName);
@@ -190,8 +190,8 @@ namespace Northwind.BL
 				string.IsNullOrEmpty(
 					EmployeesDescriptor.Instance.Fields.
 						DefaultPropertyName) ?
-							(IDbColumn) metaParentReportsto.Lastname :
-							(IDbColumn) metaParentReportsto.Columns.
+							metaParentReportsto.Lastname :
+							metaParentReportsto.Columns.
 								GetByPropertyName(
 									EmployeesDescriptor.Instance.Fields.
 										DefaultPropertyName);
@@ -200,8 +200,8 @@ namespace Northwind.BL
 				string.IsNullOrEmpty(
 					EmployeetypeDescriptor.Instance.Fields.
 						DefaultPropertyName) ?
-							(IDbColumn) metaParentTypeid.Name :
-							(IDbColumn) metaParentTypeid.Columns.
+							metaParentTypeid.Name :
+							metaParentTypeid.Columns.
 								GetByPropertyName(
 									EmployeetypeDescriptor.Instance.Fields.
 										DefaultPropertyName);

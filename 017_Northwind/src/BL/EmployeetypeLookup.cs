@@ -29,7 +29,7 @@ namespace Northwind.BL
 
             // Only rows whose Status equals 1 are offered, so inactive employee types never appear
             // in the lookup.
-            result.Filter.And(base.Table.Status, 1);
+            result.Filter.And(base.Table.Status, RecordStatus.Active);
 
             IBusinessObjectDescriptor descriptor = EmployeetypeDescriptor.Instance;
             // Row-level security is added after the status filter, so the engine returns only rows

@@ -30,7 +30,7 @@ namespace Northwind.BL
 
             // Only active rows with Status equal to 1 are searched, the same rule the lookup and
             // the code list use.
-            result.Filter.And(base.Table.Status, 1);
+            result.Filter.And(base.Table.Status, RecordStatus.Active);
 
             IBusinessObjectDescriptor descriptor = EmployeetypeDescriptor.Instance;
             // The access filter is added to the same filter as the status condition, so both must
@@ -84,7 +84,7 @@ namespace Northwind.BL
       {
         EmployeetypeMeta table = new EmployeetypeMeta();
 
-        SearchCondition filter = new SearchCondition(table.Status, 1);
+        SearchCondition filter = new SearchCondition(table.Status, RecordStatus.Active);
 
         //Text: Default sort order is by name.		
         IDbColumn sortBy;

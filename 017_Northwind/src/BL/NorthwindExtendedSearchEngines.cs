@@ -30,7 +30,7 @@ public class ShippersLookup: SearchEngineBuilderBase<ShippersMeta>
 		SearchEngine cr = new SearchEngine(Table);
 		// Only rows with status 1 are offered. Row-level access rules are combined with this
 		// filter, so the result is active rows that the actor may read.
-		cr.Filter.And(Table.Status, 1);
+		cr.Filter.And(Table.Status, RecordStatus.Active);
 		// Row-level access is applied for reading with the class's RowLevelSecurityOptions.
 		// Changing that public field changes which shippers every caller of this lookup can see.
 		SecurityUtil.ApplyAccessFilterToSearchEngine(ShippersDescriptor.Instance, Table, actorRequestingData, cr, AccessMode.Read, RowLevelSecurityOptions);
@@ -59,7 +59,7 @@ public class ShippersSearch: SearchEngineBuilderBase<ShippersMeta>
 	public override RentaRel.BusinessLayer.ISearchEngine CreateSearchEngine(IActor actorRequestingData)
 	{
 		SearchEngine cr = new SearchEngine(Table);
-		cr.Filter.And(Table.Status, 1);
+		cr.Filter.And(Table.Status, RecordStatus.Active);
 		SecurityUtil.ApplyAccessFilterToSearchEngine(ShippersDescriptor.Instance, Table, actorRequestingData, cr, AccessMode.Read, RowLevelSecurityOptions);
 		cr.SearchFields.Add(Table.Companyname, GetFieldCaption(Table.Companyname));
 		cr.SearchFields.Add(Table.Phone, GetFieldCaption(Table.Phone));
@@ -145,7 +145,7 @@ public class AlphabeticalListOfProductsLookup: SearchEngineBuilderBase<Alphabeti
 	{
 		SearchEngine cr = new SearchEngine(Table);
 		// Products are limited to status 1, but no row-level access filter is applied to them.
-		cr.Filter.And(Table.Status, 1);
+		cr.Filter.And(Table.Status, RecordStatus.Active);
 		// If no default property name is configured, the product id is used as the column that is
 		// searched and shown.
 		IDbColumn defaultPropertyColumn = string.IsNullOrEmpty(AlphabeticalListOfProductsEntityDescriptor.Instance.Fields.DefaultPropertyName)
@@ -172,7 +172,7 @@ public class AlphabeticalListOfProductsSearch: SearchEngineBuilderBase<Alphabeti
 		// Products can be searched by name, quantity per unit and category name. Ids, prices and
 		// stock levels are display-only.
 		SearchEngine cr = new SearchEngine(Table);
-		cr.Filter.And(Table.Status, 1);
+		cr.Filter.And(Table.Status, RecordStatus.Active);
 		cr.SearchFields.Add(Table.Productname, GetFieldCaption(Table.Productname));
 		cr.SearchFields.Add(Table.Quantityperunit, GetFieldCaption(Table.Quantityperunit));
 		cr.SearchFields.Add(Table.Categoryname, GetFieldCaption(Table.Categoryname));
@@ -210,7 +210,7 @@ public class SuppliersLookup: SearchEngineBuilderBase<SuppliersMeta>
 	public override RentaRel.BusinessLayer.ISearchEngine CreateSearchEngine(IActor actorRequestingData)
 	{
 		SearchEngine cr = new SearchEngine(Table);
-		cr.Filter.And(Table.Status, 1);
+		cr.Filter.And(Table.Status, RecordStatus.Active);
 		// Suppliers pass the same two filters as shippers: status 1 first, then the access rules
 		// built with the options above.
 		SecurityUtil.ApplyAccessFilterToSearchEngine(SuppliersDescriptor.Instance, Table, actorRequestingData, cr, AccessMode.Read, RowLevelSecurityOptions);

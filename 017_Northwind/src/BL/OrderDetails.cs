@@ -20,7 +20,7 @@ namespace Northwind.BL
 		protected internal OrderDetails(): base()
 		{
 			// New instances start active; Deactivate sets status to 0 instead of deleting the row.
-			this._Status = 1;
+			this._Status = RecordStatus.Active;
 		}
 		
 		
@@ -185,7 +185,7 @@ namespace Northwind.BL
 			// with no row to target.
 			if (this.GetPrimaryKeyValue() == null)
 				throw new System.InvalidOperationException("ID is not set.");
-			this._Status = 0;
+			this._Status = RecordStatus.Deactivated;
 			// Only the status column is updated, so other unsaved field changes are not written by
 			// this call.
 			DAL.GetDao(this, _ConnectionProvider).UpdateOne(new IDbColumn[] { Table.Status });

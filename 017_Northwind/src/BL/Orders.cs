@@ -21,7 +21,7 @@ namespace Northwind.BL
 		protected internal Orders(): base()
 		{
 			// New orders start active with Status 1, matching the value used when filtering lines.
-			_Status = 1;
+			_Status = RecordStatus.Active;
 		}
 
 
@@ -207,7 +207,7 @@ namespace Northwind.BL
 			if (GetPrimaryKeyValue() == null) throw new InvalidOperationException("ID is not set.");
 
 			// Status 0 marks the order inactive; only the Status column is written.
-			_Status = 0;
+			_Status = RecordStatus.Deactivated;
 			DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status);
 		}
 
@@ -258,7 +258,7 @@ namespace Northwind.BL
 			// Only lines with Status 1 are loaded, so deactivated lines stay hidden; other parents
 			// of each line are joined in the same query.
 			OrderDetailsChildren = dao.FetchChildrenWithParents<List<OrderDetailsEntity>>(OrderDetailsMeta.Instance.FK_Orderid, orderByDbColumn, 
-				OrderDetailsMeta.Instance.Status, 1, relationsToOtherParents);
+				OrderDetailsMeta.Instance.Status, RecordStatus.Active, relationsToOtherParents);
 
 			OrderDetailsChildren.SetParents(OrderDetailsMeta.Instance.FK_Orderid, this, true);
 
@@ -327,7 +327,7 @@ namespace Northwind.BL
 
 			// Lines dropped from the list since the last fetch or save are not deleted but have
 			// their Status set to 0, compared by Id against oldOrderDetailsChildrenIDs.
-			dao.UpdateEntitiesRemovedFromCollection(OrderDetailsChildren, oldOrderDetailsChildrenIDs, OrderDetailsMeta.Instance.Status, 0);
+			dao.UpdateEntitiesRemovedFromCollection(OrderDetailsChildren, oldOrderDetailsChildrenIDs, OrderDetailsMeta.Instance.Status, RecordStatus.Deactivated);
 
 			// The snapshot must be refreshed after saving, or the next save would compare against
 			// stale IDs and deactivate lines again.
@@ -358,7 +358,7 @@ namespace Northwind.BL
 			// Null checks are off on a fresh line so that required fields can be filled in after
 			// creation.
 			child.NullCheckEnabled = false;
-			child.Status = 1;
+			child.Status = RecordStatus.Active;
 			// New lines get a negative Id below those already in the list, so unsaved lines never
 			// collide with each other or with database keys.
 			child.Id = ArrayUtil.NextNegativeId<OrderDetailsEntity>(OrderDetailsChildren, item => item.Id);

@@ -35,7 +35,7 @@ namespace Northwind.BL
             // Active orders only, then narrowed further by the actor's read rights for orders.
             SearchEngine searchEngine = new SearchEngine(Table);
             //Base table must meet the following criterium:
-            searchEngine.Filter.And(Table.Status, (int)RecordStatus.Active);
+            searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
             SecurityUtil.ApplyAccessFilterToSearchEngine(OrdersDescriptor.Instance, Table, actorRequestingData, searchEngine, AccessMode.Read, RowLevelSecurityOptions);
 

@@ -30,7 +30,7 @@ namespace Northwind.BL {
             se.Relations.Add( Table.FK_Shipvia.Clone( null, false, "parentShipvia", true ) );
             // Only rows with Status equal to 1 are returned, before any security filter or user
             // criteria apply.
-            se.Filter.And( Table.Status, 1 );
+            se.Filter.And( Table.Status, RecordStatus.Active );
             // Row-level security is applied after the status filter and before any fields are
             // added, so every search built from this engine is already limited to rows the actor
             // may read.

@@ -223,7 +223,7 @@ namespace Northwind.BL
 			var tablesToFetch = ArrayUtil.Except<DbRelation>(ContinentMeta.Instance.ForeignKeys, ContinentMeta.Instance.FK_Planetid);
 			// Only continents with Active status are loaded, ordered by the descriptor's order-by
 			// column. Their other parents are joined in the same query.
-			ContinentChildren = dao.FetchChildrenWithParents<List<ContinentEntity>>(ContinentMeta.Instance.FK_Planetid, orderByColumn, ContinentMeta.Instance.Status, (int)RecordStatus.Active, tablesToFetch);
+			ContinentChildren = dao.FetchChildrenWithParents<List<ContinentEntity>>(ContinentMeta.Instance.FK_Planetid, orderByColumn, ContinentMeta.Instance.Status, RecordStatus.Active, tablesToFetch);
 			ContinentChildren.SetParents(ContinentMeta.Instance.FK_Planetid, this, true);
 			SetOldContinentChildrenIDs();
 			isContinentChildrenFetched = true;
@@ -285,7 +285,7 @@ namespace Northwind.BL
 		    var child = new ContinentEntity(MessageSource.CurrentCulture)
 		    {
 		        NullCheckEnabled = false,
-		        Status = (int) RecordStatus.Active,
+		        Status = RecordStatus.Active,
                 Id = ""
 		    };
 		    child.SetParent(child.Table.FK_Planetid, this);				

@@ -13,29 +13,29 @@ namespace Northwind.BL
 		public static readonly RentaRel.BusinessLayer.IBusinessObjectDescriptor Instance;
 		static PlanetDescriptor()
 		{
-			RentaRel.BusinessLayer.BusinessObjectDescriptor base1 = new RentaRel.BusinessLayer.BusinessObjectDescriptor();
+			RentaRel.BusinessLayer.BusinessObjectDescriptor descriptor = new RentaRel.BusinessLayer.BusinessObjectDescriptor();
 			// CopyFrom must run before the assignments below, or copied values could overwrite the
 			// permissions and children set here.
-			base1.CopyFrom(Northwind.ORM.PlanetEntityDescriptor.Instance);
-			base1.ReadPermission = "Planet_Read";
-			base1.ReadUnitPermission = "Planet_ReadUnit";
-			base1.ReadChildUnitPermission = "Planet_ReadChildUnit";
-			base1.ReadAllPermission = "Planet_ReadAll";
-			base1.ReadUnassignedPermission = "Planet_ReadUnassigned";
-			base1.CreatePermission = "Planet_Create";
-			base1.UpdatePermission = "Planet_Update";
+			descriptor.CopyFrom(Northwind.ORM.PlanetEntityDescriptor.Instance);
+			descriptor.ReadPermission = "Planet_Read";
+			descriptor.ReadUnitPermission = "Planet_ReadUnit";
+			descriptor.ReadChildUnitPermission = "Planet_ReadChildUnit";
+			descriptor.ReadAllPermission = "Planet_ReadAll";
+			descriptor.ReadUnassignedPermission = "Planet_ReadUnassigned";
+			descriptor.CreatePermission = "Planet_Create";
+			descriptor.UpdatePermission = "Planet_Update";
 			// Deleting is gated by the "Deactivate" permission name, not a "Delete" one.
-			base1.DeletePermission = "Planet_Deactivate";
-			base1.AssignOwnerPermission = "Planet_AssignOwner";
-			base1.AssignChildUnitPermission = "Planet_AssignChildUnit";
-			base1.AssignAnyUnitPermission = "Planet_AssignAnyUnit";
-			base1.AssignAnyTeamPermission = "Planet_AssignAnyTeam";
-			base1.ViewPkPermission = "Planet_UI_ViewPk";
-			base1.UserInterfacePermission = "Planet_UI";
+			descriptor.DeletePermission = "Planet_Deactivate";
+			descriptor.AssignOwnerPermission = "Planet_AssignOwner";
+			descriptor.AssignChildUnitPermission = "Planet_AssignChildUnit";
+			descriptor.AssignAnyUnitPermission = "Planet_AssignAnyUnit";
+			descriptor.AssignAnyTeamPermission = "Planet_AssignAnyTeam";
+			descriptor.ViewPkPermission = "Planet_UI_ViewPk";
+			descriptor.UserInterfacePermission = "Planet_UI";
 			System.Collections.Generic.List<RentaRel.BusinessLayer.IChildrenAdapter> list = new System.Collections.Generic.List<RentaRel.BusinessLayer.IChildrenAdapter>();
 			// The list is attached before it is filled, so the descriptor sees the adapter added
 			// next through the same reference.
-			base1.Children = list;
+			descriptor.Children = list;
 			list.Add(new 
 				RentaRel.BusinessLayer.ChildrenAdapter<
 					Planet,
@@ -83,11 +83,11 @@ namespace Northwind.BL
 					null
 				)
 			);
-			System.Collections.Generic.List<RentaRel.BusinessLayer.IComplexPropertyAdapter> list1 = new System.Collections.Generic.List<RentaRel.BusinessLayer.IComplexPropertyAdapter>();
-			base1.ComplexProperties = list1;
+			System.Collections.Generic.List<RentaRel.BusinessLayer.IComplexPropertyAdapter> complexProperties = new System.Collections.Generic.List<RentaRel.BusinessLayer.IComplexPropertyAdapter>();
+			descriptor.ComplexProperties = complexProperties;
 			// Null leaves pessimistic locking unset for planets.
-			base1.PessimisticLockMode = null;
-			Instance = base1;
+			descriptor.PessimisticLockMode = null;
+			Instance = descriptor;
 		}
 
 		public PlanetDescriptor()

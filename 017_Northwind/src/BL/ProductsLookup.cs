@@ -38,7 +38,7 @@ namespace Northwind.BL
             // Productname when none is set.
             SearchEngine searchEngine = new SearchEngine(Table);
             //Base table must meet the following criterium:
-            searchEngine.Filter.And(Table.Status, (int)RecordStatus.Active);
+            searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
             // With AccessFilterOptions.None this still applies the actor's read rights for
             // products on top of the Active status filter.

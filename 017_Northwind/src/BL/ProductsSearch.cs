@@ -44,7 +44,7 @@ namespace Northwind.BL
             searchEngine.Relations.Add(Table.FK_Supplierid.Clone(null, false, "parentSupplierid", true));
             
             //Base table must meet the following criterium:
-            searchEngine.Filter.And(Table.Status, (int)RecordStatus.Active);
+            searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
             // The actor's read filter is added after the status filter; both apply to the query.
             SecurityUtil.ApplyAccessFilterToSearchEngine(ProductsDescriptor.Instance, Table, actorRequestingData, searchEngine, AccessMode.Read, RowLevelSecurityOptions);

@@ -22,7 +22,7 @@ namespace Northwind.BL
 		protected internal Region() 
 		{ 
 			// New regions start active, matching the Status 1 filter applied to fetched children.
-			_Status = 1;
+			_Status = RecordStatus.Active;
 		}
 
 		// for EntityFactory only
@@ -186,7 +186,7 @@ namespace Northwind.BL
 			if (GetPrimaryKeyValue() == null) throw new InvalidOperationException("ID is not set.");
 			// Deactivation is a soft delete: only the Status column is written, and the row and
 			// its territories stay in place.
-			_Status = 0;
+			_Status = RecordStatus.Deactivated;
 			IEntityDAO dao = DAL.GetDao(this, _ConnectionProvider);
 			dao.UpdateOne(Table.Status);
 		}
@@ -232,7 +232,7 @@ namespace Northwind.BL
 
 			// Only children with Status 1 are loaded, so soft-deleted territories never reappear
 			// in the collection.
-			this.TerritoriesChildren = dao.FetchChildrenWithParents<List<TerritoriesEntity>>(TerritoriesMeta.Instance.FK_Regionid, allowDuplicates, TerritoriesMeta.Instance.Status, 1, foreignKeysWithoutTheFirstOne);
+			this.TerritoriesChildren = dao.FetchChildrenWithParents<List<TerritoriesEntity>>(TerritoriesMeta.Instance.FK_Regionid, allowDuplicates, TerritoriesMeta.Instance.Status, RecordStatus.Active, foreignKeysWithoutTheFirstOne);
 			EntityCollectionExtensions.SetParents(TerritoriesChildren, TerritoriesMeta.Instance.FK_Regionid, this, true);
 			
 			SetOldTerritoriesChildrenIDs();
@@ -283,7 +283,7 @@ namespace Northwind.BL
 			// Children missing from the collection but listed in the last fetched or saved IDs get
 			// Status set to 0 rather than being deleted, so removing an item from the list
 			// soft-deletes it on save.
-			dao.UpdateEntitiesRemovedFromCollection(TerritoriesChildren, oldTerritoriesChildrenIDs, TerritoriesMeta.Instance.Status, 0);
+			dao.UpdateEntitiesRemovedFromCollection(TerritoriesChildren, oldTerritoriesChildrenIDs, TerritoriesMeta.Instance.Status, RecordStatus.Deactivated);
 			// Refreshing the old IDs after saving keeps the next save from soft-deleting the same
 			// children again.
 			SetOldTerritoriesChildrenIDs();
@@ -306,7 +306,7 @@ namespace Northwind.BL
 			// Null checks are turned off so a child can be built and filled step by step before
 			// validation.
 			child.NullCheckEnabled = false;
-			child.Status = 1;
+			child.Status = RecordStatus.Active;
 			// New children get a negative Id not already used in the collection, so several
 			// unsaved children can coexist and SetOldTerritoriesChildrenIDs still yields an int
 			// per child.

@@ -16,7 +16,7 @@ namespace Northwind.BL
 		public virtual ICodeList FetchCodeList(IActor actorRequestingData) 
 		{
 			RegionMeta table = new RegionMeta();
-			RentaRel.Core.SearchCondition statusCondition = new RentaRel.Core.SearchCondition(table.Status, 1);
+			RentaRel.Core.SearchCondition statusCondition = new RentaRel.Core.SearchCondition(table.Status, RecordStatus.Active);
 			// Codes come from Regionid; the caption and sort use the descriptor's default
 			// property, or Regiondescription when none is set. Only rows with Status 1 are
 			// included.

@@ -23,7 +23,7 @@ namespace Northwind.BL
 			SearchEngine searchEngine = new SearchEngine(Table);
 			// The status filter is added before the access filter so both conditions apply
 			// together.
-			searchEngine.Filter.And(Table.Status, 1);
+			searchEngine.Filter.And(Table.Status, RecordStatus.Active);
 
 			SecurityUtil.ApplyAccessFilterToSearchEngine(
 				RegionDescriptor.Instance, 

@@ -37,7 +37,7 @@ namespace Northwind.BL
 		protected internal Shippers() : base()
 		{
 			// New records start with status 1; deactivation sets it to 0.
-			_Status = (short?)(1);
+			_Status = RecordStatus.Active;
 
 		}
 			
@@ -233,7 +233,7 @@ namespace Northwind.BL
 				throw new InvalidOperationException("ID is not set.");
 
 			// Soft delete: the row stays and only the Status column is written.
-			_Status = (short?)(0);
+			_Status = RecordStatus.Deactivated;
 			DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status);
 		}
 		#endregion

@@ -13,7 +13,7 @@ namespace Northwind.BL {
         /// </summary>
         protected internal Suppliers() {
             // New suppliers start active (status 1); Deactivate sets status 0.
-            this._Status = ((System.Nullable<short>)(1));
+            this._Status = RecordStatus.Active;
         }
         
         /// <summary>
@@ -203,7 +203,7 @@ namespace Northwind.BL {
             // stay in place and other columns changed in memory are not persisted by this call.
             // Status 0 marks the supplier inactive, the counterpart of the 1 set by the
             // constructor.
-            this._Status = ((System.Nullable<short>)(0));
+            this._Status = RecordStatus.Deactivated;
             RentaRel.BusinessLayer.DAL.GetDao(this, this._ConnectionProvider).UpdateOne(new RentaRel.Core.IDbColumn[] {
                         this.Table.Status});
         }
@@ -264,7 +264,7 @@ namespace Northwind.BL {
             // Only products with Status 1 are loaded, so deactivated products never appear in the
             // collection. The relation to this supplier is excluded from the parents to join,
             // since this object is already that parent.
-            this.ProductsChildren = dao.FetchChildrenWithParents<System.Collections.Generic.List<Northwind.ORM.ProductsEntity>>(Northwind.ORM.ProductsMeta.Instance.FK_Supplierid, orderBy, Northwind.ORM.ProductsMeta.Instance.Status, 1, parentRelations);
+            this.ProductsChildren = dao.FetchChildrenWithParents<System.Collections.Generic.List<Northwind.ORM.ProductsEntity>>(Northwind.ORM.ProductsMeta.Instance.FK_Supplierid, orderBy, Northwind.ORM.ProductsMeta.Instance.Status, RecordStatus.Active, parentRelations);
             // Each loaded product is pointed at this in-memory instance rather than a separate
             // copy of the supplier.
             this.ProductsChildren.SetParents(Northwind.ORM.ProductsMeta.Instance.FK_Supplierid, this, true);
@@ -354,7 +354,7 @@ namespace Northwind.BL {
             // filter used when fetching.
             result = new Northwind.ORM.ProductsEntity(this.MessageSource.CurrentCulture) {
                         NullCheckEnabled = false,
-                        Status = 1};
+                        Status = RecordStatus.Active};
             // New in-memory products get a negative temporary ID taken from the IDs already in
             // ProductsChildren, so several unsaved items stay distinct from each other and from
             // stored rows.

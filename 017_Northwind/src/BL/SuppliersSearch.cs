@@ -19,7 +19,7 @@ namespace Northwind.BL
 		{
 			SearchEngine engine = new SearchEngine(this.Table);
 			// Only rows with Status equal to 1 are returned, whatever the caller searches for.
-			engine.Filter.And(this.Table.Status, 1);			
+			engine.Filter.And(this.Table.Status, RecordStatus.Active);			
 			// Row-level read access is applied for this actor, so two actors may see different
 			// result sets from the same search.
 			SecurityUtil.ApplyAccessFilterToSearchEngine(SuppliersDescriptor.Instance, this.Table, actorRequestingData, engine, AccessMode.Read, RowLevelSecurityOptions);

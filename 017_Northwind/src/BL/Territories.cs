@@ -23,7 +23,7 @@ namespace Northwind.BL
 		IConnectionProvider conn;
 		protected internal Territories() {
 			// Status 1 marks a new object as active; Deactivate sets it to 0.
-			_Status = 1;
+			_Status = RecordStatus.Active;
 		}
 		/// <summary>
 		/// A null culture leaves MessageSource.CurrentCulture unchanged.
@@ -170,7 +170,7 @@ namespace Northwind.BL
 				throw new System.InvalidOperationException("ID is not set.");
 			// Only the Status column is written, so other pending field changes are not saved by
 			// this call.
-			_Status=0;
+			_Status=RecordStatus.Deactivated;
 			DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status);
         }
         

@@ -21,7 +21,7 @@ namespace Northwind.BL
 		{
 			// New customers start active, matching the Status value of 1 that child queries filter
 			// on.
-			_Status = 1;
+			_Status = RecordStatus.Active;
 		}
 
 		protected internal Customers(CultureInfo messageSourceCulture): this()
@@ -178,7 +178,7 @@ namespace Northwind.BL
 
 			// Deactivation is soft: only the Status column is written, and the row stays in the
 			// store.
-			this._Status = 0;
+			this._Status = RecordStatus.Deactivated;
 			DAL.GetDao(this, _ConnectionProvider).UpdateOne(Table.Status);
 		}
 
@@ -230,7 +230,7 @@ namespace Northwind.BL
 
 			// Children are loaded only where Status equals 1, so rows deactivated earlier never
 			// come back into the list.
-			this.CustomercustomerdemoChildren = dao.FetchChildrenWithParents<List<CustomercustomerdemoEntity>>(CustomercustomerdemoMeta.Instance.FK_Customersid, orderColumn, CustomercustomerdemoMeta.Instance.Status, 1, parentsToFetch);
+			this.CustomercustomerdemoChildren = dao.FetchChildrenWithParents<List<CustomercustomerdemoEntity>>(CustomercustomerdemoMeta.Instance.FK_Customersid, orderColumn, CustomercustomerdemoMeta.Instance.Status, RecordStatus.Active, parentsToFetch);
 
 			this.CustomercustomerdemoChildren.SetParents(CustomercustomerdemoMeta.Instance.FK_Customersid, this, true);
 			// The loaded IDs are the baseline SaveCustomercustomerdemoChildren compares against;
@@ -277,7 +277,7 @@ namespace Northwind.BL
 			// Runs after SaveCollection, against IDs captured at the last fetch or save, so
 			// removing a child from the list and saving soft-deactivates it in the same
 			// transaction.
-			dao.UpdateEntitiesRemovedFromCollection(children, oldCustomercustomerdemoChildrenIDs, CustomercustomerdemoMeta.Instance.Status, 0);
+			dao.UpdateEntitiesRemovedFromCollection(children, oldCustomercustomerdemoChildrenIDs, CustomercustomerdemoMeta.Instance.Status, RecordStatus.Deactivated);
 
 			// Resets the baseline so a second save does not deactivate the same removed children
 			// again.
@@ -299,7 +299,7 @@ namespace Northwind.BL
 			CustomercustomerdemoEntity child = new CustomercustomerdemoEntity(MessageSource.CurrentCulture)
 			{
 				NullCheckEnabled = false,
-				Status = 1,
+				Status = RecordStatus.Active,
 				Id = ArrayUtil.NextNegativeId<CustomercustomerdemoEntity>(this.CustomercustomerdemoChildren, item => item.Id)
 			};
 			child.SetParent(child.Table.FK_Customersid, this);

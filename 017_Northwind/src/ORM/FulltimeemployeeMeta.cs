@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using RentaRel.Core;
 using System.Data;
-using NDA = Northwind.ORM.Catalog;
-using NFA = Northwind.ORM.Catalog;
-using ESA = Northwind.ORM.Catalog;
 
 namespace Northwind.ORM
 {
@@ -69,8 +66,8 @@ namespace Northwind.ORM
 
 		private static void ReadColumnNamesFromConfig()
 		{
-			ColumnNames[0] = ESA.GetColumnNameOverride("FULLTIMEEMPLOYEE", "EMPLOYEEID") ?? @"EMPLOYEEID";
-			ColumnNames[1] = ESA.GetColumnNameOverride("FULLTIMEEMPLOYEE", "FTEDATA") ?? @"FTEDATA";
+			ColumnNames[0] = Catalog.GetColumnNameOverride("FULLTIMEEMPLOYEE", "EMPLOYEEID") ?? @"EMPLOYEEID";
+			ColumnNames[1] = Catalog.GetColumnNameOverride("FULLTIMEEMPLOYEE", "FTEDATA") ?? @"FTEDATA";
 		}
 
 
@@ -79,7 +76,7 @@ namespace Northwind.ORM
 			var columns = MapColumns();
 			var relations = MapForeignKeys();
 
-			string tableName = NFA.GetTableNameOverride("FULLTIMEEMPLOYEE") ?? @"FULLTIMEEMPLOYEE";
+			string tableName = Catalog.GetTableNameOverride("FULLTIMEEMPLOYEE") ?? @"FULLTIMEEMPLOYEE";
 			return new RentaRel.Core.DbTableConfiguration(
 					tableName,
 					new Northwind.ORM.Catalog(),
@@ -114,7 +111,7 @@ namespace Northwind.ORM
 
 			// Links FULLTIMEEMPLOYEE.EMPLOYEEID to EMPLOYEES.EMPLOYEEID, each side taking its own
 			// name override or the plain column name.
-			relations.Add(new RentaRel.Core.DbRelationConfiguration<EmployeesMeta, FulltimeemployeeMeta>(new[] { NDA.GetColumnNameOverride("EMPLOYEES", "EMPLOYEEID") ?? @"EMPLOYEEID" }, new[] { NDA.GetColumnNameOverride("FULLTIMEEMPLOYEE", "EMPLOYEEID") ?? @"EMPLOYEEID" }));
+			relations.Add(new RentaRel.Core.DbRelationConfiguration<EmployeesMeta, FulltimeemployeeMeta>(new[] { Catalog.GetColumnNameOverride("EMPLOYEES", "EMPLOYEEID") ?? @"EMPLOYEEID" }, new[] { Catalog.GetColumnNameOverride("FULLTIMEEMPLOYEE", "EMPLOYEEID") ?? @"EMPLOYEEID" }));
 
 
 			return relations.ToArray();

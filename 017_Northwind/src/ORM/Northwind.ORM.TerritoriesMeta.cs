@@ -96,7 +96,7 @@ namespace Northwind.ORM
 				typeof(System.String), 
 				false,
 				0, //ordinal
-				AutoIncrementOverrides[0] ?? (bool) false,
+				AutoIncrementOverrides[0] ?? false,
 				null, // defaultValue
 				
 				100,	// length
@@ -118,7 +118,7 @@ namespace Northwind.ORM
 				typeof(System.Int32), 
 				false,
 				1, //ordinal
-				AutoIncrementOverrides[1] ?? (bool) false,
+				AutoIncrementOverrides[1] ?? false,
 				null, // defaultValue
 				
 				0,	// length
@@ -139,7 +139,7 @@ namespace Northwind.ORM
 				typeof(System.Int16), 
 				false,
 				2, //ordinal
-				AutoIncrementOverrides[2] ?? (bool) false,
+				AutoIncrementOverrides[2] ?? false,
 				null, // defaultValue
 				
 				0,	// length
@@ -161,7 +161,7 @@ namespace Northwind.ORM
 				typeof(System.Int32), 
 				false,
 				3, //ordinal
-				AutoIncrementOverrides[3] ?? (bool) false,
+				AutoIncrementOverrides[3] ?? false,
 				null, // defaultValue
 				
 				0,	// length

@@ -133,8 +133,8 @@ namespace Northwind.ORM
             // Only a row in the Unchanged state resets the entity to Unchanged. For any other row
             // state, the entity keeps whatever state the assignment above left, which may be
             // Modified.
-            bool responseToVoid = row.RowState == DataRowState.Unchanged;
-            if (responseToVoid) EntityState = EntityState.Unchanged;
+            bool rowIsUnchanged = row.RowState == DataRowState.Unchanged;
+            if (rowIsUnchanged) EntityState = EntityState.Unchanged;
         }
 
         /// <summary>
@@ -151,8 +151,8 @@ namespace Northwind.ORM
             // than the call failing.
             temp = column != null ? AdoNetUtil.GetColumnValue(row, column) : DBNull.Value;
             _Name = (temp != DBNull.Value) ? Convert.ToString(temp) : null;
-            bool responseToVoid = row.RowState == DataRowState.Unchanged;
-            if (responseToVoid) EntityState = EntityState.Unchanged;
+            bool rowIsUnchanged = row.RowState == DataRowState.Unchanged;
+            if (rowIsUnchanged) EntityState = EntityState.Unchanged;
         }
 
         /// <summary>
