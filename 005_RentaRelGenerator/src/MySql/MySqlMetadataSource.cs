@@ -129,7 +129,7 @@ namespace RentaRel.Generator.MySql
 			DbParameterCollection parameters = new DbParameterCollection();
 			StringBuilder sb = new StringBuilder();
 			// ObjectType is cast straight to SqlObjectType, so the enum must keep table as 0 and
-			// view as 1; any other TABLE_TYPE yields NULL and the conversion further down fails.
+			// view as 1; any other TABLE_TYPE is left out by the query.
 			sb.AppendLine("SELECT TABLE_NAME as ObjectName, CASE TABLE_TYPE WHEN 'BASE TABLE' THEN 0 WHEN 'VIEW' THEN 1 END AS ObjectType ");
 			sb.AppendLine("FROM INFORMATION_SCHEMA.TABLES ");
 			if (!string.IsNullOrEmpty(this.Catalog))
@@ -143,6 +143,7 @@ namespace RentaRel.Generator.MySql
 				sb.AppendLine("WHERE TABLE_SCHEMA NOT IN ('information_schema', 'mysql', 'performance_schema') ");
 				
 			}
+			sb.AppendLine("AND TABLE_TYPE IN ('BASE TABLE', 'VIEW') ");
 			// Sorting by TABLE_TYPE ascending lists base tables before views, because 'BASE TABLE'
 			// sorts before 'VIEW'.
 			sb.AppendLine("ORDER BY TABLE_TYPE ASC, TABLE_NAME ASC ");
