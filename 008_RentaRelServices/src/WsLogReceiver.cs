@@ -20,7 +20,7 @@ namespace RentaRel.Services
     {
       try
       {
-        LogEntry le = (LogEntry)Serializer.DeserializeWithBinaryFormater(serializedLogEntry);
+        LogEntry le = (LogEntry)Serializer.DeserializeWithBinaryFormater(serializedLogEntry, RemoteCallBinder.Instance);
         Logger.Write(le);
       }
       catch (Exception error)

@@ -41,10 +41,10 @@ namespace RentaRel.Services
     {
       try
       {
-        object businessObject = Serializer.DeserializeWithBinaryFormater(serializedBusinessObject);
-        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters);
+        object businessObject = Serializer.DeserializeWithBinaryFormater(serializedBusinessObject, RemoteCallBinder.Instance);
+        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters, RemoteCallBinder.Instance);
         if (businessObject == null) throw new Exception("Cannot deserialize business object. Make sure you have referenced object's assembly.");
-        object retVal = ReflectionUtil.InvokeMethod(businessObject, methodName, methodParams);
+        object retVal = ReflectionUtil.InvokeMethod(businessObject, methodName, methodParams, RemoteCallBinder.MayRun);
         serializedBusinessObject = Serializer.SerializeWithBinaryFormater(businessObject);
         byte[] serializedRetVal = Serializer.SerializeWithBinaryFormater(retVal);
         return serializedRetVal;
@@ -66,9 +66,9 @@ namespace RentaRel.Services
     {
       try
       {
-        Type type = (Type)Serializer.DeserializeWithBinaryFormater(serializedType);
-        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters);
-        object retVal = ReflectionUtil.InvokeStaticMethod(type, methodName, methodParams);
+        Type type = (Type)Serializer.DeserializeWithBinaryFormater(serializedType, RemoteCallBinder.Instance);
+        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters, RemoteCallBinder.Instance);
+        object retVal = ReflectionUtil.InvokeStaticMethod(type, methodName, methodParams, RemoteCallBinder.MayRun);
         byte[] serializedRetVal = Serializer.SerializeWithBinaryFormater(retVal);
         return serializedRetVal;
       }
@@ -89,10 +89,10 @@ namespace RentaRel.Services
     {
       try
       {
-        object businessObject = Serializer.DeserializeWithBinaryFormater(serializedBusinessObject);
-        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters);
+        object businessObject = Serializer.DeserializeWithBinaryFormater(serializedBusinessObject, RemoteCallBinder.Instance);
+        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters, RemoteCallBinder.Instance);
         if (businessObject == null) throw new Exception("Cannot deserialize business object. Make sure you have referenced object's assembly.");
-        object retVal = ReflectionUtil.InvokeGenericMethod(businessObject, methodName, methodParams);
+        object retVal = ReflectionUtil.InvokeGenericMethod(businessObject, methodName, methodParams, RemoteCallBinder.MayRun);
         serializedBusinessObject = Serializer.SerializeWithBinaryFormater(businessObject);
         byte[] serializedRetVal = Serializer.SerializeWithBinaryFormater(retVal);
         return serializedRetVal;
@@ -114,9 +114,9 @@ namespace RentaRel.Services
     {
       try
       {
-        Type type = (Type)Serializer.DeserializeWithBinaryFormater(serializedType);
-        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters);
-        object retVal = ReflectionUtil.InvokeGenericStaticMethod(type, methodName, methodParams);
+        Type type = (Type)Serializer.DeserializeWithBinaryFormater(serializedType, RemoteCallBinder.Instance);
+        object[] methodParams = (object[])Serializer.DeserializeWithBinaryFormater(serializedMethodParameters, RemoteCallBinder.Instance);
+        object retVal = ReflectionUtil.InvokeGenericStaticMethod(type, methodName, methodParams, RemoteCallBinder.MayRun);
         byte[] serializedRetVal = Serializer.SerializeWithBinaryFormater(retVal);
         return serializedRetVal;
       }

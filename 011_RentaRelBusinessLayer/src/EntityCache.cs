@@ -176,6 +176,7 @@ namespace RentaRel.BusinessLayer
       return result;
     }
     
+    [RemoteCallable]
     private static IEntity DbGetEntity(IEntity entityWithPK, params RentaRel.Core.DbRelation[] parentsToFetch)
     {
       if (!entityWithPK.GetType().IsSerializable)

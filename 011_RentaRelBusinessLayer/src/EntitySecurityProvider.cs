@@ -665,6 +665,7 @@ namespace RentaRel.BusinessLayer
       return false;
     }
 
+    [RemoteCallable]
     private static bool DbIsUnitFromUserOrganization(object actorOrganizationId, object unitId)
     {
       var vOrgUnits = new VAdmOrganizationUnitsMeta();
@@ -676,6 +677,7 @@ namespace RentaRel.BusinessLayer
       return ok;
     }
 
+    [RemoteCallable]
     private static bool DbIsChildUnit(object parentUnitId, object childUnitId)
     {
       var vBizUnitHierarchy = new VAdmBusinessUnitHierarchyMeta();
@@ -687,6 +689,7 @@ namespace RentaRel.BusinessLayer
       return ok;
     }
 
+    [RemoteCallable]
     private static bool DbIsInUnit(object unitId, object userId)
     {
       var vUserInfo = new VAdmUserInfoMeta();
@@ -717,6 +720,7 @@ namespace RentaRel.BusinessLayer
       return ok;
     }
 
+    [RemoteCallable]
     private static bool DbIsTeamFromUserOrganization(object actorOrganizationId, object teamId)
     {
       var vOrgTeams = new VAdmOrganizationTeamsMeta();
@@ -728,6 +732,7 @@ namespace RentaRel.BusinessLayer
       return ok;
     }
 
+    [RemoteCallable]
     private static bool DbIsTeamMemberAndCanWrite(object teamId, object userId)
     {
       var vTeamMembership = new VAdmTeamMembershipMeta();
@@ -776,6 +781,7 @@ namespace RentaRel.BusinessLayer
       return false;
     }
 
+    [RemoteCallable]
     private static bool DbIsTeamMember(object teamId, object userId)
     {
       var vTeamMembership = new VAdmTeamMembershipMeta();
@@ -787,6 +793,7 @@ namespace RentaRel.BusinessLayer
       return ok;
     }
 
+    [RemoteCallable]
     private static bool DbIsOwnerFromUserOrganization(object actorOrganizationId, object ownerId)
     {
       var vUser = new VAdmUserInfoMeta();
@@ -802,6 +809,7 @@ namespace RentaRel.BusinessLayer
     /// Runs the same access filter as list queries, limited to this record's key. It answers
     /// whether at least one row survives.
     /// </summary>
+    [RemoteCallable]
     private bool DbCanAccessEntity(IActor user, IBusinessObject entity, AccessMode accessMode)
     {
       var tbl = entity.Table;

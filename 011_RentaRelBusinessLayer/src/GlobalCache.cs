@@ -122,6 +122,7 @@ namespace RentaRel.BusinessLayer
                 RemoveCategory(cat);
         }
 
+        [RemoteCallable]
         public static void RemoveCategory(string category)
         {
             bool catKnown = categoriesAndItems.ContainsKey(category);
@@ -236,6 +237,7 @@ namespace RentaRel.BusinessLayer
         /// <summary>
         /// Removes all items from global cache.
         /// </summary>        
+        [RemoteCallable]
         private static void FlushLocal()
         {
             // Locks are taken in the order cache, categoriesAndItems, itemsAndCategories; other

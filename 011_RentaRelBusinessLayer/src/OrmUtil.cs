@@ -263,6 +263,7 @@ namespace RentaRel.BusinessLayer
 		/// Opens a fresh connection provider from the table's catalog, so the fetch runs outside
 		/// any transaction held by the caller.
 		/// </summary>
+		[RemoteCallable]
 		private static IEntity[] DbFetchParents(IEntity child, DbRelation[] parentsToFetch)
 		{
 			IEntityDAO dao = GetDao(child, child.Table.Catalog.CreateConnectionProvider());
@@ -334,6 +335,7 @@ namespace RentaRel.BusinessLayer
 		/// The entity must be serializable because it may be passed through RpcHelper. Throws if no
 		/// row matches the key. Otherwise the same instance, filled from the database, is returned.
 		/// </summary>
+		[RemoteCallable]
 		private static IEntity DbFetchEntity(IEntity entityWithPK, params DbRelation[] parentsToFetch)
 		{
 			if (! entityWithPK.GetType().IsSerializable)
@@ -528,6 +530,7 @@ namespace RentaRel.BusinessLayer
 		/// Checks that the relation and both nodes use one table, then asks the DAO whether subNode
 		/// lies under parentNode in the tree.
 		/// </summary>
+		[RemoteCallable]
 		private static bool DbIsSubNode(DbRelation recursiveRelation, IEntity parentNode, IEntity subNode)
 		{
 			EnsureAllObjectsReferToSameTable(recursiveRelation, parentNode, subNode);
@@ -556,6 +559,7 @@ namespace RentaRel.BusinessLayer
 		/// Builds key-only entities from the ids. This requires a single Int32 key, which NewEntity
 		/// enforces.
 		/// </summary>
+		[RemoteCallable]
 		private static bool DbIsSubNode(DbRelation recursiveRelation, int parentNodeId, int subNodeId)
 		{
 			EnsureRecursiveRelation(recursiveRelation);

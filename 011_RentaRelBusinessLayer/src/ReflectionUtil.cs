@@ -205,9 +205,9 @@ namespace RentaRel.BusinessLayer
         /// </summary>
         /// <returns>The method's return value; null for a void method.</returns>
         /// <exception cref="TargetInvocationException">The method threw; the exception it threw is the inner exception.</exception>
-        public static object InvokeMethod(object obj, string methodName, object[] args)
+        public static object InvokeMethod(object obj, string methodName, object[] args, Predicate<MethodInfo> mayInvoke = null)
         {
-            MethodInfo method = FindMethod(obj.GetType(), InstanceMembers, methodName, args, false);
+            MethodInfo method = FindMethod(obj.GetType(), InstanceMembers, methodName, args, false, mayInvoke);
             return method.Invoke(obj, args);
         }
 
@@ -216,9 +216,9 @@ namespace RentaRel.BusinessLayer
         /// </summary>
         /// <returns>The method's return value; null for a void method.</returns>
         /// <exception cref="TargetInvocationException">The method threw; the exception it threw is the inner exception.</exception>
-        public static object InvokeStaticMethod(Type type, string methodName, object[] args)
+        public static object InvokeStaticMethod(Type type, string methodName, object[] args, Predicate<MethodInfo> mayInvoke = null)
         {
-            MethodInfo method = FindMethod(type, StaticMembers, methodName, args, false);
+            MethodInfo method = FindMethod(type, StaticMembers, methodName, args, false, mayInvoke);
             return method.Invoke(null, args);
         }
 
@@ -228,9 +228,9 @@ namespace RentaRel.BusinessLayer
         /// </summary>
         /// <returns>The method's return value; null for a void method.</returns>
         /// <exception cref="TargetInvocationException">The method threw; the exception it threw is the inner exception.</exception>
-        public static object InvokeGenericMethod(object obj, string methodName, object[] args)
+        public static object InvokeGenericMethod(object obj, string methodName, object[] args, Predicate<MethodInfo> mayInvoke = null)
         {
-            MethodInfo method = FindMethod(obj.GetType(), InstanceMembers, methodName, args, true);
+            MethodInfo method = FindMethod(obj.GetType(), InstanceMembers, methodName, args, true, mayInvoke);
             return method.Invoke(obj, args);
         }
 
@@ -240,25 +240,26 @@ namespace RentaRel.BusinessLayer
         /// </summary>
         /// <returns>The method's return value; null for a void method.</returns>
         /// <exception cref="TargetInvocationException">The method threw; the exception it threw is the inner exception.</exception>
-        public static object InvokeGenericStaticMethod(Type type, string methodName, object[] args)
+        public static object InvokeGenericStaticMethod(Type type, string methodName, object[] args, Predicate<MethodInfo> mayInvoke = null)
         {
-            MethodInfo method = FindMethod(type, StaticMembers, methodName, args, true);
+            MethodInfo method = FindMethod(type, StaticMembers, methodName, args, true, mayInvoke);
             return method.Invoke(null, args);
         }
 
         /// <summary>
         /// Returns the first method of the type or a base type with the name, as many parameters as
-        /// there are arguments, and parameter types that accept the arguments. A generic method is
+        /// there are arguments, and parameter types that accept the arguments, skipping those that
+        /// mayInvoke, when given, refuses. A generic method is
         /// returned closed over the type arguments inferred from the arguments.
         /// </summary>
-        private static MethodInfo FindMethod(Type type, BindingFlags flags, string methodName, object[] args, bool generic)
+        private static MethodInfo FindMethod(Type type, BindingFlags flags, string methodName, object[] args, bool generic, Predicate<MethodInfo> mayInvoke)
         {
             args = args ?? new object[0];
             for (Type declaringType = type; declaringType != null; declaringType = declaringType.BaseType)
             {
                 foreach (MethodInfo candidate in declaringType.GetMethods(flags))
                 {
-                    if (candidate.Name != methodName || candidate.IsGenericMethodDefinition != generic)
+                    if (candidate.Name != methodName || candidate.IsGenericMethodDefinition != generic || (mayInvoke != null && !mayInvoke(candidate)))
                         continue;
 
                     MethodInfo method = candidate;

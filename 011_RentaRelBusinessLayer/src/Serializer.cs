@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace RentaRel.BusinessLayer
@@ -26,16 +27,17 @@ namespace RentaRel.BusinessLayer
         }
 
         /// <summary>
-        /// Deserializes an object that <see cref="SerializeWithBinaryFormater"/> serialized.
+        /// Deserializes an object that <see cref="SerializeWithBinaryFormater"/> serialized. A binder,
+        /// when given, chooses the types that may be built.
         /// </summary>
-        public static object DeserializeWithBinaryFormater(byte[] buffer)
+        public static object DeserializeWithBinaryFormater(byte[] buffer, SerializationBinder binder = null)
         {
             if (buffer == null)
                 return null;
 
             using (MemoryStream stream = new MemoryStream(buffer))
             {
-                return new BinaryFormatter().Deserialize(stream);
+                return new BinaryFormatter { Binder = binder }.Deserialize(stream);
             }
         }
 
@@ -43,14 +45,14 @@ namespace RentaRel.BusinessLayer
         /// Deserializes each buffer on its own, e.g. the arguments of a remote call that were
         /// serialized one by one.
         /// </summary>
-        public static object[] DeserializeWithBinaryFormater(byte[][] buffers)
+        public static object[] DeserializeWithBinaryFormater(byte[][] buffers, SerializationBinder binder = null)
         {
             if (buffers == null)
                 return null;
 
             object[] result = new object[buffers.Length];
             for (int i = 0; i < buffers.Length; i++)
-                result[i] = DeserializeWithBinaryFormater(buffers[i]);
+                result[i] = DeserializeWithBinaryFormater(buffers[i], binder);
             return result;
         }
     }

@@ -29,6 +29,12 @@ namespace RentaRel.Services.Tests
         }
 
         [Remoteable]
+        public static string Describe(object value)
+        {
+            return Convert.ToString(value);
+        }
+
+        [Remoteable]
         public static void Fail(string message)
         {
             throw new InvalidOperationException(message);

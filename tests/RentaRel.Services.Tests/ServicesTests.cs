@@ -13,7 +13,8 @@ namespace RentaRel.Services.Tests
 {
     /// <summary>
     /// 008's services over real SOAP to WebHost serving its site, with PostgreSQL behind it: [Remoteable] methods run
-    /// in the host through RpcHelper, WsMethodRemoter and WsMethodReceiver (job 1), a failing call reaches the client
+    /// in the host through RpcHelper, WsMethodRemoter and WsMethodReceiver, which runs no other method and takes no object
+    /// of a framework type that is no plain value (job 1), a failing call reaches the client
     /// and the AppLog table (job 2), and a log entry sent to WsLogReceiver lands in the AppLog table (job 3).
     /// </summary>
     public class ServicesTests : IClassFixture<HostFixture>
@@ -35,6 +36,15 @@ namespace RentaRel.Services.Tests
             Assert.Equal(3, counter.Add(2));
             Assert.Equal(3, counter.Count);
             Assert.Equal(host.ProcessId, counter.LastProcessId);
+        }
+
+        [Fact]
+        public void OnlyMarkedMethodsRunAndOnlyApplicationTypesAndPlainValuesAreTaken()
+        {
+            Assert.Equal("4", RemoteCounter.Describe(4));
+            Assert.Throws<SoapException>(() => RemoteCounter.Describe(new StringBuilder("text")));
+            Assert.Throws<SoapException>(() => RpcHelper.InvokeStaticMethod(typeof(Math), "Max", new object[] { 1, 2 }));
+            Assert.Throws<SoapException>(() => RpcHelper.InvokeGenericStaticMethod(typeof(Array), "IndexOf", new object[] { new[] { 1, 2 }, 2 }));
         }
 
         [Fact]
