@@ -69,7 +69,8 @@ namespace RentaRel.BusinessLayer
         }
 
         // The fetch runs with the caller's actor, yet the result is cached under a key that
-        // ignores the actor. Later callers receive it from the cache without their own fetch.
+        // ignores the actor. Later callers receive it from the cache without their own fetch, so
+        // each caller's read permission is checked on the result below.
         bool fetchResult = entity.Fetch(actionInitiator, detailLevel, false);
 
         if (!fetchResult)
@@ -85,6 +86,7 @@ namespace RentaRel.BusinessLayer
       }
 
       TBizObject result = (TBizObject) Serializer.DeserializeWithBinaryFormater(serializedBuffer);
+      SecurityUtil.EnforceRules(true, result.GrantFetch, actionInitiator);
       return result;
     }
 
