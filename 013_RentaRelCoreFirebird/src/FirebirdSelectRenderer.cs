@@ -5,7 +5,7 @@ namespace RentaRel.Core.Firebird
 	#region FirebirdSelectRenderer
 
 	/// <summary>
-	/// Clause order is fixed by Render: SELECT, DISTINCT, FIRST, select list, FROM, WHERE, GROUP
+	/// Clause order is fixed by Render: SELECT, FIRST, DISTINCT, select list, FROM, WHERE, GROUP
 	/// BY, HAVING, ORDER BY.
 	/// </summary>
 	internal sealed class FirebirdSelectRenderer : RentaRel.Core.ProviderComponents.ISelectRenderer
@@ -18,11 +18,8 @@ namespace RentaRel.Core.Firebird
 		/// </summary>
 		public void Render(SelectStatement select, DbmsType dbms, StringBuilder output, DbParameterCollection parameters)
 		{
-			//SELECT
+			//SELECT, FIRST (Firebird wants it before DISTINCT), DISTINCT
 			AppendSelectAndDistinctKeyWords(select, output);
-
-			// FIRST
-			AppendFirstExpression(select, output);
 
 			//select list
 			AppendSelectList(select, dbms, output, parameters);
@@ -48,6 +45,7 @@ namespace RentaRel.Core.Firebird
 		private static void AppendSelectAndDistinctKeyWords(SelectStatement select, StringBuilder output)
 		{
 			output.Append("SELECT ");
+			AppendFirstExpression(select, output);
 			if (select.Distinct)
 				output.Append("DISTINCT ");
 		}

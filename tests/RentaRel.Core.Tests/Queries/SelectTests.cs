@@ -61,6 +61,8 @@ namespace RentaRel.Core.Tests.Queries
                 distinct.Where = PredicateFactory.Compare(product.Categoryid, "<>", null);
                 distinct.OrderBy.Add(product.Categoryid);
                 Assert.Equal(new[] { 1L, 2L }, distinct.Execute().Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
+                distinct.Top = 1;
+                Assert.Equal(new[] { 1L }, distinct.Execute().Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
 
                 SelectStatement groups = new SelectStatement(product, product.Categoryid, AggregateFunctionFactory.Count("N"));
                 groups.ConnectionProvider = db.Conn;
