@@ -364,10 +364,8 @@ namespace RentaRel.BusinessLayer
         public override void FromDataRow(DataRow row)
         {
             {
-                // TryGetColumnValue returns null, not DBNull, when the row has no such column.
-                // Null passes the DBNull test, and Convert turns it into a default: 0 for int and
-                // byte, String.Empty for strings, DateTime.MinValue for dates. A missing column
-                // therefore yields a default value, while a DBNull cell yields null.
+                // TryGetColumnValue returns DBNull when the row has no such column, so a missing
+                // column yields null, as a DBNull cell does.
                 object val=TryGetColumnValue(row,Table.LogID.PropertyName);
                 this._LogID= val!=DBNull.Value ? (int?)Convert.ToInt32(val) : null;
             }
@@ -443,7 +441,7 @@ namespace RentaRel.BusinessLayer
         }
     
         /// <summary>
-        /// Attempts to retrieve specified column from the data row. Returns null if the column is not found.
+        /// Attempts to retrieve specified column from the data row. Returns DBNull.Value if the column is not found.
         /// </summary>
         /// <param name="row">
         /// A data row to retrieve value from.
@@ -455,7 +453,7 @@ namespace RentaRel.BusinessLayer
         {
             // Looks up the column by the property name only, not by alias or column name.
             int index=row.Table.Columns.IndexOf(columnName);
-            if(index<0) return null;
+            if(index<0) return DBNull.Value;
             else return row[index];
         }
 
@@ -469,7 +467,7 @@ namespace RentaRel.BusinessLayer
             index=row.Table.Columns.IndexOf(column.Alias);
             if(index<0) index=row.Table.Columns.IndexOf(column.ColumnName);
             // A column known to the metadata but absent from the row is an error here, unlike the
-            // one-argument FromDataRow, which falls back to a default.
+            // one-argument FromDataRow, which loads it as null.
             if(index<0)
                 throw new ArgumentException("DataTable doesn't contain the specified column ("+column.ColumnName+").");
             return row[index];

@@ -312,8 +312,7 @@ namespace RentaRel.BusinessLayer
         public override void FromDataRow(DataRow row)
         {
 			object temp;
-			// A column absent from the row's table yields null, not DBNull, so Convert turns it
-			// into 0 or a default DateTime rather than a null field value.
+			// A column absent from the row's table yields DBNull, so its field is null.
 			temp = TryGetColumnValue(row, "AppSettingId");
 			_AppSettingId = temp == DBNull.Value ? (Int32?)null : Convert.ToInt32(temp);
 			temp = TryGetColumnValue(row, "ActorId");
@@ -348,12 +347,12 @@ namespace RentaRel.BusinessLayer
 
 		static private object TryGetColumnValue(DataRow row, string columnName)
         {
-			// Looks up by name and returns null for a missing column instead of throwing, letting
+			// Looks up by name and returns DBNull for a missing column instead of throwing, letting
 			// partial result sets load.
 			int columnIndex = row.Table.Columns.IndexOf(columnName);
 
 			if (columnIndex < 0)
-				return null;
+				return DBNull.Value;
 			return row[columnIndex];
         }
 

@@ -269,12 +269,12 @@ namespace RentaRel.BusinessLayer
         }
     
         /// <summary>
-        /// Attempts to retrieve specified column from the data row. Returns null if the column is not found.
+        /// Attempts to retrieve specified column from the data row. Returns DBNull.Value if the column is not found.
         /// </summary>
         private static object TryGetColumnValue(DataRow row,string columnName)
         {
             int index=row.Table.Columns.IndexOf(columnName);
-            if(index<0) return null;
+            if(index<0) return DBNull.Value;
             else return row[index];
         }
 

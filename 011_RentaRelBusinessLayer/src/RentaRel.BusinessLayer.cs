@@ -216,13 +216,13 @@ namespace RentaRel.BusinessLayer {
 		}
 
 		/// <summary>
-		/// A missing column returns null, not DBNull, so the DBNull checks in the caller do not
-		/// treat it as a database null.
+		/// A missing column returns DBNull, so the DBNull checks in the caller treat it as a
+		/// database null.
 		/// </summary>
 		private static object TryGetColumnValue(DataRow row, string columnName) {
 			int ordinal = row.Table.Columns.IndexOf(columnName);
 			if (ordinal < 0)
-				return null;
+				return DBNull.Value;
 			return row[ordinal];
 		}
 

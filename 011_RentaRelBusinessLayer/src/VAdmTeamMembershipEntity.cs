@@ -251,9 +251,8 @@ namespace RentaRel.BusinessLayer
         /// </summary>
         public override void FromDataRow(DataRow row)
         { 
-            // A missing column makes TryGetColumnValue return null rather than DBNull.Value. Null
-            // does not match the DBNull test, so Convert turns it into 0 or false, not into a null
-            // field.
+            // A missing column makes TryGetColumnValue return DBNull.Value, so it loads as a null
+            // field, as a DBNull cell does.
             object organizationIdValue = TryGetColumnValue(row, "OrganizationId");
             _OrganizationId = organizationIdValue == DBNull.Value ? (int?)null : Convert.ToInt32(organizationIdValue);
             object userIdValue = TryGetColumnValue(row, "UserId");
@@ -276,15 +275,14 @@ namespace RentaRel.BusinessLayer
         
         /// <summary>
         /// Looks the column up by its fixed property name only; column name overrides from the
-        /// catalog are not consulted here. It returns null, not DBNull.Value, when the column is
-        /// absent.
+        /// catalog are not consulted here. It returns DBNull.Value when the column is absent.
         /// </summary>
         private static object TryGetColumnValue(DataRow row, string columnName)
         {
             int colIndex = row.Table.Columns.IndexOf(columnName);
 
             if (colIndex < 0)
-                return null;
+                return DBNull.Value;
             else
                 return row[colIndex];
         }
@@ -304,7 +302,7 @@ namespace RentaRel.BusinessLayer
             if (colIndex < 0)
                 colIndex = row.Table.Columns.IndexOf(column.ColumnName);
             // Unlike TryGetColumnValue, a column that is named in the metadata but absent from the
-            // row is an error, not a default value.
+            // row is an error, not a null value.
             if (colIndex < 0)
                 throw new ArgumentException("DataTable doesn't contain the specified column (" + column.ColumnName + ").");
             

@@ -223,9 +223,7 @@ namespace RentaRel.BusinessLayer
     {
         object val;
 
-        // A column that is missing returns null, not DBNull. Convert.ToInt32(null) gives 0 and
-        // Convert.ToString(null) gives null, so a missing UserId becomes 0 while a DBNull UserId
-        // becomes null.
+        // A column that is missing returns DBNull, so its field becomes null, as for a DBNull cell.
         val = TryGetColumnValue(row, "UserId");
         _UserId = (val == DBNull.Value) ? (int?) null : Convert.ToInt32(val);
 
@@ -262,7 +260,7 @@ namespace RentaRel.BusinessLayer
     {
         int index = row.Table.Columns.IndexOf(columnName);
         if (index < 0)
-            return null;
+            return DBNull.Value;
         return row[index];
     }
 

@@ -133,8 +133,7 @@ namespace RentaRel.BusinessLayer
 		public override void FromDataRow(DataRow row)
 		{
 			object value;
-			// A missing column comes back as null, not DBNull, and Convert.ToInt32(null) gives 0.
-			// So a row without this column loads 0 here, while a DBNull cell loads null.
+			// A missing column comes back as DBNull, so it loads null here, as a DBNull cell does.
 			value = TryGetColumnValue(row, "UserId");
 			_UserId = value == DBNull.Value ? null : (int?)
 				Convert.ToInt32(value);
@@ -154,7 +153,7 @@ namespace RentaRel.BusinessLayer
 			// name override is not seen by this overload.
 			int ordinal = row.Table.Columns.IndexOf(columnName);			
 			if (ordinal < 0)
-				return null;
+				return DBNull.Value;
 			return row[ordinal];
 		}
 		private static object GetColumnValue(DataRow row, IDbColumn column)
