@@ -3,6 +3,10 @@ using System.Data;
 using System.IO;
 using System.Text;
 using RentaRel.Core;
+using Xunit;
+
+// DDL on the shared Firebird database from two tests at once can deadlock: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace RentaRel.Core.Tests
 {
